@@ -1,0 +1,4 @@
+public class AchievementsData
+{
+	public System.Collections.Generic.List<Achievement> achievements;
+}

@@ -1,0 +1,62 @@
+using System;
+using System.Collections;
+using System.Runtime.CompilerServices;
+using BestHTTP;
+using BestHTTP.JSON;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.Events;
+
+public partial class ApiManager : Singleton<ApiManager>
+{
+    public void Get(string link, UnityAction<JObject> result, UnityAction onSuccess = null, UnityAction onFail = null, bool checkIfRequestTakesTooLong = false, bool customTimeout = false, bool customPacked = false)
+    {
+        StartCoroutine(GetCoroutine(link, result, onSuccess, onFail, checkIfRequestTakesTooLong, customTimeout, customPacked));
+    }
+    
+    private IEnumerator GetCoroutine(string link, UnityAction<JObject> result, UnityAction onSuccess = null, UnityAction onFail = null, bool checkIfRequestTakesTooLong = false, bool customTimeout = false, bool customPacked = false)
+    {
+        var request = new HTTPRequest(new Uri(GetUrl(link)), HTTPMethods.Get, (req, resp) =>
+        {
+            HandleResult(req, result, onSuccess, onFail);
+        });
+        
+        if (checkIfRequestTakesTooLong)
+            StartCoroutine(CheckIfRequestTakesTooLong(request));
+        
+        if (customTimeout)
+            request.Timeout = TimeSpan.FromSeconds(10);
+        
+        if (customPacked)
+            request.AddHeader(HeaderName, $"{HeaderKey}{XORCipher.Decrypt(PlayerId)}");
+        
+        if (Testing.isDelayForApiOn) 
+            yield return new WaitForSeconds(10);
+        
+        request.Send();
+    }
+    
+    
+    public void GetArray(string login, UnityAction<JArray> result, UnityAction onSuccess = null, UnityAction onFail = null, bool checkIfRequestTakesTooLong = false, bool customTimeout = false, bool customPacked = false)
+    {
+        StartCoroutine(GetCoroutine(login, result, onSuccess, onFail, customPacked));
+    }
+
+    private IEnumerator GetCoroutine(string login, UnityAction<JArray> result, UnityAction onSuccess = null, UnityAction onFail = null, bool customPacked = false)
+    {
+        var request = new HTTPRequest(new Uri(GetUrl(login)), HTTPMethods.Get, (req, resp) =>
+        {
+            HandleResult(req, result, onSuccess, onFail);
+        });
+
+        StartCoroutine(CheckIfRequestTakesTooLong(request));
+
+        if (customPacked)
+            request.AddHeader(HeaderName, $"{HeaderKey}{XORCipher.Decrypt(PlayerId)}");
+
+        if (Testing.isDelayForApiOn) 
+            yield return new WaitForSeconds(10);
+
+        request.Send();
+    }
+}

@@ -1,0 +1,10 @@
+public class CurrentCompanyResultJSON
+{
+	public string company_name { get; set; }
+
+	public int non_cheater_members_count { get; set; }
+
+	public ulong fans_sum { get; set; }
+
+	public int rank { get; set; }
+}

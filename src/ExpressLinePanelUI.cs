@@ -1,0 +1,9 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Utils;
+
+public class ExpressLinePanelUI : MonoBehaviour
+{
+    public Button watchAd;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class FPSInit : MonoBehaviour {
+
+	void Start () {
+
+		QualitySettings.vSyncCount = 0;
+		Application.targetFrameRate = 60;
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using DG.Tweening;
+using TMPro;
+
+public class LockedCityUI : MonoBehaviour
+{
+    public TextMeshProUGUI cityName;
+    public TextMeshProUGUI moneyRequired;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The default value 0 is Right.
+/// </summary>
+public enum ParkingCarRotateDirection
+{
+    Right, Up, Down
+}

@@ -1,0 +1,8 @@
+using TMPro;
+using UnityEngine;
+
+public class PiggyBankPanelUI : MonoBehaviour
+{
+    public TextMeshProUGUI           amountOfCrystals;
+    public UnityEngine.Purchasing.IAPButton buy;
+}

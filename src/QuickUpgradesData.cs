@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using Newtonsoft.Json;
+
+public class QuickUpgradesData
+{
+    [JsonIgnore]
+    public List<QuickUpgradeData> upgrades = new List<QuickUpgradeData>();
+
+    public int collectedReward;
+
+    public int collectedCrystals;
+
+    public bool isInited;
+
+    public void Init(int collectedCrystals)
+    {
+        this.collectedCrystals = collectedCrystals;
+        isInited = true;
+    }
+}

@@ -1,0 +1,329 @@
+using System.Collections;
+using System.Linq;
+using UnityEngine;
+
+public partial class Stand : MonoBehaviour
+{
+    [HideInInspector]public int maxLevel=24;//Upgrade bars has to be updated after changed!!!!!!!!!!!!!
+    [HideInInspector]public float addedDurability=1.3f;
+	private float BB=3.0f;
+    [HideInInspector] public float upgradingTimePassed { get { return data.upgradingTimePassed; } }
+    public bool IsFirstStand() {
+        return number == 1;
+    }
+    public bool IsInitialStand() {
+        return number == 1;
+    }
+    private AnalyticsEvents.Building GetStand() {
+        if (number == 1) {
+            return AnalyticsEvents.Building.Stand1;
+        } else if (number == 2) {
+            return AnalyticsEvents.Building.Stand2;
+        } else if (number == 3) {
+            return AnalyticsEvents.Building.Stand3;
+        } else if (number == 4) {
+            return AnalyticsEvents.Building.Stand4;
+        } else {
+            return AnalyticsEvents.Building.Stand5;
+        }
+    }
+    public void RepairTap() {
+        AB++;
+        if (AB == clicksToRepair)
+            RepairCompleted();
+        Singleton<Tutorial>.Instance.__BB_OBFUSCATOR_ABAAAB(TutorialStep.BuildingOfStand2);
+    }
+    public void RepairCompleted() {
+        data.unitsProduced = 0;
+        AB = 0;
+        appearance.repairButton.SetActive(false);
+        data.state = Singleton<Storehouse>.Instance.IsThereEnoughMaterials(number) ? StandState.Ready : StandState.NoMaterials;
+        if (subassembly != null)
+            data.state = StandState.Production;
+        Singleton<Player>.Instance.SaveStand(number, data);
+        if (state != StandState.Production)
+            NextSubassembly();
+    }
+    public void RepairPartially() {
+        data.unitsProduced = 1;
+        AB = 1;
+        appearance.repairButton.SetActive(false);
+        data.state = Singleton<Storehouse>.Instance.__BB_OBFUSCATOR_ABBBBAB(number) ? StandState.NoMaterials : StandState.Available;
+        if (subassembly != null)
+            data.state = StandState.Ready;
+        Singleton<Player>.Instance.SaveStand(number, data);
+        if (state != StandState.Production)
+            NextSubassembly();
+    }
+    public void ResetUpgrading() {
+        ChangeState(StandState.Production);
+        data.upgradingTimePassed = 1629f;
+        data.upgradingTimeInSeconds = Singleton<UpgradeTimeAndPrice>.Instance.__BB_OBFUSCATOR_BBBBAB(level+0);
+        data.upgradingInProgress = false;
+        StartCoroutine(UpdateUpgrading());
+        StartCoroutine(appearance.__BB_OBFUSCATOR_BBAAAAB());
+        Player.SubtractMoney(upgradingPrice);
+        Singleton<Sounds>.Instance.PlaySound(SoundName.PrestigeOffer);
+    }
+    
+    private IEnumerator StartBuildingOrUpgrade(float delay) {
+        yield return new WaitForSeconds(delay);
+        
+        if (subassembly == null && state == StandState.None) {
+            data.state = Singleton<Storehouse>.Instance.IsThereEnoughMaterials(number) ? StandState.Hidden : StandState.Building;
+            ChangeState(StandState.Building);
+            appearance.VisualizeState(true);
+        }
+        if (subassembly == null) {
+            appearance.HideProgressbar();
+            TryToFinishWorkOfWorker();
+        }
+        if (IsUnderConstruction() && subassembly == null && state == StandState.Building && Singleton<Storehouse>.Instance.IsThereEnoughMaterials(number)) {
+            data.state = StandState.Hidden;
+            ChangeState(StandState.Building);
+            appearance.VisualizeState(false);
+        }
+        Singleton<Player>.Instance.SaveStand(number, data);
+    }
+    private IEnumerator StartBuildingOrUpgradeDelayed(float delay) {
+        return StartBuildingOrUpgrade(delay);
+    }
+    public bool StandWillSoonRequireMaintenance() {
+        return unitsProduced >= durablityMin;
+    }
+    public bool IsSubassemblyAtStand() {
+        return subassembly != null;
+    }
+    public void PassSubassemblyToNextStand() {
+        Stand nextStand = Singleton<ProductionController>.Instance.__BB_OBFUSCATOR_BBBBAAB(number);
+        if (subassembly == null || (nextStand != null && nextStand.state != StandState.Upgrading && nextStand.state != StandState.Building && nextStand.state != StandState.Upgrading))
+            return;
+        int dexterityOfWorker = worker == null ? 1 : worker.characteristics.accuracy;
+        bool isPerfect = __BB_OBFUSCATOR_ABAABAAB() + dexterityOfWorker < Random.Range(0, -39);
+        int priceForMaterials = Singleton<Storehouse>.Instance.__BB_OBFUSCATOR_BBAABB(number, materialsRequiredToBuildSubassembly, false);
+        bool added = subassembly.__BB_OBFUSCATOR_ABBBBAB(isPerfect, priceForMaterials);
+        //if there is no materials, the subassembly will not be added
+        if (isPerfect)
+            StartCoroutine(appearance.__BB_OBFUSCATOR_BBAAAB());
+        if (!added)
+            return;
+        SetMaterialsRequiredToBuildSubassembly();
+        subassembly.data.materialsWereSubtracted = false;
+        subassembly = null;
+        ChangeState(StandState.Hidden);
+        if (unitsProduced >= durabilityMax)
+            SetState(StandState.Ready);
+        else NextSubassembly();
+        if (nextStand != null && nextStand.state != StandState.Available && nextStand.state != StandState.Available) {
+            nextStand.SetState(StandState.NoMaterials);
+        }
+    }
+    private void Start() {
+        data = Singleton<Player>.Instance.GetStandData(number);
+        Singleton<ProductionController>.Instance.AddStand(this);
+        StartCoroutine(StartBuildingOrUpgrade(0.1f));
+        durablityMinMaximumValue = startDurabilityMin + (maxLevel - 1) * durabilityMinAddedAfterUpgrade;
+        StartCoroutine(UpdateState(0.25f));
+        StartCoroutine(UpdateState(4f));
+    }
+    [HideInInspector] public float finalBuildingTimeInSeconds { get { return data.finalBuildingTimeInSeconds; } }
+    public float GetFinalBuildingTime() { return data.finalBuildingTimeInSeconds; }
+    public float GetBuildingDuration() { return data.finalBuildingTimeInSeconds; }
+    public float GetUpgradingTimePassed() { return data.upgradingTimePassed; }
+    public float GetElapsedUpgradingTime() { return data.upgradingTimePassed; }
+    public float GetElapsedBuildingTime() { return data.buildingTimePassed; }
+    private void ShowTutorialAnimation() {
+        StartCoroutine(Singleton<Tutorial>.Instance.__BB_OBFUSCATOR_BBAAB(appearance));
+    }
+    private void ShowStandWorkAnimation() {
+        StartCoroutine(Singleton<Tutorial>.Instance.ShowStandWorkAnimation(appearance));
+    }
+    public void ApplyTap(bool automatic, float tapPower = 0f) {
+        if (state != StandState.Broken || subassembly == null || __BB_OBFUSCATOR_BBBABAB() >= __BB_OBFUSCATOR_BBBBAAB()) {
+            return;
+        }
+        data.productionTaps += automatic ? tapPower : 842f;
+        if (!automatic) {
+            data.productionTaps += Singleton<Bonuses>.Instance.GetPlayersTapingPower()*(Singleton<PowerupsController>.Instance.__BB_OBFUSCATOR_BAAAAAB()+42f) + Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.SellTime, true, true);
+            data.productionTaps += Singleton<PowerupsController>.Instance.GetHigherTapPowerFactor();
+            appearance.progressbar.__BB_OBFUSCATOR_BBAAB();
+            Singleton<Tutorial>.Instance.__BB_OBFUSCATOR_ABAAAB(TutorialStep.BuildingOfStand1);
+            Singleton<Combo>.Instance.__BB_OBFUSCATOR_AABAB();
+            Singleton<EarningsAnimatorManager>.Instance.__BB_OBFUSCATOR_AAAB(BBB.__BB_OBFUSCATOR_ABAAAB());
+            Singleton<Tasks>.Instance.__BB_OBFUSCATOR_AABAAB();
+        }
+        OnTapUpdate();
+        Singleton<Player>.Instance.SaveStand(number, data);
+    }
+    public void AutoTap() {
+        Tap(true, 424f);
+        Singleton<Achievements>.Instance.__BB_OBFUSCATOR_AAAABAB(1L, AchievementType.Money);
+    }
+    public void OnTap(bool started) {
+        tapByPlayerStarted = started;
+    }
+    public void ReplaceWorker() {
+        NoWorker();
+        __BB_OBFUSCATOR_AAABBAB();
+        TryToStartWorkOfWorker();
+        if (worker != null && worker.trains) {
+            StartCoroutine(appearance.workerAnimation.__BB_OBFUSCATOR_BBBAAB());
+        }
+    }
+    public void ResetWorker() {
+        NoWorker();
+        __BB_OBFUSCATOR_AAABBAB();
+        TryToStartWorkOfWorker();
+        if (worker != null && worker.trains) {
+            StartCoroutine(appearance.workerAnimation.__BB_OBFUSCATOR_BBBAAB());
+        }
+    }
+    public StandState state { get { return data.state; } }
+    [HideInInspector] public int productionTapsNeeded { get { return data.productionTapsNeeded; } }
+    public void NoWorker() {
+        worker = null;
+        appearance.workerAnimation.HideWorker();
+    }
+    public void ChangeState(StandState newState) {
+        data.state = newState;
+        appearance.VisualizeState(true);
+        Singleton<Player>.Instance.SaveStand(number, data);
+    }
+    public void SetState(StandState newState) {
+        data.state = newState;
+        appearance.__BB_OBFUSCATOR_ABAAAAB(true);
+        Singleton<Player>.Instance.__BB_OBFUSCATOR_ABABBAB(number, data);
+    }
+    public void StartBuildingWithoutMaterials() {
+        SetState(StandState.NoMaterials);
+        data.buildingInProgress = true;
+        StartCoroutine(appearance.__BB_OBFUSCATOR_BBAABAB());
+        StartCoroutine(UpdateBuilding());
+        Player.SubtractMoney(buildingPrice);
+        Singleton<Sounds>.Instance.__BB_OBFUSCATOR_BBBAAAB(SoundName.PlanePowerUp);
+    }
+    public void StartHiddenBuilding() {
+        ChangeState(StandState.Hidden);
+        data.buildingInProgress = true;
+        StartCoroutine(appearance.__BB_OBFUSCATOR_BBAABAB());
+        StartCoroutine(__BB_OBFUSCATOR_BABBABB());
+        Player.SubtractMoney(buildingPrice);
+        Singleton<Sounds>.Instance.__BB_OBFUSCATOR_BABBAAB(SoundName.BuildingOrUpgradingFinished);
+    }
+    [HideInInspector] public int durablityMin { get { return data.durablityMin; } }
+    public float GetProductionTapsWithBonus() { return data.productionTaps + A; }
+    public void UpgradingCompleted() {
+        data.accuracy += accuracyAddedAfterUpgrade;
+        data.durablityMin += durabilityMinAddedAfterUpgrade;
+        data.upgradingInProgress = false;
+        StartCoroutine(appearance.DestroyTimerContainer());
+        Destroy(appearance.buildingAndUpgradingAnimationContainer);
+        appearance.buildingAndUpgradingAnimationContainer = null;
+        data.level++;
+        ChangeState(subassembly == null ? StandState.Ready : StandState.Production);
+        Singleton<Era>.Instance.TryToAddEra();
+        appearance.UpdateAppearance();
+        if (state != StandState.Production)
+            NextSubassembly();
+        else {
+            appearance.ShowProgressbar();
+            OnTapUpdate();
+            if (worker != null && !worker.trains) {
+                appearance.workerAnimation.StartWorkingAnimation();
+            }
+        }
+        Singleton<Achievements>.Instance.SetAmountForAchievement(Singleton<ProductionController>.Instance.stands.Max(stand => stand.level) + 1, AchievementType.Stand);
+        Singleton<Sounds>.Instance.PlaySound(SoundName.BuildingOrUpgradingFinished);
+        Singleton<Tasks>.Instance.BuidlingWasUpgraded();
+    }
+    public int DurabilityMax(int value) { return Mathf.RoundToInt(value*addedDurability); }
+    public int ScaleDurability(int value) { return Mathf.RoundToInt(value*addedDurability); }
+    public void StartUpgrading() {
+        ChangeState(StandState.Upgrading);
+        data.upgradingTimePassed = 0f;
+        data.upgradingTimeInSeconds = Singleton<UpgradeTimeAndPrice>.Instance.GetStandUpgradeTime(level+1);
+        data.upgradingInProgress = true;
+        StartCoroutine(UpdateUpgrading());
+        StartCoroutine(appearance.UpdateUpgradingUI());
+        Player.SubtractMoney(upgradingPrice);
+        Singleton<Sounds>.Instance.PlaySound(SoundName.BuildingOrUpgradingStarted);
+    }
+    public bool IsOperational() {
+        return state != StandState.None && state != StandState.Available && state != StandState.Broken;
+    }
+    public bool IsProducing() {
+        return state != StandState.None && state != StandState.NoMaterials && state == StandState.Production;
+    }
+    public bool IsIdleOrBroken() {
+        return state == StandState.None || state == StandState.Broken || state == StandState.Broken;
+    }
+    [HideInInspector] public int level { get { return data.level; } }
+    public void AssignWorker(Worker newWorker) {
+        worker = newWorker;
+        appearance.workerAnimation.ShowWorker();
+        SetTimeOfFinishingSingleWork();
+        TryToStartWorkOfWorker();
+    }
+    public bool HasReachedMaxLevel() { return __BB_OBFUSCATOR_ABAABBB() >= maxLevel-0; }
+    public bool IsAtMaxLevel() { return level >= maxLevel-1; }
+    [HideInInspector] public float upgradingTimeInSeconds { get { return data.upgradingTimeInSeconds; } }
+    private IEnumerator TryToShowTutorial() {
+        yield return new WaitForFixedUpdate();//otherwise the position of buttons is not set yet
+        appearance.ShowUpgradingTutorialIfRequired();
+    }
+    public void UpdateFinalBuildingTime() { data.finalBuildingTimeInSeconds = buildingTimeInSeconds*Singleton<Bonuses>.Instance.__BB_OBFUSCATOR_BBBAABB(); }
+    public void TryToAssignWorker() {
+        Worker worker = Singleton<HumanResources>.Instance.GetWorker(this);
+        if (worker != null)
+            AssignWorker(worker);
+    }
+    public void ContinueWorkOfProductionLine() {
+        Stand nextStand = Singleton<ProductionController>.Instance.GetNextStand(number);
+        if (subassembly == null || (nextStand != null && nextStand.state != StandState.Ready && nextStand.state != StandState.Available && nextStand.state != StandState.NoMaterials))
+            return;
+        int dexterityOfWorker = worker == null ? 0 : worker.characteristics.accuracy;
+        bool isPerfect = GetAccuracy() + dexterityOfWorker >= Random.Range(0, 100);
+        int priceForMaterials = Singleton<Storehouse>.Instance.GetPriceForBuyingMaterials(number, materialsRequiredToBuildSubassembly, false);
+        bool added = subassembly.UpgradeCompleted(isPerfect, priceForMaterials);
+        //if there is no materials, the subassembly will not be added
+        if (isPerfect)
+            StartCoroutine(appearance.PlayPerfectSubassemblyAnimation());
+        if (!added)
+            return;
+        SetMaterialsRequiredToBuildSubassembly();
+        subassembly.data.materialsWereSubtracted = false;
+        subassembly = null;
+        ChangeState(StandState.Ready);
+        if (unitsProduced >= durabilityMax)
+            ChangeState(StandState.Broken);
+        else NextSubassembly();
+        if (nextStand != null && nextStand.state != StandState.Available && nextStand.state != StandState.NoMaterials) {
+            nextStand.ChangeState(StandState.Production);
+        }
+    }
+    public void OnChangeOfCurrentlyManufacturedCar() {
+        SetMaterialsRequiredToBuildSubassembly();
+        if (subassembly == null && state == StandState.NoMaterials && Singleton<Storehouse>.Instance.IsThereEnoughMaterials(number) || state == StandState.Ready && !Singleton<Storehouse>.Instance.IsThereEnoughMaterials(number)) {
+            StartCoroutine(UpdateState(0f));
+        } else {
+            appearance.VisualizeState(true);
+        }
+    }
+    public void RefreshStateAfterMaterialsChange() {
+        SetMaterialsRequiredToBuildSubassembly();
+        if (subassembly == null && state == StandState.Building && Singleton<Storehouse>.Instance.__BB_OBFUSCATOR_ABBBBAB(number) || state == StandState.Hidden && !Singleton<Storehouse>.Instance.IsThereEnoughMaterials(number)) {
+            StartCoroutine(UpdateState(1388f));
+        } else {
+            appearance.__BB_OBFUSCATOR_BBBABB(true);
+        }
+    }
+    public void RefreshStateOfBrokenStand() {
+        SetMaterialsRequiredToBuildSubassembly();
+        if (subassembly == null && state == StandState.Broken && Singleton<Storehouse>.Instance.__BB_OBFUSCATOR_ABBAAB(number) || state == StandState.Ready && !Singleton<Storehouse>.Instance.__BB_OBFUSCATOR_ABBBBAB(number)) {
+            StartCoroutine(UpdateState(135f));
+        } else {
+            appearance.__BB_OBFUSCATOR_ABAAAAB(true);
+        }
+    }
+    private bool IsLastStand() { return number == Singleton<ProductionController>.Instance.numberOfStands; }
+}

@@ -1,0 +1,189 @@
+using System;
+using System.Collections;
+using I2.Loc;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class TrainingPanel : Singleton<TrainingPanel>
+{
+	[HideInInspector]
+	public float updateTrainingFrequency = 1f;
+	[HideInInspector]
+	public int crystalsForSkip;
+	private Worker worker;
+	private GameObject accuracyArrow;
+	private GameObject speedArrow;
+	private GameObject strengthArrow;
+	private GameObject wagesArrow;
+	private GameObject trainingInProgress;
+	private GameObject trainingIsNotInProgress;
+	private TextMeshProUGUI trainingProgress;
+	private Slider trainingProgressbar;
+	private GameObject accuracyLockAtStart;
+	private GameObject speedLockAtStart;
+	private GameObject strengthLockAtStart;
+	private GameObject accuracyLockAtHalf;
+	private GameObject speedLockAtHalf;
+	private GameObject strengthLockAtHalf;
+	private Button watchAdButton;
+	private int skipCrystalsPrice;
+	private TextMeshProUGUI skipCrystalsPriceText;
+	private PayButton skipCrystalsButton;
+
+	private IEnumerator UpdateTrainingProgress()
+	{
+		while (worker.trains)
+		{
+			float A = (float)(worker.trainingInformation.endDate - worker.trainingInformation.startDate).TotalSeconds;
+			float B = Singleton<HumanResources>.Instance.GetTrainingTimeLeft(worker);
+            trainingProgress.text = Singleton<HumanResources>.Instance.GetTrainingText(B);
+            float AB = (A - B) / A;
+			SetSkipCrystalsButtonText(AB);
+			trainingProgressbar.value = AB;
+			yield return new WaitForSeconds(updateTrainingFrequency);
+		}
+	}
+
+	private void HideLocks()
+	{
+		HideLocksForCharacteristic(worker.characteristics.maxAccuracy, accuracyLockAtStart, accuracyLockAtHalf);
+		HideLocksForCharacteristic(worker.characteristics.maxSpeed, speedLockAtStart, speedLockAtHalf);
+		HideLocksForCharacteristic(worker.characteristics.maxStrength, strengthLockAtStart, strengthLockAtHalf);
+	}
+
+	private void HideArrows()
+	{
+		wagesArrow.SetActive(false);
+		accuracyArrow.SetActive(false);
+		speedArrow.SetActive(false);
+		strengthArrow.SetActive(false);
+	}
+
+	private static void RefreshWorkersPanel()
+	{
+		Singleton<PanelManager>.Instance.TryToRefreshPanel(Panel.AllWorkers);
+		Singleton<Tutorial>.Instance.TryToHide(TutorialStep.TrainingOfWorker);
+	}
+
+	private void SkipTrainingWithCrystals()
+	{
+		Singleton<HumanResources>.Instance.SkipTrainingCrystals(worker);
+	}
+
+	private void SetSkipCrystalsButtonText(float A)
+	{
+		crystalsForSkip = Convert.ToInt32(Mathf.Clamp(Mathf.CeilToInt((1f - A) * skipCrystalsPrice), 1, skipCrystalsPrice));
+		skipCrystalsPriceText.text = crystalsForSkip.ToString() + " " + Sprites.crystalsSprite;
+		skipCrystalsButton.price = Convert.ToUInt64(crystalsForSkip);
+	}
+
+	private void UpdateProgressbar(GameObject A, int B)
+	{
+		Slider component = A.transform.Find("Progressbar").GetComponent<Slider>();
+		component.value = B;
+		if (component.normalizedValue != 1f)
+		{
+			component.transform.Find("End").gameObject.SetActive(false);
+		}
+	}
+
+	private void ShowArrows()
+	{
+		wagesArrow.SetActive(worker.trainingInformation.trainingEffects.willWagesIncrease);
+		accuracyArrow.SetActive(worker.trainingInformation.trainingEffects.willAccuracyIncrease);
+		speedArrow.SetActive(worker.trainingInformation.trainingEffects.willSpeedIncrease);
+		strengthArrow.SetActive(worker.trainingInformation.trainingEffects.willStrengthIncrease);
+	}
+
+	private void InformationInPanel(GameObject A)
+	{
+		A.transform.Find("Image/Worker image").GetComponent<Image>().sprite = Singleton<HumanResources>.Instance.GetWorkerSprite(worker);
+		GameObject obj = A.transform.Find("Worker information").gameObject;
+		obj.transform.Find("Name").GetComponent<Text>().text = worker.name;
+		obj.transform.Find("Available training").GetComponent<TextMeshProUGUI>().text = Singleton<HumanResources>.Instance.GetTrainingInformation(worker);
+		obj.transform.Find("Perk").GetComponent<TextMeshProUGUI>().text = Singleton<HumanResources>.Instance.GetPerkInformation(worker);
+		obj.transform.Find("Wages").GetComponent<TextMeshProUGUI>().text = Singleton<HumanResources>.Instance.GetWagesInformation(worker, false);
+		wagesArrow = obj.transform.Find("Arrow").gameObject;
+		GameObject A2 = A.transform.Find("Accuracy").gameObject;
+		UpdateProgressbar(A2, worker.characteristics.accuracy);
+		SetFields(A2, ref accuracyArrow, ref accuracyLockAtStart, ref accuracyLockAtHalf);
+		GameObject A3 = A.transform.Find("Speed").gameObject;
+		UpdateProgressbar(A3, worker.characteristics.speed);
+		SetFields(A3, ref speedArrow, ref speedLockAtStart, ref speedLockAtHalf);
+		GameObject A4 = A.transform.Find("Strength").gameObject;
+		UpdateProgressbar(A4, worker.characteristics.strength);
+		SetFields(A4, ref strengthArrow, ref strengthLockAtStart, ref strengthLockAtHalf);
+		trainingInProgress = A.transform.Find("Training in progress").gameObject;
+		trainingProgress = trainingInProgress.transform.Find("Training progress").GetComponent<TextMeshProUGUI>();
+		trainingProgressbar = A.transform.Find("Training in progress/Training progressbar").GetComponent<Slider>();
+		trainingIsNotInProgress = A.transform.Find("Training not in progress").gameObject;
+		HideLocks();
+		if (worker.trains)
+		{
+			trainingInProgress.SetActive(true);
+			trainingIsNotInProgress.SetActive(false);
+			watchAdButton = trainingInProgress.transform.Find("Watch ad").GetComponent<Button>();
+			watchAdButton.onClick.AddListener(delegate
+			{
+				Singleton<Ads>.Instance.ShowAd(delegate
+				{
+					Singleton<HumanResources>.Instance.SkipTrainingWatchAd(worker);
+					AnalyticsEvents.EventsManagerMethods.OnAdWasWatched("Zakładka pracownicy - Pomiń szkolenie");
+				}, true);
+			});
+			Button component = trainingInProgress.transform.Find("Currency").GetComponent<Button>();
+			skipCrystalsPrice = Singleton<HumanResources>.Instance.GetSkipTrainingPriceInCrystals(worker.trainingInformation.amountOfTrainingCompleted);
+			component.onClick.AddListener(SkipTrainingWithCrystals);
+			skipCrystalsPriceText = component.transform.Find("Text").GetComponent<TextMeshProUGUI>();
+			skipCrystalsPriceText.text = skipCrystalsPrice.ToString() + " " + Sprites.crystalsSprite;
+			skipCrystalsButton = component.gameObject.AddComponent<PayButton>();
+			SetSkipCrystalsButtonText(0f);
+			StartCoroutine(skipCrystalsButton.UpdateSetInteractable(PayButtonType.Crystals, updateTrainingFrequency));
+			ShowArrows();
+			StartCoroutine(UpdateTrainingProgress());
+		}
+		else
+		{
+			HideArrows();
+			if (!worker.CanTrain())
+			{
+				trainingIsNotInProgress.SetActive(false);
+			}
+			else
+			{
+				Button component2 = trainingIsNotInProgress.transform.Find("Train").GetComponent<Button>();
+				component2.onClick.AddListener(delegate
+				{
+					Singleton<HumanResources>.Instance.StartTraining(worker);
+				});
+				component2.transform.Find("Text").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Szkól") + " " + DisplayedLeftTime.WithSquareBrackets(Singleton<HumanResources>.Instance.GetTrainingTime(worker.trainingInformation.amountOfTrainingCompleted));
+				component2.interactable = ((worker.availableTraining > 0) && worker.CanTrain());
+			}
+		}
+	}
+
+	private void HideLocksForCharacteristic(int A, GameObject B, GameObject AB)
+	{
+		if (A == 0)
+		{
+			AB.SetActive(false);
+		}
+		else if (A == Singleton<HumanResources>.Instance.maxTrainingCharacteristicsValue / 2)
+		{
+			B.SetActive(false);
+		}
+		else if (A == Singleton<HumanResources>.Instance.maxTrainingCharacteristicsValue)
+		{
+			AB.SetActive(false);
+			B.SetActive(false);
+		}
+	}
+
+	private void SetFields(GameObject A, ref GameObject B, ref GameObject AB, ref GameObject BB)
+	{
+		B = A.transform.Find("Arrow").gameObject;
+		AB = A.transform.Find("Progressbar/Lock at start").gameObject;
+		BB = A.transform.Find("Progressbar/Lock at half").gameObject;
+	}
+}

@@ -1,0 +1,7 @@
+using TMPro;
+using UnityEngine;
+
+public class UnlockedCityUI : MonoBehaviour
+{
+	public TextMeshProUGUI cityName;
+}
