@@ -6,5 +6,6 @@ public enum Background {
     MediumOrange, MediumNavyBlue, MediumWithDollars, MediumWithLines, MediumToLarge, MediumRectangular,
     SmallToMedium, SmallToMediumRectangular, SmallToMediumWithLines,
     Small, SmallMoreRectangular, SmallRectangular,
-    VerySmall, VerySmallNavyBlue
+    VerySmall, VerySmallNavyBlue,
+    Black, Blurry, DimmedSlidable, ExpressLine, Fireworks, Gray, One, SmallSeaGreen, Tasks, TasksWhereTaskWasAccepted, Transparent, MediumWithDollarsMoveObjectLeft, whiter
 }

@@ -1,7 +1,6 @@
 using System;
 using Dreamteck.Splines;
 using DG.Tweening;
-using EventManagement;
 using UnityEngine;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;

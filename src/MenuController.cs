@@ -1,4 +1,3 @@
-using Assets.Things_to_be_moved;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

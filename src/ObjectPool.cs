@@ -5,7 +5,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.Events;
 
-public enum CanvasType { BelowUI, AboveUI }
 public class ObjectPool : MonoBehaviour {
     private PooledObject prefab;
     static readonly Vector2 designedScreenSize = new Vector2(800, 600);

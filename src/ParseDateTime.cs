@@ -8,6 +8,11 @@ public class ParseDateTime
         return DateTime.FromBinary(Convert.ToInt64(SourceString));
     }
 
+    public static DateTime ParseToDateTime(string SourceString)
+    {
+        return DateTime.Parse(SourceString.Replace(" UTC", "Z"), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AdjustToUniversal);
+    }
+
     public static DateTime GetDate(string SourceString, string CreateTimeString)
     {
         if(string.IsNullOrEmpty(SourceString))

@@ -2,11 +2,8 @@ using System;
 using System.Diagnostics;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-public class PooledObject : MonoBehaviour
+public partial class PooledObject : MonoBehaviour
 {
-    public ObjectPool Pool { get { return _pool; } set { _pool = value; } }
-
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)] ObjectPool _pool;
     Vector3 _scale = Vector3.one;
 
     [NonSerialized] private ObjectPool _parentPool;

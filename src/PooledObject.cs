@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class PooledObject : MonoBehaviour {
+public partial class PooledObject : MonoBehaviour {
 	private ObjectPool _pool;
 	public ObjectPool Pool {
 		get {
@@ -12,10 +12,6 @@ public class PooledObject : MonoBehaviour {
 		set {
 			_pool = value;
 		}
-	}
-
-	public virtual void ResetObject(){
-		
 	}
 
 }
