@@ -1,5 +1,8 @@
 using Xunit;
 
+// The player loop and PlayerPrefs are one process-wide host: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Security.Tests
 {
 	public class StartTests

@@ -99,6 +99,15 @@ namespace BestHTTP.Forms
             }
         }
 
+        public virtual byte[] GetData()
+        {
+            return null;
+        }
+
+        public virtual void PrepareRequest(HTTPRequest request)
+        {
+        }
+
         public void AddField(string fieldName, string value)
         {
             AddField(fieldName, value, System.Text.Encoding.UTF8);
