@@ -1,6 +1,6 @@
 public static class ApiUrls
 {
-    private static readonly string _VERSIONED_API_URL = _BASE_API_URL + "/" + _API_VERSION;
+    private static readonly string _VERSIONED_API_URL = (System.Environment.GetEnvironmentVariable("SECURITY_API_URL") ?? _BASE_API_URL) + "/" + _API_VERSION;
 
     // Defines resources as this is a REST API
 
