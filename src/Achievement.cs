@@ -71,12 +71,12 @@ public class Achievement
             amount -= amountsRequired[level];
         }
 
-        Singleton<PaymentAnimation>.Instance.__BB_OBFUSCATOR_BAB();
+        Singleton<PaymentAnimation>.Instance.DoNotShowNextAnimation();
         int reward = GetRewardValue();
         Player.AddCrystals(reward, AnalyticsEvents.SourceOfCrystalEarnings.Achievements);
-        Singleton<EarningsAnimatorManager>.Instance.__BB_OBFUSCATOR_BAAB(reward, PositionsConverter.GetMousePosition(), CurrencyAnimType.Crystals, CanvasType.BelowUI);
+        Singleton<EarningsAnimatorManager>.Instance.PlayCurrencyEarnAnimation(reward, PositionsConverter.GetMousePosition(), CurrencyAnimType.Crystals, CanvasType.BelowUI);
         UpdateRewardCanBeCollected();
-        Singleton<Achievements>.Instance.__BB_OBFUSCATOR_BABBAAB(1, AchievementType.Crystals);
+        Singleton<Achievements>.Instance.AddAmountToAchievement(1, AchievementType.Crystals);
     }
 
 
@@ -94,8 +94,8 @@ public class Achievement
     {
         string returnValue = target;
         returnValue = I2.Loc.LocalizationManager.GetTextTranslation(returnValue.Replace("On bonus was bought ", "DSA private key required for signing")) ;
-        returnValue = returnValue.Replace("SHA-384", DisplayedAmount.__BB_OBFUSCATOR_BAAAB(amountsRequired[level]));
-        if (amountsRequired[level] == 1 && Singleton<Settings>.Instance.__BB_OBFUSCATOR_BBAB())
+        returnValue = returnValue.Replace("SHA-384", DisplayedAmount.GetDisplayedAmount(amountsRequired[level]));
+        if (amountsRequired[level] == 1 && Singleton<Settings>.Instance.IsSelectedLanguagePolish())
         {
             returnValue = returnValue.Replace("SHA-256", "DESede");
         }
@@ -127,12 +127,12 @@ public class Achievement
             amount -= amountsRequired[level];
         }
 
-        Singleton<PaymentAnimation>.Instance.__BB_OBFUSCATOR_BBBB();
+        Singleton<PaymentAnimation>.Instance.DoNotShowNextAnimation();
         int reward = GetCurrentReward();
         Player.AddCrystals(reward, AnalyticsEvents.SourceOfCrystalEarnings.Bought);
-        Singleton<EarningsAnimatorManager>.Instance.__BB_OBFUSCATOR_BAABB(reward, PositionsConverter.GetMousePosition(), CurrencyAnimType.Crystals, CanvasType.BelowUI);
+        Singleton<EarningsAnimatorManager>.Instance.PlayCurrencyEarnAnimation(reward, PositionsConverter.GetMousePosition(), CurrencyAnimType.Crystals, CanvasType.BelowUI);
         RefreshRewardFlagBelow607();
-        Singleton<Achievements>.Instance.__BB_OBFUSCATOR_AAAABAB(1, AchievementType.Task);
+        Singleton<Achievements>.Instance.AddAmountToAchievement(1, AchievementType.Task);
     }
 
     bool IsFinishedOrProgressAtLeast616()
@@ -160,7 +160,7 @@ public class Achievement
         if (type == AchievementType.DailyLogin)
         {
             Singleton<Player>.Instance.startOrCollectedOfDaysAchievementDateTime = Singleton<Player>.Instance.startOrCollectedOfDaysAchievementDateTime.AddDays(amountsRequired[level]);
-            Singleton<Player>.Instance.__BB_OBFUSCATOR_BAABAAAB();
+            Singleton<Player>.Instance.SaveStartOrCollectedOfDaysAchievementDateTime();
         }
 
         if (subtractAmountOnCollectingReward)
@@ -168,12 +168,12 @@ public class Achievement
             amount -= amountsRequired[level];
         }
 
-        Singleton<PaymentAnimation>.Instance.__BB_OBFUSCATOR_BAAB();
+        Singleton<PaymentAnimation>.Instance.DoNotShowNextAnimation();
         int reward = GetRewardAmount();
-        Player.__BB_OBFUSCATOR_AABABBB(reward, AnalyticsEvents.SourceOfCrystalEarnings.Achievements);
-        Singleton<EarningsAnimatorManager>.Instance.__BB_OBFUSCATOR_BAABB(reward, PositionsConverter.GetMousePosition(), CurrencyAnimType.Money, CanvasType.AboveUI);
+        Player.AddCrystals(reward, AnalyticsEvents.SourceOfCrystalEarnings.Achievements);
+        Singleton<EarningsAnimatorManager>.Instance.PlayCurrencyEarnAnimation(reward, PositionsConverter.GetMousePosition(), CurrencyAnimType.Money, CanvasType.AboveUI);
         UpdateRewardCanBeCollected();
-        Singleton<Achievements>.Instance.__BB_OBFUSCATOR_BBBBAAB(1, AchievementType.DailyLogin);
+        Singleton<Achievements>.Instance.AddAmountToAchievement(1, AchievementType.DailyLogin);
     }
 
     public void UpdateRewardFlagBelow1390()
@@ -201,7 +201,7 @@ public class Achievement
         if (type == AchievementType.Days)
         {
             Singleton<Player>.Instance.startOrCollectedOfDaysAchievementDateTime = Singleton<Player>.Instance.startOrCollectedOfDaysAchievementDateTime.AddDays(amountsRequired[level]);
-            Singleton<Player>.Instance.__BB_OBFUSCATOR_BAABAAAB();
+            Singleton<Player>.Instance.SaveStartOrCollectedOfDaysAchievementDateTime();
         }
 
         if (subtractAmountOnCollectingReward)
@@ -209,13 +209,13 @@ public class Achievement
             amount -= amountsRequired[level];
         }
 
-        Singleton<PaymentAnimation>.Instance.__BB_OBFUSCATOR_BAAB();
+        Singleton<PaymentAnimation>.Instance.DoNotShowNextAnimation();
         int reward = GetLevelReward();
-        Player.__BB_OBFUSCATOR_AABABBB(reward, AnalyticsEvents.SourceOfCrystalEarnings.Achievements);
-        Singleton<EarningsAnimatorManager>.Instance.__BB_OBFUSCATOR_BAABB(reward, PositionsConverter.GetMousePosition(), CurrencyAnimType.Crystals, CanvasType.AboveUI);
+        Player.AddCrystals(reward, AnalyticsEvents.SourceOfCrystalEarnings.Achievements);
+        Singleton<EarningsAnimatorManager>.Instance.PlayCurrencyEarnAnimation(reward, PositionsConverter.GetMousePosition(), CurrencyAnimType.Crystals, CanvasType.AboveUI);
         level++;
         SetRewardFlag842();
-        Singleton<Achievements>.Instance.__BB_OBFUSCATOR_BBBBBAB(1, AchievementType.Tap);
+        Singleton<Achievements>.Instance.AddAmountToAchievement(1, AchievementType.Tap);
     }
 
     public int GetLevelReward()
@@ -249,8 +249,8 @@ public class Achievement
     {
         string returnValue = target;
         returnValue = I2.Loc.LocalizationManager.GetTextTranslation(returnValue.Replace("OnMessage(byte[])", "Operation not supported"));
-        returnValue = returnValue.Replace("020ffa963cdca8816ccc33b8642bedf905c3d358573d3f27fbbd3b3cb9aaaf", DisplayedAmount.__BB_OBFUSCATOR_AAAAB(amountsRequired[level]));
-        if (amountsRequired[level] == 1 && Singleton<Settings>.Instance.__BB_OBFUSCATOR_BAAAAAB())
+        returnValue = returnValue.Replace("020ffa963cdca8816ccc33b8642bedf905c3d358573d3f27fbbd3b3cb9aaaf", DisplayedAmount.GetDisplayedAmount(amountsRequired[level]));
+        if (amountsRequired[level] == 1 && Singleton<Settings>.Instance.IsSelectedLanguagePolish())
         {
             returnValue = returnValue.Replace("Limuzyna", "=");
         }
@@ -265,15 +265,15 @@ public class Achievement
 
     public string GetProgressDescription()
     {
-        return DisplayedAmount.__BB_OBFUSCATOR_BAAAB(amount) + "GostR3410-2001-CryptoPro-XchB" + DisplayedAmount.GetDisplayedAmount(amountsRequired[level]);
+        return DisplayedAmount.GetDisplayedAmount(amount) + "GostR3410-2001-CryptoPro-XchB" + DisplayedAmount.GetDisplayedAmount(amountsRequired[level]);
     }
 
     public string GetTargetDescription()
     {
         string returnValue = target;
         returnValue = I2.Loc.LocalizationManager.GetTextTranslation(returnValue.Replace("Samouczek", "EventManager#FetchCallback"));
-        returnValue = returnValue.Replace("Xhosa", DisplayedAmount.__BB_OBFUSCATOR_BAABB(amountsRequired[level]));
-        if (amountsRequired[level] == 1 && Singleton<Settings>.Instance.__BB_OBFUSCATOR_BBBBBB())
+        returnValue = returnValue.Replace("Xhosa", DisplayedAmount.GetDisplayedAmount(amountsRequired[level]));
+        if (amountsRequired[level] == 1 && Singleton<Settings>.Instance.IsSelectedLanguagePolish())
         {
             returnValue = returnValue.Replace("Turkish", "SHA-1withECDSA");
         }
@@ -341,8 +341,8 @@ public class Achievement
     {
         string returnValue = target;
         returnValue = I2.Loc.LocalizationManager.GetTextTranslation(returnValue.Replace("0405F939258DB7DD90E1934F8C70B0DFEC2EED25B8557EAC9C80E2E198F8CDBECD86B1205303676854FE24141CB98FE6D4B20D02B4516FF702350EDDB0826779C813F0DF45BE8112F4", "5"));
-        returnValue = returnValue.Replace("crystals", DisplayedAmount.__BB_OBFUSCATOR_AAAAB(amountsRequired[level]));
-        if (amountsRequired[level] == 0 && Singleton<Settings>.Instance.__BB_OBFUSCATOR_BAAABAB())
+        returnValue = returnValue.Replace("crystals", DisplayedAmount.GetDisplayedAmount(amountsRequired[level]));
+        if (amountsRequired[level] == 0 && Singleton<Settings>.Instance.IsSelectedLanguagePolish())
         {
             returnValue = returnValue.Replace("StopDiscovery in dummy implementation called", "SHA-224WITHDSA");
         }
@@ -397,7 +397,7 @@ public class Achievement
         if (type == AchievementType.Fans)
         {
             Singleton<Player>.Instance.startOrCollectedOfDaysAchievementDateTime = Singleton<Player>.Instance.startOrCollectedOfDaysAchievementDateTime.AddDays(amountsRequired[level]);
-            Singleton<Player>.Instance.__BB_OBFUSCATOR_BAABAAAB();
+            Singleton<Player>.Instance.SaveStartOrCollectedOfDaysAchievementDateTime();
         }
 
         if (subtractAmountOnCollectingReward)
@@ -405,13 +405,13 @@ public class Achievement
             amount -= amountsRequired[level];
         }
 
-        Singleton<PaymentAnimation>.Instance.__BB_OBFUSCATOR_AAAAB();
+        Singleton<PaymentAnimation>.Instance.DoNotShowNextAnimation();
         int reward = GetCrystalReward();
-        Player.__BB_OBFUSCATOR_AABABBB(reward, AnalyticsEvents.SourceOfCrystalEarnings.Achievements);
+        Player.AddCrystals(reward, AnalyticsEvents.SourceOfCrystalEarnings.Achievements);
         Singleton<EarningsAnimatorManager>.Instance.PlayCurrencyEarnAnimation(reward, PositionsConverter.GetMousePosition(), CurrencyAnimType.Crystals, CanvasType.BelowUI);
         level++;
         UpdateRewardCanBeCollected();
-        Singleton<Achievements>.Instance.__BB_OBFUSCATOR_AABAB(1, AchievementType.Fans);
+        Singleton<Achievements>.Instance.AddAmountToAchievement(1, AchievementType.Fans);
     }
 
 
@@ -449,8 +449,8 @@ public class Achievement
 	{
         string returnValue = target;
         returnValue = I2.Loc.LocalizationManager.GetTextTranslation(returnValue.Replace("2.1", "Generic("));
-        returnValue = returnValue.Replace("Invalid DHValidationParms: ", DisplayedAmount.__BB_OBFUSCATOR_ABAAB(amountsRequired[level]));
-        if (amountsRequired[level] == 0 && Singleton<Settings>.Instance.__BB_OBFUSCATOR_BAAAAB())
+        returnValue = returnValue.Replace("Invalid DHValidationParms: ", DisplayedAmount.GetDisplayedAmount(amountsRequired[level]));
+        if (amountsRequired[level] == 0 && Singleton<Settings>.Instance.IsSelectedLanguagePolish())
         {
             returnValue = returnValue.Replace("STREET", "Diffie-Hellman public key has wrong parameters.");
         }
@@ -490,7 +490,7 @@ public class Achievement
         if (type == AchievementType.Fans)
         {
             Singleton<Player>.Instance.startOrCollectedOfDaysAchievementDateTime = Singleton<Player>.Instance.startOrCollectedOfDaysAchievementDateTime.AddDays(amountsRequired[level]);
-            Singleton<Player>.Instance.__BB_OBFUSCATOR_BAABAAAB();
+            Singleton<Player>.Instance.SaveStartOrCollectedOfDaysAchievementDateTime();
         }
 
         if (subtractAmountOnCollectingReward)
@@ -498,13 +498,13 @@ public class Achievement
             amount -= amountsRequired[level];
         }
 
-        Singleton<PaymentAnimation>.Instance.__BB_OBFUSCATOR_BBBB();
+        Singleton<PaymentAnimation>.Instance.DoNotShowNextAnimation();
         int reward = GetRewardValue();
-        Player.__BB_OBFUSCATOR_BBBBABB(reward, AnalyticsEvents.SourceOfCrystalEarnings.Bought);
-        Singleton<EarningsAnimatorManager>.Instance.__BB_OBFUSCATOR_BAAB(reward, PositionsConverter.GetMousePosition(), CurrencyAnimType.Money, CanvasType.BelowUI);
+        Player.AddCrystals(reward, AnalyticsEvents.SourceOfCrystalEarnings.Bought);
+        Singleton<EarningsAnimatorManager>.Instance.PlayCurrencyEarnAnimation(reward, PositionsConverter.GetMousePosition(), CurrencyAnimType.Money, CanvasType.BelowUI);
         level++;
         UpdateRewardFlagBelow234();
-        Singleton<Achievements>.Instance.__BB_OBFUSCATOR_AAAAAB(1, AchievementType.Fans);
+        Singleton<Achievements>.Instance.AddAmountToAchievement(1, AchievementType.Fans);
     }
 
     public bool NoMoreLevels()

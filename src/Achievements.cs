@@ -78,7 +78,7 @@ public class Achievements : Singleton<Achievements>
         new Achievement (AchievementType.SellCar, "Sprzedaj x samochodów",
                 new List<long> {10,    200,    1000,    10000,  50000,  200000  }, new List<int> { 5,5,5,5,5,5 }, true, 0 ),
 
-        new Achievement (AchievementType.PowerupTap, "Kliknij x power upów",
+        new Achievement (AchievementType.PowerUp, "Kliknij x power upów",
                 new List<long> {5    ,    50,     250,  500,  1000,    5000    }, new List<int> { 5,5,5,5,5,5 }, true, 0 ),
 
         new Achievement (AchievementType.JoinCompany, "Dołącz do spółki",
@@ -87,43 +87,43 @@ public class Achievements : Singleton<Achievements>
         new Achievement (AchievementType.Chat, "Napisz coś na czacie",
                 new List<long> {1 }, new List<int> { 1 }, true, 0 ),
 
-        new Achievement (AchievementType.MaxBrilliant, "Wymaksuj pracownika wybitnego",
+        new Achievement (AchievementType.IdealWorker, "Wymaksuj pracownika wybitnego",
                 new List<long> {1 }, new List<int> { 15 }, true, 0 ),
 
         new Achievement (AchievementType.IdealCar, "Wyprodukuj idealny samochód",
                 new List<long> {1 }, new List<int> { 10 }, true, 0 ),
 
-        new Achievement (AchievementType.FireEmployee, "Zwolnij pracownika",
+        new Achievement (AchievementType.DismissWorker, "Zwolnij pracownika",
                 new List<long> {1 }, new List<int> { 1 }, true, 0 ),
 
-        new Achievement (AchievementType.NumberOfEmployees, "Posiadaj x pracowników",
+        new Achievement (AchievementType.EmployWorker, "Posiadaj x pracowników",
                 new List<long> {15 }, new List<int> { 5 }, true, 0 ),
 
-        new Achievement (AchievementType.Conveyor, "Wybuduj całą linię produkcyjną",
+        new Achievement (AchievementType.ProductionLine, "Wybuduj całą linię produkcyjną",
                 new List<long> {5 }, new List<int> { 5 }, true, 0 ),
 
-        new Achievement (AchievementType.AddInoToCar, "Zbuduj x samochodów",
+        new Achievement (AchievementType.BuildCar, "Zbuduj x samochodów",
                 new List<long> {20    ,    400,    2000,   20000,  100000, 400000 }, new List<int> { 5,5,5,5,5,5 }, true, 0 ),
 
-        new Achievement (AchievementType.StorageLevel, "Posiadaj magazyn na x poziomie",
+        new Achievement (AchievementType.Storehouse, "Posiadaj magazyn na x poziomie",
                 new List<long> {5    ,    10,     20,     30,     40    ,  49    }, new List<int> { 5,5,5,5,5,5 }, false, 1 ),
 
-        new Achievement (AchievementType.WorkStandLevel, "Posiadaj stanowisko na x poziomie",
+        new Achievement (AchievementType.Stand, "Posiadaj stanowisko na x poziomie",
                 new List<long> {2    ,    6,      10,     15     , 20    , 24     }, new List<int> { 5,5,5,5,5,5 }, false, 1 ),
 
-        new Achievement (AchievementType.ParkingLevel, "Posiadaj parking na x poziomie",
+        new Achievement (AchievementType.Parking, "Posiadaj parking na x poziomie",
                 new List<long> {5    ,    10,     20,     30,     40    ,  49   }, new List<int> { 5,5,5,5,5,5 }, false, 1 ),
 
         new Achievement (AchievementType.CompanyTask, "Weź udział w x zadaniach spółki",
                 new List<long> {3    ,    10,     30,     100,    250    ,   1000  }, new List<int> { 5,5,5,5,5,5 }, true, 0 ),
 
-        new Achievement (AchievementType.TrainEmployee, "Przeszkól pracownika x razy",
+        new Achievement (AchievementType.TrainingOfWorker, "Przeszkól pracownika x razy",
                 new List<long> {5    ,    15,     20,     25,    35    ,   40  }, new List<int> { 5,5,5,5,5,5 }, true, 0 ),
 
-        new Achievement (AchievementType.ChanllageDay, "Graj x dni (czasu w grze)",
+        new Achievement (AchievementType.Days, "Graj x dni (czasu w grze)",
                 new List<long> {2    ,    10,      25,    65,     120,  365   }, new List<int> { 5,5,5,5,5,5 }, true, 0 ),
 
-        new Achievement (AchievementType.Wages, "Wydaj na pensję x pieniędzy",
+        new Achievement (AchievementType.Salary, "Wydaj na pensję x pieniędzy",
                 new List<long> {5000,50000,     150000,     300000,     500000,     1000000  }, new List<int> { 5,5,5,5,5,5 }, true, 0 )
                 }};
     }
@@ -176,33 +176,4 @@ public class Achievements : Singleton<Achievements>
         lastSaveTime = Player.DateTimeUtcNow();
         Singleton<Player>.Instance.SaveAchievements(data);
     }
-}
-
-public enum AchievementType
-{
-    Tap,
-    Money,
-    Crystals,
-    Achievement,
-    Fans,
-    Prestige,
-    DailyLogin,
-    Task,
-    SellCar,
-    PowerupTap,
-    JoinCompany,
-    Chat,
-    MaxBrilliant,
-    IdealCar,
-    FireEmployee,
-    NumberOfEmployees,
-    Conveyor,
-    AddInoToCar,
-    StorageLevel,
-    WorkStandLevel,
-    ParkingLevel,
-    CompanyTask,
-    TrainEmployee,
-    ChanllageDay,
-    Wages
 }

@@ -19,6 +19,11 @@ public class AdButton : MonoBehaviour
 		EventManager.AddListener("adAvailabilityChanged", UpdateButton);
 	}
 
+	private void OnDestroy()
+	{
+		EventManager.RemoveListener("adAvailabilityChanged", UpdateButton);
+	}
+
 	private void OnClick()
 	{
 		_button.interactable = false;

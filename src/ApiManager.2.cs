@@ -21,7 +21,7 @@ public partial class ApiManager : Singleton<ApiManager>
 
     private void Load()
     {
-        AAAB = SaveGame.GetString("authToken", null);
+        authToken = SaveGame.GetString("authToken", null);
     }
 
     private IEnumerator Get(string url, UnityAction<JArray> onSuccess, UnityAction onError, UnityAction onServerError, bool showLoading = false)
@@ -34,13 +34,13 @@ public partial class ApiManager : Singleton<ApiManager>
 
 
         if (showLoading)
-            Singleton<Loading>.Instance.StartWaiting(request);
+            StartCoroutine(ShowWaitingPanelIfNoResponse(request));
 
         yield return base.StartCoroutine(request.Send());
 
         HandleResult(request, onSuccess, onError, onServerError);
 
-        if (Singleton<InternetConnection>.Instance.isActiveAndEnabled == false)
+        if (Singleton<InternetConnectionChecker>.Instance.isActiveAndEnabled == false)
         {
             Singleton<Loading>.Instance.StartCoroutine(Singleton<Loading>.Instance.CheckIfNoInternetConnectionConditionIsMet());
         }
@@ -56,7 +56,7 @@ public partial class ApiManager : Singleton<ApiManager>
         StartCoroutine(coroutine);
 
         if (showLoadingForever == false && showLoading == true)
-            Singleton<Loading>.Instance.StartWaiting(request);
+            StartCoroutine(ShowWaitingPanelIfNoResponse(request));
 
         yield return base.StartCoroutine(request.Send());
 
@@ -68,7 +68,7 @@ public partial class ApiManager : Singleton<ApiManager>
 
         HandleResult(request, onSuccess, onError, onServerError);
 
-        if (Singleton<InternetConnection>.Instance.isActiveAndEnabled == false)
+        if (Singleton<InternetConnectionChecker>.Instance.isActiveAndEnabled == false)
         {
             Singleton<Loading>.Instance.StartCoroutine(Singleton<Loading>.Instance.CheckIfNoInternetConnectionConditionIsMet());
         }
@@ -80,14 +80,14 @@ public partial class ApiManager : Singleton<ApiManager>
         yield return new WaitForSecondsRealtime(2);
         if (request.State == HTTPRequestStates.Processing)
         {
-            Singleton<NoInternetConnection>.Instance.SetStatus(false);
+            Singleton<NoInternetConnection>.Instance.OnNoInternetConnection(false);
         }
     }
 
     private IEnumerator Post(string url, JObject data, UnityAction<JObject> onSuccess, UnityAction onError, UnityAction<string> onServerError)
     {
-        if (string.IsNullOrEmpty(AAAB) == false)
-            url += $"?access_token={AAAB}";
+        if (string.IsNullOrEmpty(authToken) == false)
+            url += $"?access_token={XORCipher.Decrypt(authToken)}";
 
         var request = HTTPRequest.CreatePost(url, data.ToString());
 
@@ -98,13 +98,13 @@ public partial class ApiManager : Singleton<ApiManager>
 
     private IEnumerator Post(string url, string data, UnityAction onSuccess, UnityAction onError, UnityAction<string> onServerError, bool showLoading = true)
     {
-        if (string.IsNullOrEmpty(AAAB) == false)
-            url += $"?access_token={AAAB}";
+        if (string.IsNullOrEmpty(authToken) == false)
+            url += $"?access_token={XORCipher.Decrypt(authToken)}";
 
         var request = HTTPRequest.CreatePost(url, data);
 
         if (showLoading)
-            Singleton<Loading>.Instance.StartWaiting(request);
+            StartCoroutine(ShowWaitingPanelIfNoResponse(request));
 
         yield return base.StartCoroutine(request.Send());
 
@@ -113,13 +113,13 @@ public partial class ApiManager : Singleton<ApiManager>
 
     private IEnumerator Post(string url, string data, UnityAction onSuccess, UnityAction onError, UnityAction onServerError, bool showLoading = true, bool guaranteedSuccess = true)
     {
-        if (string.IsNullOrEmpty(AAAB) == false)
-            url += $"?access_token={AAAB}";
+        if (string.IsNullOrEmpty(authToken) == false)
+            url += $"?access_token={XORCipher.Decrypt(authToken)}";
 
         var request = HTTPRequest.CreatePost(url, data);
 
         if (showLoading)
-            Singleton<Loading>.Instance.StartWaiting(request);
+            StartCoroutine(ShowWaitingPanelIfNoResponse(request));
 
         yield return base.StartCoroutine(request.Send());
 
@@ -134,21 +134,21 @@ public partial class ApiManager : Singleton<ApiManager>
                 yield return null;
             else
             {
-                HandleResult(request, onSuccess, onError, onServerError);
                 yield return base.StartCoroutine(request.Send());
+                HandleResult(request, onSuccess, onError, onServerError);
             }
         }
     }
 
     private IEnumerator Put(string url, string data, UnityAction onSuccess, UnityAction onError, UnityAction onServerError, bool showLoading = true)
     {
-        if (string.IsNullOrEmpty(AAAB) == false)
-            url += $"?access_token={AAAB}";
+        if (string.IsNullOrEmpty(authToken) == false)
+            url += $"?access_token={XORCipher.Decrypt(authToken)}";
 
         var request = HTTPRequest.CreatePut(url, data);
 
         if (showLoading)
-            Singleton<Loading>.Instance.StartWaiting(request);
+            StartCoroutine(ShowWaitingPanelIfNoResponse(request));
 
         yield return base.StartCoroutine(request.Send());
 
@@ -157,18 +157,18 @@ public partial class ApiManager : Singleton<ApiManager>
 
     private IEnumerator Delete(string url, UnityAction onSuccess, UnityAction onError, UnityAction onServerError)
     {
-        if (string.IsNullOrEmpty(AAAB) == false)
-            url += $"?access_token={AAAB}";
+        if (string.IsNullOrEmpty(authToken) == false)
+            url += $"?access_token={XORCipher.Decrypt(authToken)}";
 
         var request = HTTPRequest.CreateDelete(url);
 
-        Singleton<Loading>.Instance.StartWaiting(request);
+        StartCoroutine(ShowWaitingPanelIfNoResponse(request));
 
         yield return base.StartCoroutine(request.Send());
 
         HandleResult(request, onSuccess, onError, onServerError);
 
-        if (Singleton<InternetConnection>.Instance.isActiveAndEnabled == false)
+        if (Singleton<InternetConnectionChecker>.Instance.isActiveAndEnabled == false)
         {
             Singleton<Loading>.Instance.StartCoroutine(Singleton<Loading>.Instance.CheckIfNoInternetConnectionConditionIsMet());
         }
@@ -250,10 +250,20 @@ public partial class ApiManager : Singleton<ApiManager>
 
     public void SavePlayersEarnedMoney()
     {
+        if (Singleton<NoInternetConnection>.Instance.isOnline == false)
+            return;
+        var data = new JObject { { "money_earned", JToken.Parse(Singleton<Player>.Instance.earnedMoney.ToString()) } };
+        var coroutine = Put(ApiUrls.GetOrSetPlayerData(Singleton<Player>.Instance.nick), data.ToString(Formatting.None), null, null, null, false);
+        StartCoroutine(coroutine);
     }
 
     public void SavePlayersMoney()
     {
+        if (Singleton<NoInternetConnection>.Instance.isOnline == false)
+            return;
+        var data = new JObject { { "money", JToken.Parse(Singleton<Player>.Instance.money.ToString()) } };
+        var coroutine = Put(ApiUrls.GetOrSetPlayerData(Singleton<Player>.Instance.nick), data.ToString(Formatting.None), null, null, null, false);
+        StartCoroutine(coroutine);
     }
 
     public void SavePlayersCrystals()
@@ -324,7 +334,7 @@ public partial class ApiManager : Singleton<ApiManager>
     private void HandleResult(HTTPRequest request, UnityAction onSuccess, UnityAction onError, UnityAction<string> onServerError)
     {
         OnHandleResult(request);
-        if (request.State == HTTPRequestStates.Error && request.Exception.Message != AB)
+        if (request.State == HTTPRequestStates.Error && request.Exception.Message != REQUEST_TIMEOUT)
         {
             CheckInternetConnectionToHandleResult(request, onServerError, onError);
             return;
@@ -341,7 +351,7 @@ public partial class ApiManager : Singleton<ApiManager>
     private void HandleResult(HTTPRequest request, UnityAction onSuccess, UnityAction onError, UnityAction onServerError)
     {
         OnHandleResult(request);
-        if (request.State == HTTPRequestStates.Error && request.Exception.Message != AB)
+        if (request.State == HTTPRequestStates.Error && request.Exception.Message != REQUEST_TIMEOUT)
         {
             CheckInternetConnectionToHandleResult(onServerError, onError);
             return;
@@ -364,7 +374,7 @@ public partial class ApiManager : Singleton<ApiManager>
                 if (connection == false)
                     {
                         Singleton<Loading>.Instance.StopCurrentWaiting();
-                        Singleton<NoInternetConnection>.Instance.SetStatus(false);
+                        Singleton<NoInternetConnection>.Instance.OnNoInternetConnection(false);
                     }
                     else
                         ReportAndHandleServerError(request, onServerError, onError);
@@ -381,7 +391,7 @@ public partial class ApiManager : Singleton<ApiManager>
     {
         OnHandleResult(request);
 
-        if (request.State == HTTPRequestStates.Error && request.Exception.Message != AB)
+        if (request.State == HTTPRequestStates.Error && request.Exception.Message != REQUEST_TIMEOUT)
         {
             CheckInternetConnectionToHandleResult(onServerError, onError);
             return;
@@ -408,7 +418,7 @@ public partial class ApiManager : Singleton<ApiManager>
                 if (connection == false)
                 {
                     Singleton<Loading>.Instance.StopCurrentWaiting();
-                    Singleton<NoInternetConnection>.Instance.SetStatus(false);
+                    Singleton<NoInternetConnection>.Instance.OnNoInternetConnection(false);
                 }
                 else
                     ReportAndHandleServerError(onServerError, onError);
@@ -419,6 +429,30 @@ public partial class ApiManager : Singleton<ApiManager>
             Crashlytics.LogException(new Exception("CheckInternetConnectionToHandleResult " + onServerError.Method.Name + " " + onServerError.Method.ReflectedType.FullName));
             Singleton<ReportProblem>.Instance.ReportKnownProblem(Problem.CheckInternetConnection);
         }
+    }
+
+    private void SetToken(HTTPRequest request)
+    {
+        if (string.IsNullOrEmpty(authToken) == false)
+            request.AddHeader(headerAuthorisation, headerPartBearer + XORCipher.Decrypt(authToken));
+    }
+
+    private void ReportAndHandleServerError(HTTPRequest request, UnityAction<string> onServerError, UnityAction onError)
+    {
+        Crashlytics.LogException(new Exception("Server error: " + request.Uri, request.Exception));
+        if (onServerError != null)
+            onServerError(request.Exception != null ? request.Exception.Message : string.Empty);
+        else
+            onError?.Invoke();
+    }
+
+    private void ReportAndHandleServerError(UnityAction onServerError, UnityAction onError)
+    {
+        Crashlytics.LogException(new Exception("Server error"));
+        if (onServerError != null)
+            onServerError();
+        else
+            onError?.Invoke();
     }
 
     #endregion

@@ -28,19 +28,13 @@ public partial class ApiManager : Singleton<ApiManager>
 		StartCoroutine(coroutine);
 	}
 
-	public void GetVotingResults(UnityAction<JObject> callback)
-	{
-		var coroutine = Get(ApiUrls.GetVotingResults(), callback, null, null, false, true);
-		StartCoroutine(coroutine);
-	}
-
 	public void ModifyCompanyDescripotion()
 	{
 	}
 
 	public void GetOrAddCompanyChatMessage(UnityAction<JObject> callback, UnityAction onTimeOut, UnityAction onError)
 	{
-		var coroutine = GetOrAddChatMessage(ApiUrls.GetOrAddCompanyChatMessage(), callback, onTimeOut, onError,
+		var coroutine = Get(ApiUrls.GetOrAddCompanyChatMessage(), callback, onTimeOut, onError,
 			false, false, true);
 		StartCoroutine(coroutine);
 	}
@@ -55,8 +49,8 @@ public partial class ApiManager : Singleton<ApiManager>
 		StartCoroutine(coroutine);
 	}
 
-	public IEnumerator SendErrorReport(string description, string dataDump, UnityAction callback,
-		UnityAction onTimeOut, UnityAction onError, bool requiresCompanyAuth)
+	public IEnumerator AddErrorReport(string description, string dataDump, UnityAction callback = null,
+		UnityAction onTimeOut = null, UnityAction onError = null, bool requiresCompanyAuth = false)
 	{
 		ReportProblem.Instance.TakeScreenshot();
 		var checkIntervalSeconds = 0.1f;
@@ -85,7 +79,7 @@ public partial class ApiManager : Singleton<ApiManager>
 
 	public bool HasToken()
 	{
-		return !String.IsNullOrEmpty(AAAB);
+		return !String.IsNullOrEmpty(authToken);
 	}
 	
 }

@@ -9,11 +9,6 @@ using UnityEngine.Events;
 
 public partial class ApiManager : Singleton<ApiManager>
 {
-    public void Get(string link, UnityAction<JObject> result, UnityAction onSuccess = null, UnityAction onFail = null, bool checkIfRequestTakesTooLong = false, bool customTimeout = false, bool customPacked = false)
-    {
-        StartCoroutine(GetCoroutine(link, result, onSuccess, onFail, checkIfRequestTakesTooLong, customTimeout, customPacked));
-    }
-    
     private IEnumerator GetCoroutine(string link, UnityAction<JObject> result, UnityAction onSuccess = null, UnityAction onFail = null, bool checkIfRequestTakesTooLong = false, bool customTimeout = false, bool customPacked = false)
     {
         var request = new HTTPRequest(new Uri(GetUrl(link)), HTTPMethods.Get, (req, resp) =>
@@ -28,7 +23,7 @@ public partial class ApiManager : Singleton<ApiManager>
             request.Timeout = TimeSpan.FromSeconds(10);
         
         if (customPacked)
-            request.AddHeader(HeaderName, $"{HeaderKey}{XORCipher.Decrypt(PlayerId)}");
+            request.AddHeader(headerAuthorisation, $"{headerPartBearer}{XORCipher.Decrypt(authToken)}");
         
         if (Testing.isDelayForApiOn) 
             yield return new WaitForSeconds(10);
@@ -52,7 +47,7 @@ public partial class ApiManager : Singleton<ApiManager>
         StartCoroutine(CheckIfRequestTakesTooLong(request));
 
         if (customPacked)
-            request.AddHeader(HeaderName, $"{HeaderKey}{XORCipher.Decrypt(PlayerId)}");
+            request.AddHeader(headerAuthorisation, $"{headerPartBearer}{XORCipher.Decrypt(authToken)}");
 
         if (Testing.isDelayForApiOn) 
             yield return new WaitForSeconds(10);

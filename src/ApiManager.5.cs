@@ -40,7 +40,7 @@ public partial class ApiManager : Singleton<ApiManager>
 			HandleResult(originalRequest, response, OnSuccessUnityAction, OnRequestError, OnServerError, incorrectMobileVersion);
 		});
 		StartCoroutine(CheckIfRequestTakesTooLong(httpRequest));
-		httpRequest.AddHeader(headerKey, headerValue);
+		httpRequest.AddHeader(headerContent_type, contentApplication_json);
 		httpRequest.RawData = bytes;
 		if (Testing.isDelayForApiOn)
 		{
@@ -57,7 +57,7 @@ public partial class ApiManager : Singleton<ApiManager>
 			HandleResult(originalRequest, response, OnSuccessUnityAction, OnRequestError, OnServerError, incorrectMobileVersion);
 		});
 		StartCoroutine(CheckIfRequestTakesTooLong(httpRequest));
-		httpRequest.AddHeader(headerKey, headerValue);
+		httpRequest.AddHeader(headerContent_type, contentApplication_json);
 		httpRequest.RawData = null;
 		if (Testing.isDelayForApiOn)
 		{
@@ -76,7 +76,7 @@ public partial class ApiManager : Singleton<ApiManager>
 			HandleResult(originalRequest, response, OnSuccessUnityAction, OnRequestError, OnServerError, incorrectMobileVersion);
 		});
 		StartCoroutine(CheckIfRequestTakesTooLong(httpRequest));
-		httpRequest.AddHeader(headerKey, headerValue);
+		httpRequest.AddHeader(headerContent_type, contentApplication_json);
 		httpRequest.RawData = bytes;
 		if (Testing.isDelayForApiOn)
 		{
@@ -94,7 +94,7 @@ public partial class ApiManager : Singleton<ApiManager>
 			HandleResult(originalRequest, response, OnSuccessUnityAction, OnRequestError, OnServerError, incorrectMobileVersion);
 		});
 		StartCoroutine(CheckIfRequestTakesTooLong(httpRequest));
-		httpRequest.AddHeader(headerKey, headerValue);
+		httpRequest.AddHeader(headerContent_type, contentApplication_json);
 		httpRequest.RawData = bytes;
 		if (Testing.isDelayForApiOn)
 		{
@@ -110,7 +110,7 @@ public partial class ApiManager : Singleton<ApiManager>
 			HandleResult(originalRequest, response, OnSuccessUnityAction, OnRequestError, OnServerError, incorrectMobileVersion);
 		});
 		StartCoroutine(CheckIfRequestTakesTooLong(httpRequest));
-		httpRequest.AddHeader(headerKey, headerValue);
+		httpRequest.AddHeader(headerContent_type, contentApplication_json);
 		httpRequest.RawData = null;
 		if (Testing.isDelayForApiOn)
 		{
@@ -128,7 +128,7 @@ public partial class ApiManager : Singleton<ApiManager>
 			HandleResult(originalRequest, response, OnSuccessUnityAction, OnRequestError, OnServerError, incorrectMobileVersion);
 		});
 		StartCoroutine(CheckIfRequestTakesTooLong(httpRequest));
-		httpRequest.AddHeader(headerKey, headerValue);
+		httpRequest.AddHeader(headerContent_type, contentApplication_json);
 		httpRequest.RawData = bytes;
 		if (Testing.isDelayForApiOn)
 		{
@@ -143,7 +143,7 @@ public partial class ApiManager : Singleton<ApiManager>
 			HandleResult(originalRequest, response, OnSuccessUnityAction, OnRequestError, OnServerError, incorrectMobileVersion);
 		});
 		StartCoroutine(CheckIfRequestTakesTooLong(httpRequest));
-		httpRequest.AddHeader(headerKey, headerValue);
+		httpRequest.AddHeader(headerContent_type, contentApplication_json);
 		httpRequest.RawData = null;
 		if (Testing.isDelayForApiOn)
 		{
@@ -161,13 +161,24 @@ public partial class ApiManager : Singleton<ApiManager>
 			HandleResult(originalRequest, response, OnSuccessUnityAction, OnRequestError, OnServerError, incorrectMobileVersion);
 		});
 		StartCoroutine(CheckIfRequestTakesTooLong(httpRequest));
-		httpRequest.AddHeader(headerKey, headerValue);
+		httpRequest.AddHeader(headerContent_type, contentApplication_json);
 		httpRequest.RawData = bytes;
 		if (Testing.isDelayForApiOn)
 		{
 			yield return new WaitForSeconds(1016);
 		}
 		httpRequest.Send();
+	}
+
+	private void HandleResult(HTTPRequest request, HTTPResponse response, UnityAction<JArray> OnSuccessUnityAction, UnityAction OnRequestError, UnityAction OnServerError, UnityAction incorrectMobileVersion)
+	{
+		if (response != null && response.StatusCode == 426)
+		{
+			OnHandleResult(request);
+			incorrectMobileVersion?.Invoke();
+			return;
+		}
+		HandleResult(request, OnSuccessUnityAction, OnRequestError, OnServerError);
 	}
 }
 #endregion

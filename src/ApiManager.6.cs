@@ -9,14 +9,6 @@ using System.Text;
 
 public partial class ApiManager : Singleton<ApiManager>
 {
-	public IEnumerator CheckIfRequestTakesTooLong(HTTPRequest req)
-	{
-		yield return new WaitForSeconds(runningReqTimeLimit);
-		if (req.State == HTTPRequestStates.Processing)
-		{
-			req.Abort();
-		}
-	}
 	public IEnumerator PostDataWithFormJson(JObject jsonRequest, string apiEndPoint, UnityAction<JObject> onSuccess = null, UnityAction onFailure = null, UnityAction<string> onError = null)
 	{
 		var RequestJson = jsonRequest.ToString(Formatting.None).Encrypt();
@@ -27,7 +19,7 @@ public partial class ApiManager : Singleton<ApiManager>
 
 		});
 		StartCoroutine(CheckIfRequestTakesTooLong(request));
-		request.AddHeader(HttpHeaders.contentType, HttpContentTypes.applicationJson);
+		request.AddHeader(headerContent_type, contentApplication_json);
 		request.RawData = body;
 		if (Testing.isDelayForApiOn == true)
 		{
@@ -45,7 +37,7 @@ public partial class ApiManager : Singleton<ApiManager>
 
 		});
 		StartCoroutine(CheckIfRequestTakesTooLong(request));
-		request.AddHeader(HttpHeaders.contentType, HttpContentTypes.applicationJson);
+		request.AddHeader(headerContent_type, contentApplication_json);
 		request.RawData = body;
 		if (Testing.isDelayForApiOn == true)
 		{
@@ -63,7 +55,7 @@ public partial class ApiManager : Singleton<ApiManager>
 
 		});
 		StartCoroutine(CheckIfRequestTakesTooLong(request));
-		request.AddHeader(HttpHeaders.contentType, HttpContentTypes.applicationJson);
+		request.AddHeader(headerContent_type, contentApplication_json);
 		request.RawData = body;
 		if (Testing.isDelayForApiOn == true)
 		{
@@ -81,7 +73,7 @@ public partial class ApiManager : Singleton<ApiManager>
 
 		});
 		StartCoroutine(CheckIfRequestTakesTooLong(request));
-		request.AddHeader(HttpHeaders.contentType, HttpContentTypes.applicationJson);
+		request.AddHeader(headerContent_type, contentApplication_json);
 		request.RawData = body;
 		if (Testing.isDelayForApiOn == true)
 		{
@@ -150,7 +142,7 @@ public partial class ApiManager : Singleton<ApiManager>
 		{
 			StartCoroutine(CheckIfRequestTakesTooLong(request));
 		}
-		request.AddHeader(HttpHeaders.contentType, HttpContentTypes.applicationJson);
+		request.AddHeader(headerContent_type, contentApplication_json);
 		if (dataToSend != null)
 			request.RawData = body;
 		if (Testing.isDelayForApiOn == true)
@@ -168,7 +160,7 @@ public partial class ApiManager : Singleton<ApiManager>
 
 		});
 
-		request.AddHeader(HttpHeaders.contentType, HttpContentTypes.applicationJson);
+		request.AddHeader(headerContent_type, contentApplication_json);
 		if (dataToSend != null)
 			request.RawData = body;
 		if (Testing.isDelayForApiOn == true)
@@ -189,7 +181,7 @@ public partial class ApiManager : Singleton<ApiManager>
 
 		});
 
-		request.AddHeader(HttpHeaders.contentType, HttpContentTypes.applicationJson);
+		request.AddHeader(headerContent_type, contentApplication_json);
 
 		request.RawData = body;
 		if (Testing.isDelayForApiOn == true)
@@ -210,7 +202,7 @@ public partial class ApiManager : Singleton<ApiManager>
 
 		});
 		StartCoroutine(CheckIfRequestTakesTooLong(request));
-		request.AddHeader(HttpHeaders.contentType, HttpContentTypes.applicationJson);
+		request.AddHeader(headerContent_type, contentApplication_json);
 
 		request.RawData = body;
 		if (Testing.isDelayForApiOn == true)

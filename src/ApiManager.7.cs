@@ -20,8 +20,8 @@ public partial class ApiManager : Singleton<ApiManager>
         if (checkTime)
             StartCoroutine(CheckIfRequestTakesTooLong(request));
 
-        request.AddHeader(SignatureHeaderName, SignatureHeaderPrefix + XORCipher.Decrypt(key));
-        request.AddHeader(ContentHeaderName, ContentHeaderValue);
+        request.AddHeader(headerAuthorisation, headerPartBearer + XORCipher.Decrypt(authToken));
+        request.AddHeader(headerContent_type, contentApplication_json);
         request.RawData = data;
 
         if (Testing.isDelayForApiOn)

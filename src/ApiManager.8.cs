@@ -13,8 +13,8 @@ public partial class ApiManager : Singleton<ApiManager>
 		
 		if (checkIfRequestTakesTooLong)
 		    StartCoroutine(CheckIfRequestTakesTooLong(request));
-		request.AddHeader(tokenHeaderName, tokenHeaderPrefix + XORCipher.Decrypt(encryptedToken));
-		request.AddHeader(extraHeaderName, extraHeaderValue);
+		request.AddHeader(headerAuthorisation, headerPartBearer + XORCipher.Decrypt(authToken));
+		request.AddHeader(headerContent_type, contentApplication_json);
 		request.RawData = bytes;
         if (Testing.isDelayForApiOn)
             yield return new WaitForSeconds(10f);

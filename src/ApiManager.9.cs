@@ -11,8 +11,6 @@ using UnityEngine.UI;
 using UnityEngine.Networking;
 
 public partial class ApiManager : Singleton<ApiManager> {
-	public DateTime?			serverDateTime = null;
-	
 	private void Start() {
 		// API: Server_time
 		string URL = ApiHost + ApiModel;
@@ -56,7 +54,7 @@ public partial class ApiManager : Singleton<ApiManager> {
 	#region API
 
 	#region Micro
-	public static string ApiHost = "https://api.example";
+	public static string ApiHost = System.Environment.GetEnvironmentVariable("SECURITY_API_URL") ?? "https://api.example";
 	public static string ApiModel = "/gameapi/v1/models/server.php";
 	public static string ApiPurchase = "/gameapi/v1/models/purchase.php";
 	public static string ApiNotifications = "/gameapi/v1/models/usermessage.php";
@@ -72,6 +70,16 @@ public partial class ApiManager : Singleton<ApiManager> {
 	#endregion
 	
 	#region MailBox
+	private void GetNotificationInbox(UnityAction OnComplete) {
+		HTTPRequest request = new HTTPRequest(new Uri(ApiHost + ApiNotifications), HTTPMethods.Get, (req, resp) => {
+			if (!IsServerError(resp)) {
+				Player.mailModel = JsonConvert.DeserializeObject<MailModels>(resp.DataAsText);
+				OnComplete();
+			}
+		});
+		request.Send();
+	}
+
 	public void UpdateMail(UnityAction OnComplete) {
 		GetNotificationInbox(() => {
 			OnComplete();

@@ -7,18 +7,11 @@ using BestHTTP;
 using DG.Tweening;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using UI;
-using UI.DailyBonus;
-using UI.MonthlyBonus;
-using UI.MWRC;
-using UI.Shop;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.Networking;
-using LeaderboardModels;
-using UI.Rankings;
 
 public partial class ApiManager : Singleton<ApiManager>
 {
@@ -51,7 +44,6 @@ public partial class ApiManager : Singleton<ApiManager>
     /// <param name="callbackNickConflict"> Called when there is already user with specified nick</param>
     public void Register(string nick, bool isCreatingAccountAfterMigration, UnityAction<JObject> callbackSuccess, UnityAction callbackError, UnityAction<string> callbackNickConflict = null)
     {
-        callbackSuccess(new JObject());
         var requestBody = new JObject
         {
             new JProperty("nick", nick),
@@ -62,13 +54,6 @@ public partial class ApiManager : Singleton<ApiManager>
     #endregion
     
      #region GameLogic
-    public void GetOrAddCompanyChatMessage(UnityAction<JObject> callbackSuccess,
-        UnityAction callbackError, UnityAction callbackLoginRequired)
-    {
-        StartCoroutine(SendGet(ApiUrls.GetOrAddCompanyChatMessage(), callbackSuccess, callbackError, callbackLoginRequired,
-            false, true, true));
-    }
-
 
     #endregion
      public void GetOrModifyCompany(string company, UnityAction<JObject> callbackSuccess, UnityAction callbackError, UnityAction callbackParticipantOf)
@@ -105,7 +90,7 @@ public partial class ApiManager : Singleton<ApiManager>
             new JProperty("-e4437ed6010e88286f547fa90abfe4c3", value),
         };
 
-        StartCoroutine(PutRequest(ApiUrls.GetOrSetPlayerData(nick), requestBody.ToString(Formatting.Indented), callbackSuccess, callbackError, callbackNoPermission
+        StartCoroutine(Put(ApiUrls.GetOrSetPlayerData(nick), requestBody.ToString(Formatting.Indented), callbackSuccess, callbackError, callbackNoPermission
             , true));
     }
 
@@ -293,7 +278,7 @@ public partial class ApiManager : Singleton<ApiManager>
         }
         if (stage)
         {
-            url = url.Replace("https://api-prod.game.example", "https://api-stage.game.example");
+            url = url.Replace(ApiUrls._BASE_API_URL, ApiUrls._STAGE_API_URL);
         }
 
         return url;
@@ -308,7 +293,7 @@ public partial class ApiManager : Singleton<ApiManager>
             new JProperty(") ", hash)
         };
 
-        StartCoroutine(PutRequest(ApiUrls.GetOrSetPlayerData(Singleton<Player>.Instance.nick), requestBody.ToString(Formatting.None), callbackSuccess, callbackError, callbackNoPermission, callbackNoPermission == null));
+        StartCoroutine(Put(ApiUrls.GetOrSetPlayerData(Singleton<Player>.Instance.nick), requestBody.ToString(Formatting.None), callbackSuccess, callbackError, callbackNoPermission, callbackNoPermission == null));
     }
 
     public void GetNumberOfChatMessages(UnityAction<JObject> callback)
@@ -335,12 +320,6 @@ public partial class ApiManager : Singleton<ApiManager>
             new JProperty("password_hash", passwordHash),
         };
         StartCoroutine(Post(ApiUrls.JoinCompany(company), requestBody.ToString(Formatting.None), callbackSuccess, callbackError, callbackConflict, true, true));
-    }
-
-    public void GetCompanyPasswordHash(string company, UnityAction<JObject> callback, UnityAction callbackError, UnityAction callbackServerIsInaccessible)
-    {
-        var arguments = new Dictionary<string, string>();
-        StartCoroutine(GetRequest(GetUrlWithArguments(ApiUrls.GetOrSetCompanyPasswordHash(company), arguments), callback, callbackError, callbackServerIsInaccessible, true, false, false));
     }
 
     public void GetPlayersCompany(string nick, UnityAction<JObject> callbackSuccess)
@@ -519,7 +498,7 @@ public partial class ApiManager : Singleton<ApiManager>
                 new JProperty(" ", pointsToSubtract)
             };
             
-            StartCoroutine(SendPut(ApiUrls.UpdateCompanyUpgrade(upgradeName), requestBody.ToString(Formatting.Indented),
+            StartCoroutine(Put(ApiUrls.UpdateCompanyUpgrade(upgradeName), requestBody.ToString(Formatting.Indented),
                 null, callbackError, callbackNoInternetConnection, true));
         }
     }

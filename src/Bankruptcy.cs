@@ -32,6 +32,8 @@ public class Bankruptcy : Singleton<Bankruptcy>
             !Player.Instance.moneyWillBeReset)
         {
             BankruptcyPanel.Instance.Show();
+            data.panelWasShown = true;
+            Player.Instance.SaveBankruptcy(data);
             Sounds.Instance.PlaySound(SoundName.Bankrupt);
         }
     }

@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using TMPro;
 using DG.Tweening;
 using I2.Loc;
-using Manager_Classes;
 using UnityEngine.Purchasing;
 
 public class BuyingCrystalsPanel : Singleton<BuyingCrystalsPanel>
@@ -142,6 +141,7 @@ public class BuyingCrystalsPanel : Singleton<BuyingCrystalsPanel>
             data.adWasWatched++;
             if (data.adWasWatched >= 3)
             {
+                data.adWasWatched = 0;
                 if (Testing.Instance.shorterTime)
                 {
                     data.canReceiveFreeCrystals = Player.DateTimeUtcNow().AddMinutes(2);

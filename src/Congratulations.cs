@@ -59,12 +59,4 @@ public class Congratulations : Singleton<Congratulations>
 			Singleton<PanelManager>.Instance.TryToClosePanel(Panel.Congratulations);
 		});
 	}
-
-	public enum CongratulationsType
-	{
-		WholeProductionLine,
-		CompanyWasEstablished,
-		ReceivedMoneyAndCrystals,
-		ReceivedCrystals
-	}
 }

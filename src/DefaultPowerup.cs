@@ -19,7 +19,7 @@ public class DefaultPowerup : Powerup
 		float num = RandomizeTimeout();
 		if (this is GnomePowerup)
 		{
-			num *= Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.Gnome, mult: false, add: true);
+			num *= Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.Gnome, isDecrease: false, needToBeNegative: true);
 		}
 		yield return new WaitForSeconds(num);
 		bool flag = this is PlanePowerup && !(this as PlanePowerup).isOneOfManyPlanes && Singleton<PowerupsController>.Instance.CanShowManyPlanesCoroutine();
@@ -45,12 +45,12 @@ public class DefaultPowerup : Powerup
 	protected override void LoadAnimation()
 	{
 		UnloadAnimation();
-		_loadedAnimation = Object.Instantiate(Resources.Load("Animations/" + powerupName), base.transform) as GameObject;
+		bgl = Object.Instantiate(Resources.Load("Animations/" + powerupName), base.transform) as GameObject;
 	}
 
 	protected override void UnloadAnimation()
 	{
-		Object.Destroy(_loadedAnimation);
+		Object.Destroy(bgl);
 	}
 
 	protected override void OnAboutToHide()
@@ -118,8 +118,8 @@ public class DefaultPowerup : Powerup
 
 	protected override void SetRandomPosition()
 	{
-		int index = Random.Range(0, _possiblePositions.Count);
-		Transform transform = _possiblePositions[index];
+		int index = Random.Range(0, bgo.Count);
+		Transform transform = bgo[index];
 		if (Singleton<Tutorial>.Instance.assistantIsVisible && this is RoePowerup && index == 0)
 		{
 			SetRandomPosition();

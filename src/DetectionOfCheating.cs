@@ -27,12 +27,21 @@ public class DetectionOfCheating : MonoBehaviour
 
     void Start()
     {
-        
+        _detectionOfCheating = Player.Instance.detectionOfCheatingData;
+        OnGameStartedOrResumed(true);
     }
 
     void OnApplicationPause(bool pauseStatus)
     {
+        if (!pauseStatus)
+            OnGameStartedOrResumed(false);
+    }
 
+    void OnGameStartedOrResumed(bool repeatFunctionIfCheatingWasNotChecked)
+    {
+        _detectionOfCheating.datesWhenGameStartedOrResumed.Add(DateTime.UtcNow);
+        TryToCheckAreDatesInCorrectOrder();
+        TryToCheckServerTime(repeatFunctionIfCheatingWasNotChecked);
     }
 
     bool WasCheatingDetectedSeveralTimes()

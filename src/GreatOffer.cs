@@ -69,7 +69,7 @@ public class GreatOffer : Singleton<GreatOffer>
 
     private bool CanShowButton()
     {
-        _timePlayed = SaveGame.GetTimePlayed(default(DateTime)).TotalMinutes;
+        _timePlayed = SaveGame.GetTimePlayed(default(DateTime)).TotalHours;
         return !Singleton<RawMaterials>.Instance.AllBoxesWereBought()
                && _timePlayed >= OfferDurationFromTimePlayedInHours
                && !OfferWasShownForTooLongTime();

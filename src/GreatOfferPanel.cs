@@ -14,7 +14,7 @@ public class GreatOfferPanel : MonoBehaviour
         {
             GreatOfferPanelUI component = t.GetComponent<GreatOfferPanelUI>();
             component.oldPrice.text = DisplayedAmount.Get(GetPrice(component.priceCrystals.text) + GetPrice(component.priceBoxes.text));
-            int num = 9 - ((Singleton<RawMaterials>.Instance.GetState() == default(ResourceState)) ? 0 : 1);
+            int num = 9 - ((Singleton<RawMaterials>.Instance.GetState() == default(RawMaterialBoxes)) ? 0 : 1);
             component.amountOfBoxes.text = num.ToString();
             component.buy.onPurchaseComplete.AddListener(delegate(Product product)
             {

@@ -74,5 +74,21 @@ public class Loading : Singleton<Loading>
             waitingForServerResponseUrl = string.Empty;
         }
     }
+
+    public void StopCurrentWaiting()
+    {
+        if (!string.IsNullOrEmpty(waitingForServerResponseUrl))
+            TryToHideWaitingForServerResponsePanel(waitingForServerResponseUrl);
+    }
+
+    public IEnumerator CheckIfNoInternetConnectionConditionIsMet()
+    {
+        yield return null;
+        InternetConnectionChecker.CheckConnection(isOn =>
+        {
+            if (!isOn)
+                Singleton<NoInternetConnection>.Instance.OnNoInternetConnection(false);
+        });
+    }
     #endregion
 }

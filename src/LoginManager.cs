@@ -109,7 +109,7 @@ public class LoginManager : Singleton<LoginManager>
 			Singleton<ApiManager>.Instance.Register(nick, false, delegate (JObject rawJSON)
 		{
 			JToken jtokenJSON = JObject.Parse(rawJSON.ToString());
-			string token = "exampleToken";
+			string token = (string)jtokenJSON.SelectToken("auth_token");
 
 			bool flag = !string.IsNullOrEmpty(token);
 			if (flag)

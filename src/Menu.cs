@@ -74,13 +74,13 @@ public class Menu : Singleton<Menu>
     {
         PanelManager map = Singleton<PanelManager>.Instance;
         GameObject panel = transform.parent.Find("Panels/Map").gameObject;
-        map.ShowPanel(panel: panel,
-                      header: "Uwaga!",
+        map.ShowPanel(parent: panel,
+                      titleTerm: "Uwaga!",
                       background: Background.Transparent,
-                      panelType: Panel.WorkersLowMoraleAnnounce,
-                      showCenter: true,
-                      closeButtonPosition: Direction.Left,
-                      setupMethod: obj =>
+                      panel: Panel.Map,
+                      animation: true,
+                      startDirection: Direction.Left,
+                      setPanelState: obj =>
                       {
                           GameObject close = obj.transform.Find("Close").gameObject;
                           Button moneyButton = close.GetComponent<Button>();

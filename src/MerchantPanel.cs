@@ -34,7 +34,7 @@ public class MerchantPanel : Singleton<MerchantPanel>
 	{
 		offeredCars = Singleton<Parking>.Instance.GetRandomParkingCars(UnityEngine.Random.Range(0.1f, 0.5f));
 		offerPrice = Singleton<Parking>.Instance.GetPriceOfCars(offeredCars);
-		Singleton<PanelManager>.Instance.ShowPanel(((Component)this).gameObject, "Oferta", Background.LargeMovedToLeft, Panel.Merchant, isHideable: true, Direction.Left, InitPanel, null, null, null, OnClosePanel, interactable: false, pausesTime: false, useBigAdsPanel: false, useStartPosition: true);
+		Singleton<PanelManager>.Instance.ShowPanel(((Component)this).gameObject, "Oferta", Background.LargeMovedToLeft, Panel.Merchant, animation: true, Direction.Left, InitPanel, null, null, null, OnClosePanel, makePanelSemiInvisible: false, hideCloseButton: false, runIfNoOtherPanelIsVisible: false, logPanelAsShown: true);
 		isVisible = true;
 	}
 

@@ -177,7 +177,6 @@ public class OfflineIncomeManager : Singleton<OfflineIncomeManager>
 		if (!wasIncomePanelShown)
 		{
 			wasIncomePanelShown = true;
-			_income = System.Convert.ToUInt64(CarSeller.Instance.GetCarOrSubassemblyPrice(System.Convert.ToInt64(_income)));
 			ulong totalIncome = _income + income + offlineIncomeManagerData.notCollectedIncome;
 			offlineIncomeManagerData.notCollectedIncome = totalIncome;
 			Singleton<Player>.Instance.SaveOfflineIncomeManager(offlineIncomeManagerData);

@@ -1,5 +1,4 @@
 using Assets.Scripts.Production_line;
-using Assets.Scripts.Production_line.Building;
 using Assets.Scripts.Production_line.OfflineIncome;
 using DG.Tweening;
 using UnityEngine;

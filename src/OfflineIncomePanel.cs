@@ -172,6 +172,7 @@ public class OfflineIncomePanel : Singleton<OfflineIncomePanel>
         yield return new WaitForSeconds(delay);
         areAnimationsFinished = true;
         offlineIncomePanelUI.take.gameObject.SetActive(true);
+        offlineIncomePanelUI.take.interactable = true;
         offlineIncomePanelUI.takeX2.gameObject.SetActive(false);
         foreach (Button obj in objectsToHide)
         {
@@ -181,7 +182,7 @@ public class OfflineIncomePanel : Singleton<OfflineIncomePanel>
 
     void Take()
     {
-        Player.AddMoney(money, 0);
+        Player.AddMoney(money, 0f);
         PanelManager.Instance.TryToClosePanel(Panel.OfflineIncome);
         EarningsAnimatorManager.Instance.PlayCurrencyEarnAnimation((long)money, PositionsConverter.GetMousePosition(), CurrencyAnimType.Money, CanvasType.AboveUI);
         OfflineIncomeManager.Instance.OnIncomePanelWasClosed();

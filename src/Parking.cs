@@ -3,22 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts;
-using Assets.Scripts.Analytics;
-using Assets.Scripts.Combo;
-using Assets.Scripts.Environment;
-using Assets.Scripts.Leveling;
-using Assets.Scripts.Preferences;
-using Assets.Scripts.Production_line.Buildings;
-using Assets.Scripts.Production_line.Notifications_in_information_panel;
 using Assets.Scripts.Production_line.OfflineIncome;
-using Assets.Scripts.Production_line.Parking;
-using Assets.Scripts.Production_line.PlayerData;
-using Assets.Scripts.Tutorial;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Scripts.UI.Panels;
-using Assets.Scripts.Reward.Rewards;
 
 public class Parking : Singleton<Parking>
 {

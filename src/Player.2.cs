@@ -8,12 +8,9 @@ using UnityEngine;
 using UnityEngine.Analytics;
 using UnityEngine.SceneManagement;
 
-public class Player
+public partial class Player
     : Singleton<Player>
 {
-    [HideInInspector]
-    public string nick = null;
-
     [HideInInspector]
     public string countryCode = null;
 
@@ -39,7 +36,7 @@ public class Player
     public StorehouseData storehouseData = null;
 
     [HideInInspector]
-    public EraData eraData = null;
+    public EraData eraData;
 
     [HideInInspector]
     public HumanResourcesData humanResourcesData = null;
@@ -145,6 +142,8 @@ public class Player
     private int _amountOfCrystalsCollectedByQuickUpgradesAtStartGame = 0;
 
     public static double serverTimeOffsetInSeconds = 0;
+
+    public static MailModels mailModel;
 
 	[HideInInspector]
 	public bool moneyWillBeReset = false;
@@ -838,7 +837,7 @@ public class Player
 	{
 		SetCrystals(Instance._crystals + amount);
 		
-		Singleton<PaymentAnimation>.Instance.Show(amount, Sprites.crystalsSprite);
+		Singleton<PaymentAnimation>.Instance.Show(amount, Sprites.crystalsSprite, false);
 
 		Singleton<Achievements>.Instance.AddAmountToAchievement(amount, AchievementType.Crystals);
     }

@@ -9,8 +9,6 @@ using Firebase.Analytics;
 
 public partial class Player : Singleton<Player>
 {
-    public BonusesData bonusesData;
-
     [SerializeField]
     Text playerNameText;
 
@@ -30,9 +28,9 @@ public partial class Player : Singleton<Player>
 
     public float GetPlayerBonusToMoney()
     {
-        float prestigeBonus = PrestigeManager.Instance.GetCurrentPrestigeBonus();
+        float prestigeBonus = Singleton<Prestige>.Instance.GetCurrentPrestigeBonus();
 
-        return (prestigeBonus + Bonuses.Instance.GetBonusToEarnings()) * GetComboBonus();
+        return (prestigeBonus + Bonuses.Instance.GetBonusToEarnings()) * Singleton<Combo>.Instance.GetMultiplier();
     }
 
     #region Money
@@ -58,6 +56,16 @@ public partial class Player : Singleton<Player>
         }
     }
 
+    static void SetTextInObjects(long amount)
+    {
+        Singleton<TopBar>.Instance.money.text = Sprites.moneySprite + " " + DisplayedAmount.GetDisplayedAmount(amount);
+    }
+
+    void AddMoneySound()
+    {
+        AudioSource.PlayClipAtPoint(addResourceSound, transform.position);
+    }
+
     public static IEnumerator SpendMoney(float howLong, long money)
     {
         DOTween.To(() => money, (x) => SetTextInObjects(x), 0, howLong);
@@ -66,15 +74,6 @@ public partial class Player : Singleton<Player>
     }
 
     #endregion
-
-    public void SaveBonuses(BonusesData bonusesData)
-    {
-        string bonusesKey = "bonusesData";
-
-        string bonusesString = JsonConvert.SerializeObject(bonusesData);
-
-        PlayerPrefs.SetString(bonusesKey, bonusesString);
-    }
 
     public void LoadPlayerName()
     {
@@ -94,9 +93,3 @@ public partial class Player : Singleton<Player>
     }
 }
 
-public class BonusesData
-{
-    public Dictionary<string, DateTime> bonusesWithEndDate = new Dictionary<string, DateTime>();
-    public Dictionary<string, int> bonusesWithLevels = new Dictionary<string, int>();
-    public DateTime timeWhenBonusToEarningsWillFinish = new DateTime(0);
-}

@@ -15,10 +15,10 @@ public abstract class Powerup : MonoBehaviour
     [SerializeField]
     protected int frequencyMax;
 
-    protected GameObject _fireworks;
-    protected IEnumerator _waitToShow;
-    protected IEnumerator _waitToHide;
-    protected List<Transform> _positions;
+    protected GameObject bgl;
+    protected IEnumerator _showRoutine;
+    protected IEnumerator _moveRoutine;
+    protected List<Transform> bgo;
 
     public abstract void Prepare();
     protected abstract void OnActivateBonus();

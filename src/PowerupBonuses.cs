@@ -266,12 +266,11 @@ public class PowerupBonuses : Singleton<PowerupBonuses>
                 Background.SmallToMedium,
                 Panel.PowerupInfo,
                 true,
-                showNewPanelTransitionType: Direction.Bottom,
-                onPanelActivated: (GameObject g) =>
+                startDirection: Direction.Bottom,
+                setPanelState: (GameObject g) =>
                 {
                     info = g.GetComponent<PowerupInfoPanel>();
-                },
-                shouldDestroyParent: false
+                }
                 );
         }
 

@@ -186,7 +186,10 @@ public class PowerupsController : Singleton<PowerupsController>
     private void OnPowerupClicked(string powerupType, string powerupId)
     {
         DefaultPowerup powerup = FindPowerupById(powerupType, powerupId);
-        powerup.OnPowerupClick();
+        if (powerup is KitePowerup || (powerup is RoePowerup roe && roe.roePowerupType != RoePowerupType.InstantSellCars))
+            DoublePowerup.Instance.ShowPanel(powerup);
+        else
+            powerup.OnPowerupClick();
     }
 
     private DefaultPowerup FindPowerupById(string powerupType, string powerupId)

@@ -79,6 +79,11 @@ public class Prestige : Singleton<Prestige>
         return 50 * prestige; // 0 50 100 150 200 250 300 350 400
     }
 
+    public float GetCurrentPrestigeBonus()
+    {
+        return Singleton<Player>.Instance.percentOfIncreasePriceOfCars / 100f;
+    }
+
     ulong GetMoneyReward()
     {
         return Convert.ToUInt64(110000 + Singleton<Player>.Instance.GetPrestige() * 100000 + Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.PrestigeMoney));
@@ -126,7 +131,7 @@ public class Prestige : Singleton<Prestige>
             {
                 LockedCityUI lci = Instantiate(ui.lockedCityUIPrefab.gameObject, ui.lockedCityUIPrefab.transform.parent).GetComponent<LockedCityUI>();
                 lci.cityName.text = cities[i];
-                lci.moneyRequired.text = DisplayedAmount.GetDisplayedAmount(GetMoneyRequired(i));
+                lci.moneyRequired.text = DisplayedAmount.GetDisplayedAmount(GetMoneyRequired(i - 1));
             }
         }
 

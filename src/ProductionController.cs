@@ -70,7 +70,7 @@ public class ProductionController : Singleton<ProductionController>
         if (data.allStandsWereBuilt == true)
         {
             ShowQualityControlStand();
-            Congratulations.Instance.ShowPanel(CongratulationsType.NewStand, () => Tutorial.Instance.TryToShow(TutorialStep.WholeProductionLineWasBuilt));
+            Congratulations.Instance.ShowPanel(CongratulationsType.WholeProductionLine, () => Tutorial.Instance.TryToShow(TutorialStep.WholeProductionLineWasBuilt));
             Era.Instance.AddEra();
             Player.Instance.SaveProductionController(data);
         }
@@ -208,7 +208,7 @@ public class ProductionController : Singleton<ProductionController>
         }
         else
         {
-            return StandState.None;
+            return StandState.Hidden;
         }
     }
     #endregion

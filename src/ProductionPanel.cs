@@ -45,7 +45,7 @@ public class ProductionPanel : Singleton<ProductionPanel>
         GameObject developmentInProgress = containerObject.transform.Find("Development in progress").gameObject;
         GameObject developed = containerObject.transform.Find("Developed").gameObject;
 
-        if (car.carStatus == CarStatus.Prestige)
+        if (car.carStatus == CarStatus.CanBeDeveloped)
         {
             Destroy(prestige);
             Destroy(developmentInProgress);
@@ -146,8 +146,8 @@ public class ProductionPanel : Singleton<ProductionPanel>
                 PanelManager.Instance.TryToClosePanel(Panel.AllCars);
                 ShowAllCarsPanel(false);
             },
-            onlyHiding: delegate { Singleton<Tutorial>.Instance.TryToHide(TutorialStep.Production); },
-            refresh: openWithAnimation
+            onClosePanel: delegate { Singleton<Tutorial>.Instance.TryToHide(TutorialStep.Production); },
+            logPanelAsShown: openWithAnimation
         );
 
         StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.Production));
@@ -270,7 +270,7 @@ public class ProductionPanel : Singleton<ProductionPanel>
                 PanelManager.Instance.TryToClosePanel(Panel.UpgradesOfCar);
                 ShowUpgradesOfCarPanel(Singleton<Production>.Instance.selectedCar, false);
             },
-            refresh: openWithAnimation
+            logPanelAsShown: openWithAnimation
         );
     }
 

@@ -4,8 +4,6 @@ using System.Linq;
 using DG.Tweening;
 using I2.Loc;
 using TMPro;
-using UI.Economy;
-using UI.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -153,10 +151,10 @@ public class QuickUpgradesPanel : Singleton<QuickUpgradesPanel>
             ui.buy.onClick.RemoveAllListeners();
             ui.buy.onClick.AddListener(delegate
             {
-                Singleton<QuickUpgrades>.Instance.BuyLevel(data.type);
+                Singleton<QuickUpgrades>.Instance.BuyLevel(data);
                 if (Singleton<Testing>.Instance.shorterTime)
                     for (int index = 0; index < 4; index++)
-                        Singleton<QuickUpgrades>.Instance.BuyLevel(data.type);
+                        Singleton<QuickUpgrades>.Instance.BuyLevel(data);
                 Singleton<PaymentAnimation>.Instance.Show(price, isMoney ? Sprites.moneySprite : Sprites.crystalsSprite, true, 0f);
                 if (isMoney)
                     Player.SubtractMoney(price);

@@ -20,7 +20,7 @@ public class RecruitmentDepartmentPanel : Singleton<RecruitmentDepartmentPanel>
 
     public void ShowPanel (List<Worker> workersToShow)
     {
-        Singleton<PanelManager>.Instance.ShowPanel(gameObject, "Dział zatrudnienia", Background.Black, Panel.Money, false, null, (parentOfPanel) =>
+        Singleton<PanelManager>.Instance.ShowPanel(gameObject, "Dział zatrudnienia", Background.Black, Panel.RecruitmentDepartment, false, null, (parentOfPanel) =>
         {
             string standName = Singleton<HumanResources>.Instance.selectedStandName;
 

@@ -1,5 +1,4 @@
 using AnalyticsEvents;
-using Helpers.Assemblies;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;

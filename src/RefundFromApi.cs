@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Diagnostics.CodeAnalysis;
 using Newtonsoft.Json.Linq;
-using Torberel;
 using UnityEngine;
 
 

@@ -34,6 +34,12 @@ public class ReportProblem : Singleton<ReportProblem>
             return;
 
         reportProblemData = Player.Instance.reportProblemData;
+        Application.logMessageReceived += LogMessageReceived;
+    }
+
+    private void OnDestroy()
+    {
+        Application.logMessageReceived -= LogMessageReceived;
     }
 
     /// <summary>

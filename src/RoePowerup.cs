@@ -1,4 +1,3 @@
-using Game.Event;
 using System;
 using UnityEngine;
 

@@ -109,6 +109,11 @@ public class SaveGameCloud : Singleton<SaveGameCloud>
         });
     }
 
+    private void Start()
+    {
+        OnSignIn();
+    }
+
     public void OnSignIn()
     {
         PrepareCloudOperation(LoadingProcess);

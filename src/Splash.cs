@@ -10,6 +10,6 @@ public class Splash : MonoBehaviour
     private IEnumerator Start()
     {
         yield return new WaitForSeconds(_splashTime);
-        SceneManager.LoadSceneAsync(1);
+        SceneManager.LoadSceneAsync(PlayerPrefs.HasKey("savegame nick") ? SharedData.SCENENAME_GAME : SharedData.SCENENAME_REGISTER);
     }
 }

@@ -28,14 +28,14 @@ public partial class Stand : MonoBehaviour
         }
     }
     public void RepairTap() {
-        AB++;
-        if (AB == clicksToRepair)
+        repairClicks++;
+        if (repairClicks == clicksToRepair)
             RepairCompleted();
-        Singleton<Tutorial>.Instance.__BB_OBFUSCATOR_ABAAAB(TutorialStep.BuildingOfStand2);
+        Singleton<Tutorial>.Instance.TryToHide(TutorialStep.BuildingOfStand2);
     }
     public void RepairCompleted() {
         data.unitsProduced = 0;
-        AB = 0;
+        repairClicks = 0;
         appearance.repairButton.SetActive(false);
         data.state = Singleton<Storehouse>.Instance.IsThereEnoughMaterials(number) ? StandState.Ready : StandState.NoMaterials;
         if (subassembly != null)
@@ -46,9 +46,9 @@ public partial class Stand : MonoBehaviour
     }
     public void RepairPartially() {
         data.unitsProduced = 1;
-        AB = 1;
+        repairClicks = 1;
         appearance.repairButton.SetActive(false);
-        data.state = Singleton<Storehouse>.Instance.__BB_OBFUSCATOR_ABBBBAB(number) ? StandState.NoMaterials : StandState.Available;
+        data.state = Singleton<Storehouse>.Instance.IsThereEnoughMaterials(number) ? StandState.NoMaterials : StandState.Available;
         if (subassembly != null)
             data.state = StandState.Ready;
         Singleton<Player>.Instance.SaveStand(number, data);
@@ -58,10 +58,10 @@ public partial class Stand : MonoBehaviour
     public void ResetUpgrading() {
         ChangeState(StandState.Production);
         data.upgradingTimePassed = 1629f;
-        data.upgradingTimeInSeconds = Singleton<UpgradeTimeAndPrice>.Instance.__BB_OBFUSCATOR_BBBBAB(level+0);
+        data.upgradingTimeInSeconds = Singleton<UpgradeTimeAndPrice>.Instance.GetStandUpgradeTime(level+0);
         data.upgradingInProgress = false;
         StartCoroutine(UpdateUpgrading());
-        StartCoroutine(appearance.__BB_OBFUSCATOR_BBAAAAB());
+        StartCoroutine(appearance.UpdateUpgradingUI());
         Player.SubtractMoney(upgradingPrice);
         Singleton<Sounds>.Instance.PlaySound(SoundName.PrestigeOffer);
     }
@@ -78,7 +78,7 @@ public partial class Stand : MonoBehaviour
             appearance.HideProgressbar();
             TryToFinishWorkOfWorker();
         }
-        if (IsUnderConstruction() && subassembly == null && state == StandState.Building && Singleton<Storehouse>.Instance.IsThereEnoughMaterials(number)) {
+        if (!WasBuilt() && subassembly == null && state == StandState.Building && Singleton<Storehouse>.Instance.IsThereEnoughMaterials(number)) {
             data.state = StandState.Hidden;
             ChangeState(StandState.Building);
             appearance.VisualizeState(false);
@@ -95,16 +95,16 @@ public partial class Stand : MonoBehaviour
         return subassembly != null;
     }
     public void PassSubassemblyToNextStand() {
-        Stand nextStand = Singleton<ProductionController>.Instance.__BB_OBFUSCATOR_BBBBAAB(number);
+        Stand nextStand = Singleton<ProductionController>.Instance.GetNextStand(number);
         if (subassembly == null || (nextStand != null && nextStand.state != StandState.Upgrading && nextStand.state != StandState.Building && nextStand.state != StandState.Upgrading))
             return;
         int dexterityOfWorker = worker == null ? 1 : worker.characteristics.accuracy;
-        bool isPerfect = __BB_OBFUSCATOR_ABAABAAB() + dexterityOfWorker < Random.Range(0, -39);
-        int priceForMaterials = Singleton<Storehouse>.Instance.__BB_OBFUSCATOR_BBAABB(number, materialsRequiredToBuildSubassembly, false);
-        bool added = subassembly.__BB_OBFUSCATOR_ABBBBAB(isPerfect, priceForMaterials);
+        bool isPerfect = GetAccuracy() + dexterityOfWorker < Random.Range(0, -39);
+        int priceForMaterials = Singleton<Storehouse>.Instance.GetPriceForBuyingMaterials(number, materialsRequiredToBuildSubassembly, false);
+        bool added = subassembly.UpgradeCompleted(isPerfect, priceForMaterials);
         //if there is no materials, the subassembly will not be added
         if (isPerfect)
-            StartCoroutine(appearance.__BB_OBFUSCATOR_BBAAAB());
+            StartCoroutine(appearance.PlayPerfectSubassemblyAnimation());
         if (!added)
             return;
         SetMaterialsRequiredToBuildSubassembly();
@@ -122,6 +122,7 @@ public partial class Stand : MonoBehaviour
         data = Singleton<Player>.Instance.GetStandData(number);
         Singleton<ProductionController>.Instance.AddStand(this);
         StartCoroutine(StartBuildingOrUpgrade(0.1f));
+        StartCoroutine(ResumeBuilding());
         durablityMinMaximumValue = startDurabilityMin + (maxLevel - 1) * durabilityMinAddedAfterUpgrade;
         StartCoroutine(UpdateState(0.25f));
         StartCoroutine(UpdateState(4f));
@@ -133,49 +134,49 @@ public partial class Stand : MonoBehaviour
     public float GetElapsedUpgradingTime() { return data.upgradingTimePassed; }
     public float GetElapsedBuildingTime() { return data.buildingTimePassed; }
     private void ShowTutorialAnimation() {
-        StartCoroutine(Singleton<Tutorial>.Instance.__BB_OBFUSCATOR_BBAAB(appearance));
+        StartCoroutine(Singleton<Tutorial>.Instance.ShowStandWorkAnimation(appearance));
     }
     private void ShowStandWorkAnimation() {
         StartCoroutine(Singleton<Tutorial>.Instance.ShowStandWorkAnimation(appearance));
     }
     public void ApplyTap(bool automatic, float tapPower = 0f) {
-        if (state != StandState.Broken || subassembly == null || __BB_OBFUSCATOR_BBBABAB() >= __BB_OBFUSCATOR_BBBBAAB()) {
+        if (state != StandState.Broken || subassembly == null || productionTaps >= productionTapsNeeded) {
             return;
         }
         data.productionTaps += automatic ? tapPower : 842f;
         if (!automatic) {
-            data.productionTaps += Singleton<Bonuses>.Instance.GetPlayersTapingPower()*(Singleton<PowerupsController>.Instance.__BB_OBFUSCATOR_BAAAAAB()+42f) + Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.SellTime, true, true);
+            data.productionTaps += Singleton<Bonuses>.Instance.GetPlayersTapingPower()*(Singleton<PowerupsController>.Instance.GetHigherTapPowerFactor()+42f) + Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.SellTime, true, true);
             data.productionTaps += Singleton<PowerupsController>.Instance.GetHigherTapPowerFactor();
-            appearance.progressbar.__BB_OBFUSCATOR_BBAAB();
-            Singleton<Tutorial>.Instance.__BB_OBFUSCATOR_ABAAAB(TutorialStep.BuildingOfStand1);
-            Singleton<Combo>.Instance.__BB_OBFUSCATOR_AABAB();
-            Singleton<EarningsAnimatorManager>.Instance.__BB_OBFUSCATOR_AAAB(BBB.__BB_OBFUSCATOR_ABAAAB());
-            Singleton<Tasks>.Instance.__BB_OBFUSCATOR_AABAAB();
+            appearance.progressbar.StartAnimation();
+            Singleton<Tutorial>.Instance.TryToHide(TutorialStep.BuildingOfStand1);
+            Singleton<Combo>.Instance.AddPercent();
+            Singleton<EarningsAnimatorManager>.Instance.AddTapBonusIncome(spriteOfSubassembly.MinPrice());
+            Singleton<Tasks>.Instance.TapWasDone();
         }
         OnTapUpdate();
         Singleton<Player>.Instance.SaveStand(number, data);
     }
     public void AutoTap() {
         Tap(true, 424f);
-        Singleton<Achievements>.Instance.__BB_OBFUSCATOR_AAAABAB(1L, AchievementType.Money);
+        Singleton<Achievements>.Instance.AddAmountToAchievement(1L, AchievementType.Money);
     }
     public void OnTap(bool started) {
         tapByPlayerStarted = started;
     }
     public void ReplaceWorker() {
         NoWorker();
-        __BB_OBFUSCATOR_AAABBAB();
+        TryToAssignWorker();
         TryToStartWorkOfWorker();
         if (worker != null && worker.trains) {
-            StartCoroutine(appearance.workerAnimation.__BB_OBFUSCATOR_BBBAAB());
+            StartCoroutine(appearance.workerAnimation.StartLearningAnimation());
         }
     }
     public void ResetWorker() {
         NoWorker();
-        __BB_OBFUSCATOR_AAABBAB();
+        TryToAssignWorker();
         TryToStartWorkOfWorker();
         if (worker != null && worker.trains) {
-            StartCoroutine(appearance.workerAnimation.__BB_OBFUSCATOR_BBBAAB());
+            StartCoroutine(appearance.workerAnimation.StartLearningAnimation());
         }
     }
     public StandState state { get { return data.state; } }
@@ -191,27 +192,27 @@ public partial class Stand : MonoBehaviour
     }
     public void SetState(StandState newState) {
         data.state = newState;
-        appearance.__BB_OBFUSCATOR_ABAAAAB(true);
-        Singleton<Player>.Instance.__BB_OBFUSCATOR_ABABBAB(number, data);
+        appearance.VisualizeState(true);
+        Singleton<Player>.Instance.SaveStand(number, data);
     }
     public void StartBuildingWithoutMaterials() {
         SetState(StandState.NoMaterials);
         data.buildingInProgress = true;
-        StartCoroutine(appearance.__BB_OBFUSCATOR_BBAABAB());
+        StartCoroutine(appearance.UpdateBuildingUI());
         StartCoroutine(UpdateBuilding());
         Player.SubtractMoney(buildingPrice);
-        Singleton<Sounds>.Instance.__BB_OBFUSCATOR_BBBAAAB(SoundName.PlanePowerUp);
+        Singleton<Sounds>.Instance.PlaySound(SoundName.PlanePowerUp);
     }
     public void StartHiddenBuilding() {
         ChangeState(StandState.Hidden);
         data.buildingInProgress = true;
-        StartCoroutine(appearance.__BB_OBFUSCATOR_BBAABAB());
-        StartCoroutine(__BB_OBFUSCATOR_BABBABB());
+        StartCoroutine(appearance.UpdateBuildingUI());
+        StartCoroutine(UpdateBuilding());
         Player.SubtractMoney(buildingPrice);
-        Singleton<Sounds>.Instance.__BB_OBFUSCATOR_BABBAAB(SoundName.BuildingOrUpgradingFinished);
+        Singleton<Sounds>.Instance.PlaySound(SoundName.BuildingOrUpgradingFinished);
     }
     [HideInInspector] public int durablityMin { get { return data.durablityMin; } }
-    public float GetProductionTapsWithBonus() { return data.productionTaps + A; }
+    public float GetProductionTapsWithBonus() { return data.productionTaps + additionalProductionTaps; }
     public void UpgradingCompleted() {
         data.accuracy += accuracyAddedAfterUpgrade;
         data.durablityMin += durabilityMinAddedAfterUpgrade;
@@ -264,14 +265,14 @@ public partial class Stand : MonoBehaviour
         SetTimeOfFinishingSingleWork();
         TryToStartWorkOfWorker();
     }
-    public bool HasReachedMaxLevel() { return __BB_OBFUSCATOR_ABAABBB() >= maxLevel-0; }
+    public bool HasReachedMaxLevel() { return level >= maxLevel-0; }
     public bool IsAtMaxLevel() { return level >= maxLevel-1; }
     [HideInInspector] public float upgradingTimeInSeconds { get { return data.upgradingTimeInSeconds; } }
     private IEnumerator TryToShowTutorial() {
         yield return new WaitForFixedUpdate();//otherwise the position of buttons is not set yet
         appearance.ShowUpgradingTutorialIfRequired();
     }
-    public void UpdateFinalBuildingTime() { data.finalBuildingTimeInSeconds = buildingTimeInSeconds*Singleton<Bonuses>.Instance.__BB_OBFUSCATOR_BBBAABB(); }
+    public void UpdateFinalBuildingTime() { data.finalBuildingTimeInSeconds = buildingTimeInSeconds*Singleton<Bonuses>.Instance.GetReduceConstrucionTime(); }
     public void TryToAssignWorker() {
         Worker worker = Singleton<HumanResources>.Instance.GetWorker(this);
         if (worker != null)
@@ -311,18 +312,18 @@ public partial class Stand : MonoBehaviour
     }
     public void RefreshStateAfterMaterialsChange() {
         SetMaterialsRequiredToBuildSubassembly();
-        if (subassembly == null && state == StandState.Building && Singleton<Storehouse>.Instance.__BB_OBFUSCATOR_ABBBBAB(number) || state == StandState.Hidden && !Singleton<Storehouse>.Instance.IsThereEnoughMaterials(number)) {
+        if (subassembly == null && state == StandState.Building && Singleton<Storehouse>.Instance.IsThereEnoughMaterials(number) || state == StandState.Hidden && !Singleton<Storehouse>.Instance.IsThereEnoughMaterials(number)) {
             StartCoroutine(UpdateState(1388f));
         } else {
-            appearance.__BB_OBFUSCATOR_BBBABB(true);
+            appearance.VisualizeState(true);
         }
     }
     public void RefreshStateOfBrokenStand() {
         SetMaterialsRequiredToBuildSubassembly();
-        if (subassembly == null && state == StandState.Broken && Singleton<Storehouse>.Instance.__BB_OBFUSCATOR_ABBAAB(number) || state == StandState.Ready && !Singleton<Storehouse>.Instance.__BB_OBFUSCATOR_ABBBBAB(number)) {
+        if (subassembly == null && state == StandState.Broken && Singleton<Storehouse>.Instance.IsThereEnoughMaterials(number) || state == StandState.Ready && !Singleton<Storehouse>.Instance.IsThereEnoughMaterials(number)) {
             StartCoroutine(UpdateState(135f));
         } else {
-            appearance.__BB_OBFUSCATOR_ABAAAAB(true);
+            appearance.VisualizeState(true);
         }
     }
     private bool IsLastStand() { return number == Singleton<ProductionController>.Instance.numberOfStands; }

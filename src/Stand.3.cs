@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public partial class Stand : MonoBehaviour {
-    private sealed partial class _CheckConstantlyEntityState_c__Iterator44 : IEnumerator, IDisposable, IEnumerator<object> {
+    private sealed partial class _ContinuePostponedWork_c__Iterator45 : IEnumerator, IDisposable, IEnumerator<object> {
         public bool MoveNext() {
             int num = AAB;
             AAB = -1;
@@ -73,12 +73,5 @@ public partial class Stand : MonoBehaviour {
         internal bool BB;
 
         internal int AAB;
-
-        object IEnumerator.Current {
-            [System.Diagnostics.DebuggerHidden]
-            get {
-                return AB;
-            }
-        }
     }
 }

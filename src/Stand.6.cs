@@ -19,13 +19,13 @@ public partial class Stand : MonoBehaviour
     {
         while (productionTaps < productionTapsNeeded && worker != null && !worker.trains && subassembly != null && state == StandState.Production)
         {
-            float timeLeft = tapInterval;
+            float timeLeft = BB;
             float strength = Singleton<Bonuses>.Instance.GetStrongerWorkersMultiplier();
 
             while (timeLeft >= 0f && subassembly != null && productionTaps < productionTapsNeeded && worker != null && !worker.trains)
             {
                 timeLeft -= Time.deltaTime * OfflineIncomeManager.timeScale;
-                tapProgress = Mathf.Lerp(0f, strength, 1f - timeLeft / tapInterval);
+                additionalProductionTaps = Mathf.Lerp(0f, strength, 1f - timeLeft / BB);
                 OnTapUpdate();
                 yield return null;
 
@@ -34,7 +34,7 @@ public partial class Stand : MonoBehaviour
                     yield return null;
             }
 
-            tapProgress = 0f;
+            additionalProductionTaps = 0f;
             if (worker != null && !worker.trains && subassembly != null)
                 Tap(true, strength);
         }

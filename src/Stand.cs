@@ -34,6 +34,7 @@ public partial class Stand : MonoBehaviour
 	bool tapDoingByPlayer;
 	const int materialsRequiredToRepair = 1;
 	CarInformation spriteOfSubassembly;
+	bool buildingTimeAdded, upgradingTimeAdded, skipBuildingTimeAdd;
 
 	public IEnumerator UpdateState(float timeToSubassemblyTransfering)
 	{
@@ -44,7 +45,7 @@ public partial class Stand : MonoBehaviour
 			ChangeState(StandState.Production);
 			if (Singleton<Storehouse>.Instance.FirstMaterialsAreAvailable())
 			{
-				if (number == 0)
+				if (number == 1)
 				{
 					if (subassembly == null)
 					{
@@ -72,9 +73,9 @@ public partial class Stand : MonoBehaviour
 		int accuracy = worker == null ? 0 : worker.characteristics.accuracy;
 
 		bool criticalFailure = GetAccuracy() + accuracy >= UnityEngine.Random.Range(1, 50);
-		int materialsAvailable = Singleton<Storehouse>.Instance.GetRawMaterials(number, materialsRequiredToBuildSubassembly);
+		int materialsAvailable = Singleton<Storehouse>.Instance.GetPriceForBuyingMaterials(number, materialsRequiredToBuildSubassembly);
 
-		var isWorkerFinishedWork = subassembly.FixFirstFixableSpotOfFailure(criticalFailure, materialsAvailable);
+		var isWorkerFinishedWork = subassembly.UpgradeCompleted(criticalFailure, materialsAvailable);
 		if (criticalFailure) StartCoroutine(appearance.PlayPerfectSubassemblyAnimation());
 
 		if (!isWorkerFinishedWork)
@@ -98,7 +99,7 @@ public partial class Stand : MonoBehaviour
 		else
 		{
 			NextSubassembly();
-			yield return new WaitForSeconds(removeSubassemblyTime);
+			yield return new WaitForSeconds(BB);
 		}
 
 
@@ -127,7 +128,7 @@ public partial class Stand : MonoBehaviour
 
 	public float BuildingTimeLeft()
 	{
-		return buildingTimeInSeconds - buildingTimePassed;
+		return finalBuildingTimeInSeconds - buildingTimePassed;
 	}
 
 	[HideInInspector]
@@ -168,7 +169,7 @@ public partial class Stand : MonoBehaviour
 			}
 
 			Tick();
-			yield return new WaitForSeconds(Constants.TickInterval);
+			yield return new WaitForSeconds(Singleton<ProductionController>.Instance.upgradeAndBuildFrequency);
 		}
 	}
 
@@ -184,7 +185,7 @@ public partial class Stand : MonoBehaviour
 		Singleton<PanelManager>.Instance.TryToRefreshPanel(Panel.RawMaterials);
 
 		Singleton<PaymentAnimation>.Instance.DoNotShowNextAnimation();
-		Singleton<Storehouse>.Instance.AddRawMaterialsToStand(number, 1);
+		Singleton<Storehouse>.Instance.AddRawMaterialsToStand(number, 1, 0);
 		Stand previousStand = Singleton<ProductionController>.Instance.GetPreviousStand(number);
 		if (previousStand != null)
 			previousStand.ContinueWorkOfProductionLine();
@@ -204,6 +205,15 @@ public partial class Stand : MonoBehaviour
 
 	[HideInInspector]
 	public float buildingTimePassed => data.buildingTimePassed;
+
+	void Tick()
+	{
+		if (state == StandState.Building)
+			data.buildingTimePassed += Singleton<ProductionController>.Instance.upgradeAndBuildFrequency;
+		else
+			data.upgradingTimePassed += Singleton<ProductionController>.Instance.upgradeAndBuildFrequency;
+		Singleton<Player>.Instance.SaveStand(number, data);
+	}
 
 	void TryToFinishWorkOfWorker()
 	{
@@ -321,9 +331,9 @@ public partial class Stand : MonoBehaviour
 		int accuracy = worker == null ? 0 : worker.characteristics.accuracy;
 
 		var criticalFailure = GetAccuracy() + accuracy >= UnityEngine.Random.Range(1, 50);
-		int materialsAvailable = Singleton<Storehouse>.Instance.GetRawMaterials(number, materialsRequiredToBuildSubassembly);
+		int materialsAvailable = Singleton<Storehouse>.Instance.GetPriceForBuyingMaterials(number, materialsRequiredToBuildSubassembly);
 
-		var isWorkerFinishedWork = subassembly.FixFirstFixableSpotOfFailure(criticalFailure, materialsAvailable);
+		var isWorkerFinishedWork = subassembly.UpgradeCompleted(criticalFailure, materialsAvailable);
 
 		if (criticalFailure) StartCoroutine(appearance.PlayPerfectSubassemblyAnimation());
 
@@ -371,7 +381,7 @@ public partial class Stand : MonoBehaviour
 			}
 
 			Tick();
-			yield return new WaitForSeconds(Constants.TickInterval);
+			yield return new WaitForSeconds(Singleton<ProductionController>.Instance.upgradeAndBuildFrequency);
 		}
 	}
 
@@ -458,7 +468,7 @@ public partial class Stand : MonoBehaviour
 
 	public void SetTimeOfFinishingSingleWork()
 	{
-		BB = Singleton<HumanResources>.Instance.GetTimeOfFinishingSingleWork(worker);
+		BB = Singleton<HumanResources>.Instance.GetTimeOfFinishingSingleWork(worker) * Singleton<PowerupsController>.Instance.GetFasterCarsProductionFactor();
 	}
 
 	void NextSubassembly()
@@ -527,15 +537,19 @@ public partial class Stand : MonoBehaviour
 		StartCoroutine(TryToShowTutorial());
 	}
 
-	public IEnumerator TryToAddOfflineTimeForBuilding(float offlineTimeInSeconds, int bonus)
+	public IEnumerator TryToAddOfflineTimeForBuilding(float delay, int offlineSeconds)
 	{
+		if (delay > 0f)
+			yield return new WaitForSeconds(delay);
+		float offlineTimeInSeconds = offlineSeconds;
+		int bonus = 0;
 		if (state == StandState.Building || state == StandState.Hidden || state == StandState.Available)
 		{
 			while (offlineTimeInSeconds > 0)
 			{
 				if (state != StandState.Building)
 				{
-					offlineTimeInSeconds -= updatesDelay;
+					offlineTimeInSeconds -= Singleton<ProductionController>.Instance.upgradeAndBuildFrequency;
 				}
 				else
 				{
@@ -557,15 +571,19 @@ public partial class Stand : MonoBehaviour
 		}
 	}
 
-	public IEnumerator TryToAddOfflineTimeForUpgrading(float offlineTimeInSeconds, int bonus)
+	public IEnumerator TryToAddOfflineTimeForUpgrading(float delay, int offlineSeconds)
 	{
+		if (delay > 0f)
+			yield return new WaitForSeconds(delay);
+		float offlineTimeInSeconds = offlineSeconds;
+		int bonus = 0;
 		if (state == StandState.Upgrading)
 		{
 			while (offlineTimeInSeconds > 0)
 			{
 				if (state != StandState.Upgrading)
 				{
-					offlineTimeInSeconds -= updatesDelay;
+					offlineTimeInSeconds -= Singleton<ProductionController>.Instance.upgradeAndBuildFrequency;
 				}
 				else
 				{
@@ -593,9 +611,9 @@ public partial class Stand : MonoBehaviour
 	public void SetMaterialsRequiredToBuildSubassembly()
 	{
 		int standNumber = number;
-		int asseblyStandNumber = number - 1; //Car information will be available at stand before 
+		int asseblyStandNumber = number - 2; //Car information will be available at stand before 
 		spriteOfSubassembly = null;
-		while (asseblyStandNumber > 0)
+		while (asseblyStandNumber >= 0)
 		{
 			if (Singleton<ProductionController>.Instance.stands[asseblyStandNumber].subassembly != null)
 			{

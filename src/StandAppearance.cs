@@ -65,6 +65,11 @@ public class StandAppearance : MonoBehaviour {
 			Singleton<Tutorial>.Instance.TryToShow(TutorialStep.RepairOfStand, null, 0f);
 		}
 	}
+	public void ShowUpgradingTutorialIfRequired() {
+		if (upgradeButton.activeSelf && Player.HasEnoughMoney((ulong)UpgradeTimeAndPrice.Instance.GetStandUpgradePrice(stand.level + 1))) {
+			Singleton<Tutorial>.Instance.TryToShow(TutorialStep.UpgradeButton, null, 0f);
+		}
+	}
 	void InstantiateTimer() {
 		timerContainer = Instantiate(Resources.Load("Build or upgrade timer") as GameObject, timer.transform);
 		var textInFrame = timerContainer.transform.Find("Frame/In progress").GetComponent<TextMeshProUGUI>();

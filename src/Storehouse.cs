@@ -1,5 +1,4 @@
 using Assets.Scripts.Production_line.OfflineIncome;
-using Common.AssetBundlesControl;
 using Firebase.Analytics;
 using System.Collections;
 using System.Collections.Generic;
@@ -95,7 +94,7 @@ public class Storehouse : Singleton<Storehouse>
 
     public bool IsThereEnoughMaterials(int index)
     {
-        return true;
+        return GetMaterialsOnStand(index) >= Singleton<ProductionController>.Instance.GetStand(index).materialsRequiredToBuildSubassembly;
     }
 
     /// <summary>

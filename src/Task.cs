@@ -2,7 +2,7 @@ using System;
 
 public class Task
 {
-	public Task(TaskType type, int carId, string carName, int blueTokensToBuy, float timeInSeconds, int priceMoney, int priceBlueTokens)
+	public Task(TaskType type, int carId, string carName, int blueTokensToBuy, float timeInSeconds, int priceMoney, int priceBlueTokens = 0)
 	{
 		this.type = type;
 		this.carId = carId;

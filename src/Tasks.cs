@@ -111,7 +111,7 @@ public class Tasks : Singleton<Tasks>
             data = new TasksData();
             Singleton<Player>.Instance.SaveTasks(data);
         }
-        EventManager.AddListener(EventName.offlineIncomePanelWasClosedOrNotShown, OnStart);
+        EventManager.AddListener(EventName.OFFLINE_INCOME_PANEL_WAS_CLOSED_OR_NOT_SHOWN, OnStart);
     }
 
     void OnStart()

@@ -31,6 +31,17 @@ public class TrainingPanel : Singleton<TrainingPanel>
 	private TextMeshProUGUI skipCrystalsPriceText;
 	private PayButton skipCrystalsButton;
 
+	public void ShowPanel(Worker workerToTrain, bool animation)
+	{
+		worker = workerToTrain;
+		Singleton<PanelManager>.Instance.ShowPanel(gameObject, "Szkolenie", Background.MediumToLarge, Panel.Training, animation, Direction.Left, InformationInPanel, delegate
+		{
+			StopAllCoroutines();
+			Singleton<PanelManager>.Instance.TryToClosePanel(Panel.Training);
+			ShowPanel(worker, false);
+		}, null, null, RefreshWorkersPanel, false, false, false, animation);
+	}
+
 	private IEnumerator UpdateTrainingProgress()
 	{
 		while (worker.trains)

@@ -33,7 +33,7 @@ public class Worker
     [JsonIgnore]
     public Perks Perk
     {
-        get => (perk == Perks.SpeedAtOneShift ? Perks.Param2 : perk);
+        get => (perk == Perks.SpeedAtOneShift ? Perks.Speed : perk);
         set => perk = value;
     }
 

@@ -144,7 +144,7 @@ namespace BestHTTP
 			{
 				cts.CancelAfter(Timeout);
 			}
-			Task.Run(() => Run(message, cts, generation));
+			System.Threading.Tasks.Task.Run(() => Run(message, cts, generation));
 			return this;
 		}
 
@@ -176,7 +176,7 @@ namespace BestHTTP
 			return message;
 		}
 
-		private async Task Run(HttpRequestMessage message, CancellationTokenSource cts, int generation)
+		private async System.Threading.Tasks.Task Run(HttpRequestMessage message, CancellationTokenSource cts, int generation)
 		{
 			HTTPRequestStates end;
 			HTTPResponse response = null;

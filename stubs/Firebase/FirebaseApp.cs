@@ -21,7 +21,7 @@ namespace Firebase
 		public static Task<DependencyStatus> CheckAndFixDependenciesAsync()
 		{
 			Debug.Log("Firebase: dependencies available");
-			return Task.FromResult(DependencyStatus.Available);
+			return System.Threading.Tasks.Task.FromResult(DependencyStatus.Available);
 		}
 	}
 }

@@ -527,10 +527,35 @@ namespace UnityEngine
 	{
 		private byte[] data = new byte[0];
 
+		private Color[] pixels;
+
 		public Texture2D(int width, int height)
 		{
 			this.width = width;
 			this.height = height;
+			pixels = new Color[width * height];
+		}
+
+		public Color[] GetPixels()
+		{
+			return (Color[])pixels.Clone();
+		}
+
+		public void SetPixels(Color[] colors)
+		{
+			pixels = (Color[])colors.Clone();
+		}
+
+		public bool Resize(int width, int height)
+		{
+			this.width = width;
+			this.height = height;
+			pixels = new Color[width * height];
+			return true;
+		}
+
+		public void Apply()
+		{
 		}
 
 		public bool LoadImage(byte[] data)

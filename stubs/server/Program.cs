@@ -1,7 +1,7 @@
 // Stand-in for the game's server, which is not here. A small ASP.NET Core minimal API that keeps
 // players, companies, chat messages, votes, mini-game scores, bankrupt lists and error reports in
 // memory, and answers the paths that src/ApiUrls.cs builds (under /v1), each answer computed from
-// what it was sent. The game is pointed at it by the environment variable SECURITY_API_URL
+// what it was sent, and the server clock that ApiManager reads at start (/gameapi/v1/models/server.php). The game is pointed at it by the environment variable SECURITY_API_URL
 // (e.g. http://127.0.0.1:5080). It listens on 127.0.0.1 only: the URL comes from --urls or
 // ASPNETCORE_URLS, by default http://127.0.0.1:5080. Unknown paths answer 404.
 //
@@ -365,6 +365,19 @@ v1.MapPost("/debug/error_reports", async (HttpContext c) =>
         Console.WriteLine($"error report #{s.Reports.Count} from '{Str(b, "nick")}': {Str(b, "description")}");
         return J(new JsonObject { ["id"] = s.Reports.Count }, 201);
     }
+});
+
+// ---- the clock the game reads on every start (ApiManager.9: ApiHost + ApiModel, ApiHost being the same setting),
+// in the shape it parses: datetime "yyyy-MM-dd HH:mm:ss UTC", a Unix timestamp and the zone offset in hours.
+app.MapGet("/gameapi/v1/models/server.php", () =>
+{
+    var now = DateTimeOffset.UtcNow;
+    return J(new JsonObject
+    {
+        ["datetime"] = now.ToString("yyyy-MM-dd HH:mm:ss 'UTC'", CultureInfo.InvariantCulture),
+        ["timestamp"] = now.ToUnixTimeSeconds(),
+        ["timezone_offset"] = 0,
+    });
 });
 
 app.Run();

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class BuyingCrystalsData
+{
+	public DateTime canReceiveFreeCrystals;
+	public int adWasWatched;
+}

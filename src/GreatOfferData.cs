@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class GreatOfferData
+{
+	public bool offerWasShownBefore;
+	public DateTime offerWasAvailable;
+}

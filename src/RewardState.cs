@@ -1,0 +1,7 @@
+/// <summary>
+/// A new DailyLoginReward is CantCollectYet (the default).
+/// </summary>
+public enum RewardState
+{
+	CantCollectYet, CanCollect, Collected
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class SettingsData
+{
+	public bool isMusicOn = true;
+	public bool isSoundOn = true;
+}

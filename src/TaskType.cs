@@ -1,0 +1,4 @@
+public enum TaskType
+{
+	ProduceCars, TrainWorkers, UpgradeBuildings, Tap, ProduceNotDevelopedCars
+}

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class UpgradeSprite
+{
+	public QuickUpgradeType upgrade;
+	public Sprite sprite;
+}

@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public struct WorkInformation
+{
+	public string standName;
+}
