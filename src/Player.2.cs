@@ -217,7 +217,7 @@ public partial class Player
         if (dailyLoginDataJson != null)
             dailyLoginData = JsonConvert.DeserializeObject<DailyLoginData>(dailyLoginDataJson);
         var tasksDataJson = SaveGame.GetString("tasks");
-        tasksData = tasksDataJson != null ? JsonConvert.DeserializeObject<TasksData>(tasksDataJson) : default(TasksData);
+        tasksData = tasksDataJson != null ? JsonConvert.DeserializeObject<TasksData>(tasksDataJson) : new TasksData();
         var productionControllerJson = SaveGame.GetString("productionController");
         productionControllerData = productionControllerJson != null ? JsonConvert.DeserializeObject<ProductionControllerData>(productionControllerJson) : new ProductionControllerData();
         var storehouseJson = SaveGame.GetString("storehouse");

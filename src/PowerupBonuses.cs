@@ -20,7 +20,7 @@ public class PowerupBonuses : Singleton<PowerupBonuses>
     private string lastKitePowerupId, lastRoePowerupId;
     private float totaloBonusTime;
     private PowerupInfoPanel info;
-    private static bool loaded = false;
+    private bool loaded = false;
 
     protected PowerupBonuses() { }
 

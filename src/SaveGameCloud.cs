@@ -109,11 +109,6 @@ public class SaveGameCloud : Singleton<SaveGameCloud>
         });
     }
 
-    private void Start()
-    {
-        OnSignIn();
-    }
-
     public void OnSignIn()
     {
         PrepareCloudOperation(LoadingProcess);

@@ -45,7 +45,7 @@ public partial class Stand : MonoBehaviour
 			ChangeState(StandState.Production);
 			if (Singleton<Storehouse>.Instance.FirstMaterialsAreAvailable())
 			{
-				if (number == 1)
+				if (number == 0)
 				{
 					if (subassembly == null)
 					{

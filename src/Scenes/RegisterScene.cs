@@ -18,8 +18,10 @@ public static class RegisterScene
 		new GameObject("Player").AddComponent<Player>();
 		new GameObject("ApiManager").AddComponent<ApiManager>();
 		new GameObject("InternetConnectionChecker").AddComponent<InternetConnectionChecker>();
-		new GameObject("NoInternetConnection").AddComponent<NoInternetConnection>();
-		new GameObject("SaveGameCloud").AddComponent<SaveGameCloud>();
+		// Disabled: it tells the registration that the game is online, and checks the token only in the Game scene.
+		new GameObject("NoInternetConnection").AddComponent<NoInternetConnection>().enabled = false;
+		// The Play Games user is signed in at start: the cloud save is read, and LoginManager asks whether to load it.
+		new GameObject("SaveGameCloud").AddComponent<SaveGameCloud>().OnSignIn();
 
 		GameObject camera = new GameObject("Main Camera");
 		camera.tag = "MainCamera";

@@ -228,9 +228,9 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width { get; set; } = 1080;
+		public static int width { get; set; } = 1920;
 
-		public static int height { get; set; } = 1920;
+		public static int height { get; set; } = 1080;
 
 		public static int sleepTimeout { get; set; }
 

@@ -25,12 +25,10 @@ namespace UnityEngine.Events
 			return listeners.Count;
 		}
 
-		protected void Call(params object[] args)
+		// As Unity does, a listener whose object was destroyed is not called.
+		protected static bool Allowed(Delegate listener)
 		{
-			foreach (Delegate listener in listeners.ToArray())
-			{
-				listener.DynamicInvoke(args);
-			}
+			return !(listener.Target is Object o) || o != null;
 		}
 	}
 
@@ -51,7 +49,10 @@ namespace UnityEngine.Events
 		{
 			foreach (UnityAction listener in listeners.ToArray())
 			{
-				listener();
+				if (Allowed(listener))
+				{
+					listener();
+				}
 			}
 		}
 	}
@@ -73,7 +74,10 @@ namespace UnityEngine.Events
 		{
 			foreach (UnityAction<T0> listener in listeners.ToArray())
 			{
-				listener(arg0);
+				if (Allowed(listener))
+				{
+					listener(arg0);
+				}
 			}
 		}
 	}
@@ -95,7 +99,10 @@ namespace UnityEngine.Events
 		{
 			foreach (UnityAction<T0, T1> listener in listeners.ToArray())
 			{
-				listener(arg0, arg1);
+				if (Allowed(listener))
+				{
+					listener(arg0, arg1);
+				}
 			}
 		}
 	}

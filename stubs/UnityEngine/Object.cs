@@ -266,9 +266,40 @@ namespace UnityEngine
 			}
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.gameObjectRef = this;
+			SerializedDefaults(c, 0);
 			components.Add(c);
 			PlayerLoop.ComponentAdded(c);
 			return c;
+		}
+
+		// As Unity's serializer does, a serialized list or array gets an empty value and a serializable class an instance.
+		internal static void SerializedDefaults(object target, int depth)
+		{
+			for (Type t = target.GetType(); t != null && t != typeof(Object) && t != typeof(object) && depth < 7; t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					Type type = f.FieldType;
+					if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsNotSerialized || f.IsInitOnly || f.GetValue(target) != null)
+					{
+						continue;
+					}
+					if (type.IsArray)
+					{
+						f.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
+					}
+					else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+					{
+						f.SetValue(target, Activator.CreateInstance(type));
+					}
+					else if (type.IsClass && type.IsSerializable && !type.IsAbstract && !(type.Namespace ?? "").StartsWith("System") && !typeof(Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type) && type != typeof(string) && type.GetConstructor(Type.EmptyTypes) != null)
+					{
+						object value = Activator.CreateInstance(type);
+						SerializedDefaults(value, depth + 1);
+						f.SetValue(target, value);
+					}
+				}
+			}
 		}
 
 		public T GetComponent<T>()

@@ -460,7 +460,7 @@ namespace UnityEngine
 			string line;
 			while (!quitting && (line = Console.ReadLine()) != null)
 			{
-				Command(line.Trim());
+				Run(() => Command(line.Trim()));
 			}
 			Quit();
 		}
