@@ -245,7 +245,7 @@ public class Bonuses : Singleton<Bonuses>
                 bonusesData.bonusesWithLevels[bonus.title] = bonus.level;
             }
         }
-        else if (bonus.type == BonusType.Money)
+        else
         {
             if (!bonusesData.bonusesWithEndDate.ContainsKey(bonus.title))
             {

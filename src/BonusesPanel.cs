@@ -228,10 +228,7 @@ public class BonusesPanel : Singleton<BonusesPanel>
             timeLeft = (float)(bonus.endDate - DateTime.UtcNow).TotalSeconds;
             var displayedLeftTime = DisplayedLeftTime.WithoutSquareBracketsAndWithoutZeros(timeLeft);
             stateText.text = displayedLeftTime;
-            if (timeLeft >= 1f)
-            {
-                yield return new WaitForSeconds(secondsBetweenUpdates);
-            }
+            yield return timeLeft >= 1f ? new WaitForSeconds(secondsBetweenUpdates) : null;
         }
         if (stateText != null)
         {

@@ -584,7 +584,7 @@ public class Parking : Singleton<Parking>
 
     private int GetCapacity(int level)
     {
-        var cap = parkingSpotsNumber;
+        var cap = new ParkingData().parkingSpotsNumber;
         for (var i = 0; i < level - 1; i++)
         {
             cap += spotsAddedAfterEachUpgrade;

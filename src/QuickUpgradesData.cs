@@ -3,7 +3,6 @@ using Newtonsoft.Json;
 
 public class QuickUpgradesData
 {
-    [JsonIgnore]
     public List<QuickUpgradeData> upgrades = new List<QuickUpgradeData>();
 
     public int collectedReward;

@@ -180,7 +180,7 @@ public class TasksPanel : Singleton<TasksPanel>
                 }
                 else
                 {
-                    SkipTasksCooldown();
+                    InstantiateWaitingForNewTaskPanel(x);
                 }
             },
             x =>

@@ -594,6 +594,9 @@ namespace UnityEngine
 					case Toggle toggle:
 						sb.Append(toggle.isOn ? " [on]" : " [off]");
 						break;
+					case Camera camera:
+						sb.Append(" [camera at ").Append(camera.transform.position).Append(", size ").Append(camera.orthographicSize.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture)).Append(']');
+						break;
 					case Slider slider:
 						sb.Append(" [slider ").Append(slider.value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture)).Append(']');
 						break;
