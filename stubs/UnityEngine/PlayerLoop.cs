@@ -417,10 +417,12 @@ namespace UnityEngine
 			}
 		}
 
-		// Runs frames in real time: the game's timers read the system clock too.
+		// Runs frames in real time, as the game's timers read the system clock too, until the frame clock has also
+		// advanced that far (a slow frame counts for at most Time.maximumDeltaTime).
 		public static void RunFor(float seconds)
 		{
 			double end = realtime + seconds;
+			float gameEnd = Time.time + seconds * Time.timeScale;
 			do
 			{
 				Frame();
@@ -430,7 +432,7 @@ namespace UnityEngine
 					Thread.Sleep(TimeSpan.FromSeconds(wait));
 				}
 			}
-			while (realtime < end && !quitting);
+			while ((realtime < end || Time.time < gameEnd) && !quitting);
 		}
 
 		internal static void SendToAll(string message, object arg)
