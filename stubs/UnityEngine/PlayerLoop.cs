@@ -337,6 +337,7 @@ namespace UnityEngine
 				Run(action);
 			}
 			SceneManager.LoadPending();
+			RunScheduled();
 			foreach (Behaviour b in live.ToArray())
 			{
 				if (b.enableCalled && !b.started)
@@ -373,13 +374,7 @@ namespace UnityEngine
 					}
 				}
 			}
-			foreach (var s in scheduled.ToArray())
-			{
-				if (s.at <= Time.time && scheduled.Remove(s))
-				{
-					Run(s.action);
-				}
-			}
+			RunScheduled();
 			Run(() => onFrame?.Invoke());
 			foreach (Behaviour b in live.ToArray())
 			{
@@ -393,6 +388,18 @@ namespace UnityEngine
 				if (!co.done && co.endOfFrame)
 				{
 					Step(co);
+				}
+			}
+		}
+
+		// Destroy and what else waits for its time; a Destroy ends its object before the next frame's Start.
+		private static void RunScheduled()
+		{
+			foreach (var s in scheduled.ToArray())
+			{
+				if (s.at <= Time.time && scheduled.Remove(s))
+				{
+					Run(s.action);
 				}
 			}
 		}
@@ -533,22 +540,20 @@ namespace UnityEngine
 			return rest;
 		}
 
+		// A path from a scene root; "name[2]" is the second of the siblings of that name.
 		public static GameObject ResolvePath(string path)
 		{
-			string[] parts = path.Trim('/').Split('/', 2);
-			foreach (GameObject root in GameObject.roots.ToArray())
+			IEnumerable<Transform> found = GameObject.roots.ToArray().Where(r => r.activeInHierarchy).Select(r => r.transform);
+			bool root = true;
+			foreach (string part in path.Trim('/').Split('/'))
 			{
-				if (root.name != parts[0] || !root.activeInHierarchy)
-				{
-					continue;
-				}
-				Transform t = parts.Length > 1 ? root.transform.Find(parts[1]) : root.transform;
-				if (t != null)
-				{
-					return t.gameObject;
-				}
+				int open = part.EndsWith("]") ? part.LastIndexOf('[') : -1;
+				string name = open > 0 ? part.Substring(0, open) : part;
+				IEnumerable<Transform> named = (root ? found : found.Take(1).SelectMany(t => t.children)).Where(t => t.gameObject.name == name);
+				found = open > 0 && int.TryParse(part.Substring(open + 1, part.Length - open - 2), out int n) ? named.Skip(n - 1).Take(1) : named;
+				root = false;
 			}
-			return null;
+			return found.FirstOrDefault()?.gameObject;
 		}
 
 		private static void Show(string path)
@@ -611,6 +616,7 @@ namespace UnityEngine
 			}
 		}
 
+		// A tap: pointer down (handlers, EventTrigger, OnMouseDown), then the click (Button, Toggle, handlers, EventTrigger).
 		private static void Click(string path)
 		{
 			GameObject go = ResolvePath(path);
@@ -618,6 +624,19 @@ namespace UnityEngine
 			{
 				Console.WriteLine("nothing at " + path);
 				return;
+			}
+			PointerEventData data = new PointerEventData();
+			foreach (Component c in go.GetComponents<Component>())
+			{
+				if (c is IPointerDownHandler down)
+				{
+					down.OnPointerDown(data);
+				}
+				Trigger(c, EventTriggerType.PointerDown, data);
+				if (c is MonoBehaviour mb && mb.isActiveAndEnabled)
+				{
+					Send(mb, "OnMouseDown");
+				}
 			}
 			Button button = go.GetComponent<Button>();
 			Toggle toggle = go.GetComponent<Toggle>();
@@ -632,37 +651,30 @@ namespace UnityEngine
 					Console.WriteLine(path + " is not interactable");
 				}
 			}
-			else if (toggle != null)
+			else if (toggle != null && toggle.interactable && toggle.isActiveAndEnabled)
 			{
-				if (toggle.interactable)
-				{
-					toggle.isOn = !toggle.isOn;
-				}
+				toggle.isOn = !toggle.isOn;
 			}
-			PointerEventData data = new PointerEventData();
 			foreach (Component c in go.GetComponents<Component>())
 			{
-				if (c is IPointerDownHandler down)
-				{
-					down.OnPointerDown(data);
-				}
 				if (c is IPointerClickHandler click)
 				{
 					click.OnPointerClick(data);
 				}
-				if (c is EventTrigger trigger)
+				Trigger(c, EventTriggerType.PointerClick, data);
+			}
+		}
+
+		private static void Trigger(Component c, EventTriggerType type, PointerEventData data)
+		{
+			if (c is EventTrigger trigger)
+			{
+				foreach (EventTrigger.Entry entry in trigger.triggers.ToArray())
 				{
-					foreach (EventTrigger.Entry entry in trigger.triggers.ToArray())
+					if (entry.eventID == type)
 					{
-						if (entry.eventID == EventTriggerType.PointerClick || entry.eventID == EventTriggerType.PointerDown)
-						{
-							entry.callback.Invoke(data);
-						}
+						entry.callback.Invoke(data);
 					}
-				}
-				if (c is MonoBehaviour mb && mb.isActiveAndEnabled)
-				{
-					Send(mb, "OnMouseDown");
 				}
 			}
 		}
