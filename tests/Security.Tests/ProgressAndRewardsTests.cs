@@ -54,7 +54,8 @@ namespace Security.Tests
 			Assert.Equal("0/3M", money.container.transform.Find("Progress/Fill Area/Description").GetComponent<Text>().text);
 			Assert.False(money.container.transform.Find("Collect").GetComponent<Button>().interactable);
 
-			PlayerLoop.RunFor(5.5f);
+			// Achievements save at most every 5 s; what changed meanwhile is saved on the next clock tick (15 s).
+			PlayerLoop.RunFor(16f);
 			Restart();
 			Assert.Equal(1, Achievements.Instance.data.achievements.First(a => a.type == AchievementType.Money).level);
 			Assert.Equal(1, Achievements.Instance.data.achievements.First(a => a.type == AchievementType.Achievement).amount);
