@@ -377,7 +377,7 @@ namespace Security.Tests
 			Assert.False(button.activeSelf);
 
 			PlayedFor(TimeSpan.FromHours(5));
-			PlayerLoop.RunFor(2.5f);
+			RunUntil(() => button.activeSelf);
 			Assert.True(button.activeSelf);
 			Assert.True(Player.Instance.greatOfferData.offerWasShownBefore);
 
