@@ -19,11 +19,6 @@ public class AdButton : MonoBehaviour
 		EventManager.AddListener("adAvailabilityChanged", UpdateButton);
 	}
 
-	private void OnDestroy()
-	{
-		EventManager.RemoveListener("adAvailabilityChanged", UpdateButton);
-	}
-
 	private void OnClick()
 	{
 		_button.interactable = false;

@@ -37,11 +37,6 @@ public class ReportProblem : Singleton<ReportProblem>
         Application.logMessageReceived += LogMessageReceived;
     }
 
-    private void OnDestroy()
-    {
-        Application.logMessageReceived -= LogMessageReceived;
-    }
-
     /// <summary>
     /// Reports logged exceptions, at most once per hour.
     /// </summary>

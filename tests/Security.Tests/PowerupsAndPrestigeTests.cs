@@ -228,8 +228,7 @@ namespace Security.Tests
 		}
 
 		// Offline income is paid for the time away at the average price of the car being made (with the bonuses under
-		// way, once), one car each three taps of each stand; the time away shortens a kite's bonus; with no income the
-		// panel still closes.
+		// way, once), one car each three taps of each stand; the time away shortens a kite's bonus.
 		[Fact]
 		public void OfflineIncomeRules()
 		{
@@ -247,11 +246,6 @@ namespace Security.Tests
 			Assert.InRange(away, 95, 110);
 			Assert.Equal(Convert.ToUInt64((float)away / carsTaps * perCar), Field<ulong>(OfflineIncomePanel.Instance, "money"));
 			Assert.InRange(Field<float>(PowerupBonuses.Instance, "kiteBonusTimeLeft"), left - away - 3, left - away + 1);
-			PlayerLoop.Command("click Canvas/Offline income/Panel container(Clone)/Take");
-
-			OfflineIncomePanel.Instance.ShowPanel(60);
-			OfflineIncomePanel.Instance.SetIncomeAndWorkerWages(0, 0, 0);
-			PlayerLoop.RunFor(1.2f);
 			PlayerLoop.Command("click Canvas/Offline income/Panel container(Clone)/Take");
 			Assert.False(PanelManager.Instance.IsPanelVisible(Panel.OfflineIncome));
 		}

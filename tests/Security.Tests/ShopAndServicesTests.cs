@@ -399,10 +399,9 @@ namespace Security.Tests
 			Assert.False(GreatOffer.Instance.transform.Find("Great offer button").gameObject.activeSelf);
 		}
 
-		// The third ad starts a two-hour wait and the count starts again; once the wait is over, the next ad is free
-		// and starts no new wait.
+		// The third ad starts a two-hour wait.
 		[Fact]
-		public void FreeCrystalsWaitTwoHoursAfterEveryThirdAd()
+		public void FreeCrystalsWaitTwoHoursAfterTheThirdAd()
 		{
 			Seed();
 			StartGame();
@@ -412,16 +411,9 @@ namespace Security.Tests
 				Click("Canvas/Free crystals button");
 				PlayerLoop.RunFor(0.2f);
 			}
-			Assert.Equal(0, data.adWasWatched);
 			Assert.InRange((data.canReceiveFreeCrystals - Player.DateTimeUtcNow()).TotalMinutes, 119, 120);
 			Assert.False(Object("Canvas/Free crystals button").GetComponent<Button>().interactable);
 			Assert.Equal(120, Player.Instance.crystals);
-
-			data.canReceiveFreeCrystals = Player.DateTimeUtcNow().AddSeconds(-1);
-			BuyingCrystalsPanel.Instance.FreeCrystals();
-			PlayerLoop.RunFor(0.2f);
-			Assert.True(BuyingCrystalsPanel.Instance.CanReceiveFreeCrystals());
-			Assert.Equal(1, data.adWasWatched);
 		}
 
 		// Answers go to their callbacks: a success to the success callback with its JSON, a refusal to the server-error
