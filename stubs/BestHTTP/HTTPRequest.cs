@@ -2,6 +2,7 @@
 // Send() starts it and returns the request itself, an IEnumerator whose MoveNext is true while the
 // request is in flight, so a coroutine can yield it. The end of a request (Response, Exception,
 // State) is set and the callback run on the player loop, through UnityEngine.PlayerLoop.Post.
+// With no internet (SECURITY_OFFLINE, the offline command) a request ends as an Error with no response.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -132,6 +133,10 @@ namespace BestHTTP
 			HttpRequestMessage message;
 			try
 			{
+				if (UnityEngine.Application.internetReachability == UnityEngine.NetworkReachability.NotReachable)
+				{
+					throw new HttpRequestException("Network is unreachable", new System.Net.Sockets.SocketException((int)System.Net.Sockets.SocketError.NetworkUnreachable));
+				}
 				message = BuildMessage();
 			}
 			catch (Exception e)

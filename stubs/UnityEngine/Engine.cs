@@ -121,7 +121,7 @@ namespace UnityEngine
 
 		public static int targetFrameRate { get; set; }
 
-		// No internet is a setting too: SECURITY_OFFLINE=1.
+		// No internet is a setting too: SECURITY_OFFLINE=1; the typed commands offline and online switch it.
 		public static NetworkReachability internetReachability => Environment.GetEnvironmentVariable("SECURITY_OFFLINE") == "1" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
 
 		public static void OpenURL(string url)
@@ -296,7 +296,7 @@ namespace UnityEngine
 		public TouchPhase phase { get; set; }
 	}
 
-	// Input: no keyboard or touch screen here; a host may feed touches for a frame (the camera's drag and pinch).
+	// Input: no keyboard or touch screen here; the typed commands drag and key feed touches and keys for a few frames.
 	public static class Input
 	{
 		internal static Touch[] currentTouches = new Touch[0];

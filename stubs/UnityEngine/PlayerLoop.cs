@@ -516,13 +516,49 @@ namespace UnityEngine
 					SendToAll("OnApplicationPause", false);
 					Frame();
 					break;
+				case "drag":
+					float[] d = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+					Drag(new Vector2(d[0], d[1]), new Vector2(d[2], d[3]));
+					break;
+				case "key":
+					if (!Enum.TryParse(rest, true, out KeyCode key) || !Enum.IsDefined(key))
+					{
+						Console.WriteLine("no key " + rest);
+						break;
+					}
+					Input.keys.Add(key);
+					Frame();
+					Input.keys.Remove(key);
+					Frame();
+					break;
+				case "offline":
+				case "online":
+					Environment.SetEnvironmentVariable("SECURITY_OFFLINE", parts[0] == "offline" ? "1" : null);
+					break;
 				case "quit":
 					Quit();
 					break;
 				default:
-					Console.WriteLine("commands: show [path], click path, type path text, wait seconds, pause, resume, quit");
+					Console.WriteLine("commands: show [path], click path, type path text, wait seconds, pause, resume, drag x y dx dy, key Name, offline, online, quit");
 					break;
 			}
+		}
+
+		// One finger: down at the point, moved by the offset over a few frames, then lifted.
+		private static void Drag(Vector2 from, Vector2 by)
+		{
+			const int steps = 5;
+			Input.currentTouches = new[] { new Touch { phase = TouchPhase.Began, position = from } };
+			Frame();
+			for (int i = 1; i <= steps; i++)
+			{
+				Input.currentTouches = new[] { new Touch { phase = TouchPhase.Moved, position = from + by * i / steps, deltaPosition = by / steps } };
+				Frame();
+			}
+			Input.currentTouches = new[] { new Touch { phase = TouchPhase.Ended, position = from + by } };
+			Frame();
+			Input.currentTouches = new Touch[0];
+			Frame();
 		}
 
 		// The longest leading part of "path text" that names an object.

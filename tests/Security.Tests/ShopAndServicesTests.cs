@@ -39,7 +39,6 @@ namespace Security.Tests
 		public void Dispose()
 		{
 			Environment.SetEnvironmentVariable("SECURITY_OFFLINE", null);
-			Input.keys.Clear();
 			Directory.Delete(dir, true);
 		}
 
@@ -200,15 +199,15 @@ namespace Security.Tests
 		[Fact]
 		public void Job39_NoInternetProblemPanelsAndComingBackOnline()
 		{
-			Environment.SetEnvironmentVariable("SECURITY_OFFLINE", "1");
 			Seed();
+			PlayerLoop.Command("offline");
 			StartGame();
 			Assert.False(NoInternetConnection.Instance.isOnline);
 			Click("Canvas/Top bar/Crystals container/Buy button image");
 			Assert.True(PanelManager.Instance.IsPanelVisible(Panel.NoInternetConnection));
 			Assert.False(PanelManager.Instance.IsPanelVisible(Panel.BuyingCrystals));
 
-			Environment.SetEnvironmentVariable("SECURITY_OFFLINE", null);
+			PlayerLoop.Command("online");
 			RunUntil(() => NoInternetConnection.Instance.isOnline);
 			Click("Canvas/No internet connection/No internet connection(Clone)/Close");
 			Click("Canvas/Top bar/Crystals container/Buy button image");
@@ -237,9 +236,7 @@ namespace Security.Tests
 		{
 			Seed();
 			StartGame();
-			Input.keys.Add(KeyCode.Escape);
-			PlayerLoop.Frame();
-			Input.keys.Clear();
+			PlayerLoop.Command("key Escape");
 			Assert.True(PanelManager.Instance.IsPanelVisible(Panel.LeavingGame));
 			Click("Canvas/Leaving game/Leaving game panel(Clone)/No");
 			Assert.False(PanelManager.Instance.IsPanelVisible(Panel.LeavingGame));

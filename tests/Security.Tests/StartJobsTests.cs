@@ -96,11 +96,11 @@ namespace Security.Tests
 			Camera camera = Camera.main;
 			float x = camera.transform.localPosition.x;
 
-			Touch(TouchPhase.Began, 500f);
-			Touch(TouchPhase.Moved, 600f);
-			Input.currentTouches = new Touch[0];
-
+			PlayerLoop.Command("drag 500 500 100 0");
 			Assert.Equal(x - 1f, camera.transform.localPosition.x, 3);
+			// Far to the right: the camera stops at its left limit (-7.48 on this screen), nudged back off the border.
+			PlayerLoop.Command("drag 100 500 9000 0");
+			Assert.InRange(camera.transform.localPosition.x, -7.49f, -7.44f);
 			PlayerLoop.Command("click Canvas/Zoom/Zoom in button");
 			Assert.Equal(4.5f, camera.orthographicSize);
 			PlayerLoop.Command("click Canvas/Zoom/Zoom out button");
@@ -137,12 +137,6 @@ namespace Security.Tests
 				PlayerLoop.RunFor(0.1f);
 			}
 			Assert.True(done());
-		}
-
-		private static void Touch(TouchPhase phase, float x)
-		{
-			Input.currentTouches = new[] { new Touch { phase = phase, position = new Vector2(x, 500f) } };
-			PlayerLoop.Frame();
 		}
 
 		private static string Text(string path)
