@@ -89,7 +89,9 @@ public class RecruitmentDepartmentPanel : Singleton<RecruitmentDepartmentPanel>
             {
                 buttonEmploy.transform.Find("Text").GetComponent<TextMeshProUGUI>().text =  I2.Loc.LocalizationManager.GetTextTranslation("Zatrudnij") + " " + Singleton<HumanResources>.Instance.hiringWorkerPriceInCrystals + " " +  Sprites.crystalsSprite;
 
-                PayButton payButton = buttonEmploy.gameObject.AddComponent<PayButton>();
+                PayButton payButton = buttonEmploy.GetComponent<PayButton>();
+                if (payButton == null)
+                    payButton = buttonEmploy.gameObject.AddComponent<PayButton>();
                 
                 payButton.SetTypeAndPrice (PayButtonType.Crystals, Singleton<HumanResources>.Instance.hiringWorkerPriceInCrystals);
             }

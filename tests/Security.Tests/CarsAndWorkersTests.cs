@@ -78,6 +78,7 @@ namespace Security.Tests
 			PlayerLoop.Command("click World/Parking area/Merchant/Mechant animation(Clone)/Merchant");
 			Assert.True(MerchantPanel.Instance.isVisible);
 			long money = long.Parse(Player.Instance.money.ToString());
+			string offerText = Text("Canvas/Merchant/Panel(Clone)/Offer");
 
 			PlayerLoop.Command("click Canvas/Merchant/Panel(Clone)/Yes");
 
@@ -88,6 +89,7 @@ namespace Security.Tests
 			Assert.All(sold, car => Assert.True(car.isMovingAway));
 			long offer = (long)(sold.Sum(car => Production.Instance.GetCarMaxPrice(car.typeId)) * Combo.Instance.GetMultiplier());
 			Assert.Equal(money + offer, long.Parse(Player.Instance.money.ToString()));
+			Assert.EndsWith(" buy " + sold.Length + " of them from you for " + DisplayedAmount.GetDisplayedAmount(offer) + ".", offerText);
 		}
 
 		[Fact]
@@ -153,6 +155,9 @@ namespace Security.Tests
 			Worker[] refreshed = HumanResources.Instance.GetWorkersForStand().ToArray();
 			Assert.Empty(refreshed.Intersect(offers));
 			Assert.Equal(refreshed[0].name, PlayerLoop.ResolvePath(department + "Workers/Worker 1/Information/Worker name").GetComponent<Text>().text);
+			Player.SetCrystals(0);
+			PlayerLoop.Command("click " + department + "Workers/Worker 4/Employ");
+			Assert.Single(PlayerLoop.ResolvePath("Canvas/Buying crystals").transform.Cast<Transform>(), panel => panel.name == "Panel container(Clone)");
 
 			PlayerLoop.Command("click " + department + "Workers/Worker 1/Employ");
 
