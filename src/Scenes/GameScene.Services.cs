@@ -67,6 +67,13 @@ public static partial class GameScene
 		TestingButton(container, "Employ all workers", testing.EmployAllWorkers);
 		TestingButton(container, "Move top bar", testing.MoveTopBar);
 		TestingButton(container, "Reset savegame", testing.ResetSavegame);
+		TestingButton(container, "Powerups", testing.Powerups);
+		TestingButton(container, "Toggle API", testing.ToggleApi);
+		TestingButton(container, "Add company points", () => testing.AddCompanyPoints(100));
+		Slider timeScale = Child<Slider>("Time scale", container);
+		timeScale.maxValue = 10f;
+		timeScale.value = Time.timeScale;
+		timeScale.onValueChanged.AddListener(testing.SetTimeScale);
 		Text fps = Child<Text>("FPS display", container);
 		fps.gameObject.AddComponent<FPSDisplay>().fpsPlaceholder = fps.gameObject;
 	}

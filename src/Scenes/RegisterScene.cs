@@ -20,6 +20,10 @@ public static class RegisterScene
 		new GameObject("InternetConnectionChecker").AddComponent<InternetConnectionChecker>();
 		// Disabled: it tells the registration that the game is online, and checks the token only in the Game scene.
 		new GameObject("NoInternetConnection").AddComponent<NoInternetConnection>().enabled = false;
+		// ApiManager's no-internet path stops the waiting for the server (Loading; disabled: its Start shows the Game
+		// scene's loading panel and rails) and reports a check that failed (ReportProblem).
+		new GameObject("Loading").AddComponent<Loading>().enabled = false;
+		new GameObject("ReportProblem").AddComponent<ReportProblem>();
 		// The Play Games user is signed in at start: the cloud save is read, and LoginManager asks whether to load it.
 		new GameObject("SaveGameCloud").AddComponent<SaveGameCloud>().OnSignIn();
 

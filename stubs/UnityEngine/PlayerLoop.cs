@@ -495,12 +495,18 @@ namespace UnityEngine
 					int space = rest.LastIndexOf(' ');
 					GameObject field = ResolvePath(space < 0 ? rest : FindPathPrefix(rest));
 					InputField input = field?.GetComponent<InputField>();
+					string path = FindPathPrefix(rest);
+					if (field?.GetComponent<Slider>() is Slider slider && rest.Length > path.Length)
+					{
+						slider.value = float.Parse(rest.Substring(path.Length + 1), System.Globalization.CultureInfo.InvariantCulture);
+						Frame();
+						break;
+					}
 					if (input == null)
 					{
 						Console.WriteLine("no input field at " + rest);
 						break;
 					}
-					string path = FindPathPrefix(rest);
 					input.text = rest.Length > path.Length ? rest.Substring(path.Length + 1) : "";
 					input.onEndEdit.Invoke(input.text);
 					Frame();

@@ -1,5 +1,5 @@
 // Stand-in for the game's server, which is not here. A small ASP.NET Core minimal API that keeps
-// players, companies, chat messages, votes, mini-game scores, bankrupt lists and error reports in
+// players, the refunds set for them, companies, chat messages, votes, mini-game scores, bankrupt lists and error reports in
 // memory, and answers the paths that src/ApiUrls.cs builds (under /v1), each answer computed from
 // what it was sent, and the server clock that ApiManager reads at start (/gameapi/v1/models/server.php). The game is pointed at it by the environment variable SECURITY_API_URL
 // (e.g. http://127.0.0.1:5080). It listens on 127.0.0.1 only: the URL comes from --urls or
@@ -80,14 +80,29 @@ v1.MapPut("/players/{nick}", async (HttpContext c, string nick) =>
     }
 });
 
-// Refunds set by an administrator. There is no administrator here, so nothing is ever set:
-// the owner of the token gets an empty object (no refund), in the shape RefundFromApi reads.
+// Refunds set by an administrator: a PUT sets fields of a player's overrides, in the shape RefundFromApi
+// reads (money, crystals, prestige_level, highest_car_researched, highest_building_lvl, company_name);
+// the owner of the token gets them once, then they are cleared, and an empty object (no refund) after.
+v1.MapPut("/players/{nick}/admin_overrides", async (HttpContext c, string nick) =>
+{
+    var b = await Body(c);
+    if (b == null) return Err(400, "a JSON object is required");
+    lock (s)
+    {
+        if (!s.Players.ContainsKey(nick)) return Err(404, $"nick {nick} does not exist");
+        var o = s.Overrides.TryGetValue(nick, out var set) ? set : s.Overrides[nick] = new JsonObject();
+        foreach (var (k, v) in b) o[k] = v?.DeepClone();
+        return J(o.DeepClone());
+    }
+});
+
 v1.MapGet("/players/{nick}/admin_overrides", (HttpContext c, string nick) =>
 {
     lock (s)
     {
         if (!s.Players.ContainsKey(nick)) return Err(404, $"nick {nick} does not exist");
-        return Caller(c) == nick ? J(new JsonObject()) : Err(401, "invalid or missing token");
+        if (Caller(c) != nick) return Err(401, "invalid or missing token");
+        return J(s.Overrides.Remove(nick, out var set) ? set : new JsonObject());
     }
 });
 
@@ -471,6 +486,7 @@ class Store
 {
     public readonly Dictionary<string, JsonObject> Players = new();
     public readonly Dictionary<string, string> Tokens = new(); // token → nick
+    public readonly Dictionary<string, JsonObject> Overrides = new(); // nick → refund not yet handed
     public readonly Dictionary<string, Company> Companies = new();
     public readonly List<JsonObject> Reports = new();
 }

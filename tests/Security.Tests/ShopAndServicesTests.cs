@@ -165,7 +165,9 @@ namespace Security.Tests
 				Assert.Equal(LocalizationManager.GetTextTranslation("Gra została zapisana."), Text("Canvas/Settings/Save game cloud information(Clone)/Information"));
 				Click("Canvas/Settings/Save game cloud information(Clone)/OK button");
 				Player.SetCrystals(1);
+				StartGame();
 
+				Click("Canvas/Settings button");
 				Click(SettingsPanelPath + "Load game");
 				Click("Canvas/Settings/Load Save from cloud question(Clone)/Yes");
 				PlayerLoop.RunFor(0.5f);
@@ -188,11 +190,13 @@ namespace Security.Tests
 			DateTime tomorrow = DateTime.UtcNow.AddDays(1);
 			Save("detectionOfCheating", JsonConvert.SerializeObject(new DetectionOfCheatingData { cheatingWasDetected = 2, datesWhenGameStartedOrResumed = { tomorrow } }));
 			Seed(nick, token);
+			Put("/v1/players/" + nick + "/admin_overrides", "{\"money\":50000,\"crystals\":100,\"highest_building_lvl\":3}");
 			StartGame();
 
-			RunUntil(() => ServerPlayer(nick)["is_cheater"] != null && ServerPlayer(nick)["money"] != null);
+			RunUntil(() => ServerPlayer(nick)["is_cheater"] != null && (long?)ServerPlayer(nick)["money"] == 62345);
 			Assert.True((bool)ServerPlayer(nick)["is_cheater"]);
-			Assert.Equal(12345, (long)ServerPlayer(nick)["money"]);
+			Assert.Equal(145, Player.Instance.crystals);
+			Assert.All(ProductionController.Instance.stands, stand => Assert.Equal(3, stand.level));
 			Assert.NotNull(ApiManager.Instance.serverDateTime);
 			Assert.InRange(Player.serverTimeOffsetInSeconds, -120, 120);
 		}
@@ -230,6 +234,21 @@ namespace Security.Tests
 
 			RunUntil(() => PanelManager.Instance.IsPanelVisible(Panel.ProblemWithAccount));
 			Assert.NotNull(PlayerLoop.ResolvePath("Canvas/No internet connection/Problem with account(Clone)/Nick input field"));
+		}
+
+		[Fact]
+		public void Job39_AFirstRunWithoutInternetGoesOfflineInTheRegisterScene()
+		{
+			Environment.SetEnvironmentVariable("SECURITY_OFFLINE", "1");
+			SceneManager.LoadScene(0);
+			PlayerLoop.Frame();
+			PlayerLoop.RunFor(3.6f);
+			Assert.Equal("Register", SceneManager.GetActiveScene().name);
+
+			// The path a failed request takes (a request here would reach the server stand-in that other tests start).
+			typeof(ApiManager).GetMethod("CheckInternetConnectionToHandleResult", BindingFlags.Instance | BindingFlags.NonPublic, new[] { typeof(UnityEngine.Events.UnityAction), typeof(UnityEngine.Events.UnityAction) }).Invoke(ApiManager.Instance, new object[] { null, null });
+
+			Assert.False(NoInternetConnection.Instance.isOnline);
 		}
 
 		[Fact]
@@ -301,6 +320,24 @@ namespace Security.Tests
 			PlayerLoop.RunFor(0.5f);
 			Assert.EndsWith(" fps", Object("Canvas/Testing/Container/FPS display").GetComponent<Text>().text);
 			Assert.True(int.Parse(Object("Canvas/Testing/FPS").GetComponent<Text>().text) > 0);
+
+			Click("Canvas/Testing/Container/Add company points");
+			Assert.Equal(100, Testing.Instance.companyPoints);
+			Click("Canvas/Testing/Container/Unlock all cars(Clone)");
+			Assert.Equal(10, Player.Instance.prestige);
+			PlayerLoop.Command("type Canvas/Testing/Container/Time scale 2");
+			Assert.Equal(2f, Time.timeScale);
+			PlayerLoop.Command("type Canvas/Testing/Container/Time scale 1");
+			Click("Canvas/Testing/Container/Toggle API");
+			PlayerLoop.RunFor(0.5f);
+			Assert.Equal("stage", Object("Canvas/Testing/Container/API").GetComponent<Text>().text);
+			ApiManager.stage = false;
+			Click("Canvas/Testing/Testing button");
+			Click("Canvas/Testing/Container/Powerups");
+			Assert.True(PowerupsController.isTestingMode);
+			PowerupsController.isTestingMode = false;
+			PlayerLoop.RunFor(0.5f);
+			Click("Canvas/Testing/Testing button");
 
 			Click("Canvas/Testing/Container/Hide show buttons");
 			Assert.False(Object("Canvas/Testing/Container/Add day").activeSelf);
@@ -502,6 +539,12 @@ namespace Security.Tests
 		{
 			using HttpClient client = new HttpClient();
 			return JObject.Parse(client.GetStringAsync(GameServer.Url + path).Result);
+		}
+
+		private static void Put(string path, string json)
+		{
+			using HttpClient client = new HttpClient();
+			client.PutAsync(GameServer.Url + path, new StringContent(json)).Result.EnsureSuccessStatusCode();
 		}
 
 		private static void RunUntil(Func<bool> done)
