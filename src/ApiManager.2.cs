@@ -375,6 +375,7 @@ public partial class ApiManager : Singleton<ApiManager>
                     {
                         Singleton<Loading>.Instance.StopCurrentWaiting();
                         Singleton<NoInternetConnection>.Instance.OnNoInternetConnection(false);
+                        onError?.Invoke();
                     }
                     else
                         ReportAndHandleServerError(request, onServerError, onError);

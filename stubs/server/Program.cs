@@ -1,8 +1,9 @@
 // Stand-in for the game's server, which is not here. A small ASP.NET Core minimal API that keeps
-// players, the refunds set for them, companies, chat messages, votes, mini-game scores, bankrupt lists and error reports in
-// memory, and answers the paths that src/ApiUrls.cs builds (under /v1), each answer computed from
-// what it was sent, and the server clock that ApiManager reads at start (/gameapi/v1/models/server.php). The game is pointed at it by the environment variable SECURITY_API_URL
-// (e.g. http://127.0.0.1:5080). It listens on 127.0.0.1 only: the URL comes from --urls or
+// players, the refunds set for them, companies, chat messages, votes, mini-game scores, bankrupt
+// lists and error reports in memory, and answers the paths that src/ApiUrls.cs builds (under /v1),
+// each answer computed from what it was sent, and the server clock that ApiManager reads at start
+// (/gameapi/v1/models/server.php). The game is pointed at it by the environment variable
+// SECURITY_API_URL (e.g. http://127.0.0.1:5080). It listens on 127.0.0.1 only: the URL comes from --urls or
 // ASPNETCORE_URLS, by default http://127.0.0.1:5080. Unknown paths answer 404.
 //
 // Tokens: /register gives a player an auth_token. A request acts for the player whose token it

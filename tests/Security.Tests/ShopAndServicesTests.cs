@@ -236,18 +236,21 @@ namespace Security.Tests
 		}
 
 		[Fact]
-		public void Job39_AFirstRunWithoutInternetGoesOfflineInTheRegisterScene()
+		public void Job39_AFirstRunWithoutInternetSaysSoAndRegistersOnceOnline()
 		{
-			Environment.SetEnvironmentVariable("SECURITY_OFFLINE", "1");
+			GameServer.Start();
+			PlayerLoop.Command("offline");
 			SceneManager.LoadScene(0);
 			PlayerLoop.Frame();
-			PlayerLoop.RunFor(3.6f);
-			Assert.Equal("Register", SceneManager.GetActiveScene().name);
+			RunUntil(() => SceneManager.GetActiveScene().name == "Register");
+			PlayerLoop.Command("type Canvas/Login/Nick input field T" + Guid.NewGuid().ToString("N").Substring(0, 10));
+			PlayerLoop.Command("click Canvas/Login/Submit button");
+			RunUntil(() => Object("Canvas/Login/Submit button").GetComponent<Button>().interactable);
+			Assert.Equal(LocalizationManager.GetTextTranslation("Sprawdź czy jesteś połączony z internetem."), Text("Canvas/Login/Error text"));
 
-			// The path a failed request takes (a request here would reach the server stand-in that other tests start).
-			typeof(ApiManager).GetMethod("CheckInternetConnectionToHandleResult", BindingFlags.Instance | BindingFlags.NonPublic, new[] { typeof(UnityEngine.Events.UnityAction), typeof(UnityEngine.Events.UnityAction) }).Invoke(ApiManager.Instance, new object[] { null, null });
-
-			Assert.False(NoInternetConnection.Instance.isOnline);
+			PlayerLoop.Command("online");
+			PlayerLoop.Command("click Canvas/Login/Submit button");
+			RunUntil(() => SceneManager.GetActiveScene().name == "Game");
 		}
 
 		[Fact]
