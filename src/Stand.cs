@@ -35,6 +35,7 @@ public partial class Stand : MonoBehaviour
 	const int materialsRequiredToRepair = 1;
 	CarInformation spriteOfSubassembly;
 	bool buildingTimeAdded, upgradingTimeAdded, skipBuildingTimeAdd;
+	const float removeSubassemblyTime = 1f; //seconds for a finished subassembly to leave the stand before the previous stand works on
 
 	public IEnumerator UpdateState(float timeToSubassemblyTransfering)
 	{
@@ -73,9 +74,9 @@ public partial class Stand : MonoBehaviour
 		int accuracy = worker == null ? 0 : worker.characteristics.accuracy;
 
 		bool criticalFailure = GetAccuracy() + accuracy >= UnityEngine.Random.Range(1, 50);
-		int materialsAvailable = Singleton<Storehouse>.Instance.GetPriceForBuyingMaterials(number, materialsRequiredToBuildSubassembly);
+		int materialsAvailable = Singleton<Storehouse>.Instance.GetRawMaterials(number, materialsRequiredToBuildSubassembly);
 
-		var isWorkerFinishedWork = subassembly.UpgradeCompleted(criticalFailure, materialsAvailable);
+		var isWorkerFinishedWork = subassembly.FixFirstFixableSpotOfFailure(criticalFailure, materialsAvailable);
 		if (criticalFailure) StartCoroutine(appearance.PlayPerfectSubassemblyAnimation());
 
 		if (!isWorkerFinishedWork)
@@ -99,7 +100,7 @@ public partial class Stand : MonoBehaviour
 		else
 		{
 			NextSubassembly();
-			yield return new WaitForSeconds(BB);
+			yield return new WaitForSeconds(removeSubassemblyTime);
 		}
 
 
@@ -261,6 +262,7 @@ public partial class Stand : MonoBehaviour
 			{
 				appearance.workerAnimation.StartWorkingAnimation();
 				StartCoroutine(WorkOfWorker());
+				StartCoroutine(OnProduction());
 			}
 		}
 	}
@@ -331,9 +333,9 @@ public partial class Stand : MonoBehaviour
 		int accuracy = worker == null ? 0 : worker.characteristics.accuracy;
 
 		var criticalFailure = GetAccuracy() + accuracy >= UnityEngine.Random.Range(1, 50);
-		int materialsAvailable = Singleton<Storehouse>.Instance.GetPriceForBuyingMaterials(number, materialsRequiredToBuildSubassembly);
+		int materialsAvailable = Singleton<Storehouse>.Instance.GetRawMaterials(number, materialsRequiredToBuildSubassembly);
 
-		var isWorkerFinishedWork = subassembly.UpgradeCompleted(criticalFailure, materialsAvailable);
+		var isWorkerFinishedWork = subassembly.FixFirstFixableSpotOfFailure(criticalFailure, materialsAvailable);
 
 		if (criticalFailure) StartCoroutine(appearance.PlayPerfectSubassemblyAnimation());
 

@@ -72,6 +72,17 @@ public class Storehouse : Singleton<Storehouse>
     }
 
     /// <summary>
+    /// How many of the materials a subassembly needs at the stand are there (they were subtracted when it arrived)
+    /// </summary>
+    /// <param name="index">Material id</param>
+    /// <param name="count">Quantity of materials needed</param>
+    /// <returns></returns>
+    public int GetRawMaterials(int index, int count)
+    {
+        return Mathf.Min(count, GetMaterialsOnStand(index));
+    }
+
+    /// <summary>
     /// Returns sum of materials in all storehouse containers 
     /// </summary>
     /// <returns></returns>

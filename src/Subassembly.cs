@@ -187,6 +187,13 @@ public class Subassembly : CarPartGraphics
 		return result;
 	}
 
+	//The work at the stand the subassembly is at: finished once the stand's taps are done (ProductionWasCompleted set upgradeLevel to the stand's number); then it gets the worth of its materials and moves on as UpgradeCompleted does
+	public bool FixFirstFixableSpotOfFailure(bool isIdeal, int materials)
+	{
+		Stand stand = GetStand();
+		return upgradeLevel >= stand.number && UpgradeCompleted(isIdeal, Singleton<Storehouse>.Instance.GetPriceForBuyingMaterials(stand.number, materials));
+	}
+
 	private bool CurrentWaypointIsSecondTurn()
 	{
 		return targetWaypoint == 6;

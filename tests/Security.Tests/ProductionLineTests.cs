@@ -35,6 +35,7 @@ namespace Security.Tests
 
 		public void Dispose()
 		{
+			Time.timeScale = 1f;
 			Directory.Delete(dir, true);
 		}
 
@@ -77,7 +78,7 @@ namespace Security.Tests
 		}
 
 		[Fact]
-		public void Job7_TapsFinishTheCarAtAStandAndItMovesOn()
+		public void Job7_TapsFinishTheCarAtAStandAndAHiredWorkerMakesTheNextWithoutTaps()
 		{
 			Stand stand = Build(1);
 			RunUntil(() => stand.subassembly != null && stand.productionTapsNeeded > 0, 120);
@@ -91,6 +92,17 @@ namespace Security.Tests
 			Assert.Null(stand.subassembly);
 			Assert.Equal(1, stand.unitsProduced);
 			Assert.Equal(1, car.upgradeLevel);
+
+			PlayerLoop.Command("click " + Line + "Stand 1/Quick buttons/Medium");
+			PlayerLoop.Command("click Canvas/Testing/Testing button");
+			PlayerLoop.Command("click Canvas/Testing/Container/Employ all workers");
+			RunUntil(() => stand.subassembly != null, 120);
+			car = stand.subassembly;
+			Time.timeScale = 10f;
+			RunUntil(() => stand.productionTaps >= 1f, 30);
+			Assert.NotEqual("0%", Text(Line + "Stand 1/Progressbar/Percent"));
+			RunUntil(() => car.upgradeLevel == 1, 60);
+			Assert.Equal(2, stand.unitsProduced);
 		}
 
 		[Fact]
