@@ -108,7 +108,7 @@ public partial class Stand : MonoBehaviour
 		//try to continue work of production line
 		if (previousStand != null)
 		{
-			if (previousStand.state != StandState.Building && previousStand.state != StandState.Broken)
+			if (previousStand.state != StandState.Building && previousStand.state != StandState.Broken && previousStand.state != StandState.Upgrading)
 			{
 				previousStand.ChangeState(StandState.Production);
 			}
@@ -430,7 +430,7 @@ public partial class Stand : MonoBehaviour
 		data.productionTapsNeeded = subassemblyWhichArrived.GetTapsNeeded();
 		if (Singleton<Testing>.Instance != null && Singleton<Testing>.Instance.singleTap) data.productionTapsNeeded = 1;
 
-		if (!tapCompleted)
+		if (!tapCompleted && !upgradingInProgress)
 		{
 			appearance.ShowProgressbar();
 			ChangeState(StandState.Production);

@@ -59,22 +59,29 @@ namespace Security.Tests
 		}
 
 		[Fact]
-		public void Job6_UpgradeAStandShortenItWithAnAdAndSkipTheRest()
+		public void Job6_AnUpgradeStartedWithACarAtTheStandIsShortenedAndSkippedAfterARestart()
 		{
 			Stand stand = Build(1);
+			RunUntil(() => stand.subassembly != null, 120);
 			PlayerLoop.Command("click " + Line + "Stand 1/Upgrade button");
 			PlayerLoop.Command("click Canvas/Build or upgrade stand/Upgrade stand(Clone)/Upgrade button");
 			Assert.Equal(StandState.Upgrading, stand.state);
-
 			PlayerLoop.Command("click " + Line + "Stand 1/Timer/Build or upgrade timer(Clone)/Reduce by 45% button");
 			Assert.True(stand.UpgradingTimeLeft() < 0.56f * stand.upgradingTimeInSeconds);
+
+			PlayerLoop.Command("pause");
+			PlayerLoop.RunFor(0.2f);
+			PlayerPrefs.Reload();
+			StartGame();
+			stand = Stand(1);
+			Assert.NotNull(stand.subassembly);
 			PlayerLoop.Command("click " + Line + "Stand 1/Timer/Build or upgrade timer(Clone)/Skip currency button");
 			PlayerLoop.RunFor(0.3f);
 
 			Assert.Equal(1, stand.level);
 			Assert.Equal(1, stand.accuracy);
 			Assert.Equal(17, stand.durablityMin);
-			Assert.True(stand.state == StandState.Ready || stand.state == StandState.Production);
+			Assert.Equal(StandState.Production, stand.state);
 		}
 
 		[Fact]
