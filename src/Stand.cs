@@ -35,6 +35,7 @@ public partial class Stand : MonoBehaviour
 	const int materialsRequiredToRepair = 1;
 	CarInformation spriteOfSubassembly;
 	bool buildingTimeAdded, upgradingTimeAdded, skipBuildingTimeAdd;
+	const float updatesDelay = Constants.TickInterval; //offline time used up by one update of a stand that is not being built or upgraded
 	const float removeSubassemblyTime = 1f; //seconds for a finished subassembly to leave the stand before the previous stand works on
 
 	public IEnumerator UpdateState(float timeToSubassemblyTransfering)
@@ -170,7 +171,7 @@ public partial class Stand : MonoBehaviour
 			}
 
 			Tick();
-			yield return new WaitForSeconds(Singleton<ProductionController>.Instance.upgradeAndBuildFrequency);
+			yield return new WaitForSeconds(Constants.TickInterval);
 		}
 	}
 
@@ -210,9 +211,9 @@ public partial class Stand : MonoBehaviour
 	void Tick()
 	{
 		if (state == StandState.Building)
-			data.buildingTimePassed += Singleton<ProductionController>.Instance.upgradeAndBuildFrequency;
+			data.buildingTimePassed += Constants.TickInterval;
 		else
-			data.upgradingTimePassed += Singleton<ProductionController>.Instance.upgradeAndBuildFrequency;
+			data.upgradingTimePassed += Constants.TickInterval;
 		Singleton<Player>.Instance.SaveStand(number, data);
 	}
 
@@ -383,7 +384,7 @@ public partial class Stand : MonoBehaviour
 			}
 
 			Tick();
-			yield return new WaitForSeconds(Singleton<ProductionController>.Instance.upgradeAndBuildFrequency);
+			yield return new WaitForSeconds(Constants.TickInterval);
 		}
 	}
 
@@ -551,7 +552,7 @@ public partial class Stand : MonoBehaviour
 			{
 				if (state != StandState.Building)
 				{
-					offlineTimeInSeconds -= Singleton<ProductionController>.Instance.upgradeAndBuildFrequency;
+					offlineTimeInSeconds -= updatesDelay;
 				}
 				else
 				{
@@ -585,7 +586,7 @@ public partial class Stand : MonoBehaviour
 			{
 				if (state != StandState.Upgrading)
 				{
-					offlineTimeInSeconds -= Singleton<ProductionController>.Instance.upgradeAndBuildFrequency;
+					offlineTimeInSeconds -= updatesDelay;
 				}
 				else
 				{
