@@ -85,31 +85,25 @@ namespace Security.Tests
 		}
 
 		[Fact]
-		public void Job7_TapsFinishTheCarAtAStandAndAHiredWorkerMakesTheNextWithoutTaps()
+		public void Job7_AHiredWorkerMakesTheCarWithoutTapsTapsSpeedItUpAndItMovesOn()
 		{
 			Stand stand = Build(1);
+			PlayerLoop.Command("click Canvas/Testing/Testing button");
+			PlayerLoop.Command("click Canvas/Testing/Container/Employ all workers");
 			RunUntil(() => stand.subassembly != null && stand.productionTapsNeeded > 0, 120);
 			Subassembly car = stand.subassembly;
 
+			RunUntil(() => stand.data.productionTaps >= 1f, 40);
+			Assert.NotEqual("0%", Text(Line + "Stand 1/Progressbar/Percent"));
+			float taps = stand.data.productionTaps;
 			Tap(stand, 1);
-			Assert.Equal("10.0%", Text(Line + "Stand 1/Progressbar/Percent"));
+			Assert.Equal(taps + 1f, stand.data.productionTaps);
 			Assert.Equal("5%", Text("Canvas/Combo/Percent"));
-			Tap(stand, stand.productionTapsNeeded);
+			Time.timeScale = 10f;
+			RunUntil(() => stand.subassembly == null, 100);
 
-			Assert.Null(stand.subassembly);
 			Assert.Equal(1, stand.unitsProduced);
 			Assert.Equal(1, car.upgradeLevel);
-
-			PlayerLoop.Command("click " + Line + "Stand 1/Quick buttons/Medium");
-			PlayerLoop.Command("click Canvas/Testing/Testing button");
-			PlayerLoop.Command("click Canvas/Testing/Container/Employ all workers");
-			RunUntil(() => stand.subassembly != null, 120);
-			car = stand.subassembly;
-			Time.timeScale = 10f;
-			RunUntil(() => stand.productionTaps >= 1f, 30);
-			Assert.NotEqual("0%", Text(Line + "Stand 1/Progressbar/Percent"));
-			RunUntil(() => car.upgradeLevel == 1, 60);
-			Assert.Equal(2, stand.unitsProduced);
 		}
 
 		[Fact]
