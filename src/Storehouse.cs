@@ -72,7 +72,7 @@ public class Storehouse : Singleton<Storehouse>
     }
 
     /// <summary>
-    /// How many of the materials a subassembly needs at the stand are there (they were subtracted when it arrived)
+    /// How many of the materials a subassembly needs are on the stand; nothing is taken (SubassemblyArrived took the subassembly's own)
     /// </summary>
     /// <param name="index">Material id</param>
     /// <param name="count">Quantity of materials needed</param>
