@@ -35,6 +35,8 @@ public partial class Stand : MonoBehaviour
 	const int materialsRequiredToRepair = 1;
 	CarInformation spriteOfSubassembly;
 	bool buildingTimeAdded, upgradingTimeAdded, skipBuildingTimeAdd;
+	const float updatesDelay = Constants.TickInterval; //offline time used up by one update of a stand that is not being built or upgraded
+	const float removeSubassemblyTime = 1f; //seconds for a finished subassembly to leave the stand before the previous stand works on
 
 	public IEnumerator UpdateState(float timeToSubassemblyTransfering)
 	{
@@ -73,9 +75,9 @@ public partial class Stand : MonoBehaviour
 		int accuracy = worker == null ? 0 : worker.characteristics.accuracy;
 
 		bool criticalFailure = GetAccuracy() + accuracy >= UnityEngine.Random.Range(1, 50);
-		int materialsAvailable = Singleton<Storehouse>.Instance.GetPriceForBuyingMaterials(number, materialsRequiredToBuildSubassembly);
+		int materialsAvailable = Singleton<Storehouse>.Instance.GetRawMaterials(number, materialsRequiredToBuildSubassembly);
 
-		var isWorkerFinishedWork = subassembly.UpgradeCompleted(criticalFailure, materialsAvailable);
+		var isWorkerFinishedWork = subassembly.FixFirstFixableSpotOfFailure(criticalFailure, materialsAvailable);
 		if (criticalFailure) StartCoroutine(appearance.PlayPerfectSubassemblyAnimation());
 
 		if (!isWorkerFinishedWork)
@@ -99,7 +101,7 @@ public partial class Stand : MonoBehaviour
 		else
 		{
 			NextSubassembly();
-			yield return new WaitForSeconds(BB);
+			yield return new WaitForSeconds(removeSubassemblyTime);
 		}
 
 
@@ -107,7 +109,7 @@ public partial class Stand : MonoBehaviour
 		//try to continue work of production line
 		if (previousStand != null)
 		{
-			if (previousStand.state != StandState.Building && previousStand.state != StandState.Broken)
+			if (previousStand.state != StandState.Building && previousStand.state != StandState.Broken && previousStand.state != StandState.Upgrading)
 			{
 				previousStand.ChangeState(StandState.Production);
 			}
@@ -169,7 +171,7 @@ public partial class Stand : MonoBehaviour
 			}
 
 			Tick();
-			yield return new WaitForSeconds(Singleton<ProductionController>.Instance.upgradeAndBuildFrequency);
+			yield return new WaitForSeconds(Constants.TickInterval);
 		}
 	}
 
@@ -209,9 +211,9 @@ public partial class Stand : MonoBehaviour
 	void Tick()
 	{
 		if (state == StandState.Building)
-			data.buildingTimePassed += Singleton<ProductionController>.Instance.upgradeAndBuildFrequency;
+			data.buildingTimePassed += Constants.TickInterval;
 		else
-			data.upgradingTimePassed += Singleton<ProductionController>.Instance.upgradeAndBuildFrequency;
+			data.upgradingTimePassed += Constants.TickInterval;
 		Singleton<Player>.Instance.SaveStand(number, data);
 	}
 
@@ -261,6 +263,7 @@ public partial class Stand : MonoBehaviour
 			{
 				appearance.workerAnimation.StartWorkingAnimation();
 				StartCoroutine(WorkOfWorker());
+				StartCoroutine(OnProduction());
 			}
 		}
 	}
@@ -331,9 +334,9 @@ public partial class Stand : MonoBehaviour
 		int accuracy = worker == null ? 0 : worker.characteristics.accuracy;
 
 		var criticalFailure = GetAccuracy() + accuracy >= UnityEngine.Random.Range(1, 50);
-		int materialsAvailable = Singleton<Storehouse>.Instance.GetPriceForBuyingMaterials(number, materialsRequiredToBuildSubassembly);
+		int materialsAvailable = Singleton<Storehouse>.Instance.GetRawMaterials(number, materialsRequiredToBuildSubassembly);
 
-		var isWorkerFinishedWork = subassembly.UpgradeCompleted(criticalFailure, materialsAvailable);
+		var isWorkerFinishedWork = subassembly.FixFirstFixableSpotOfFailure(criticalFailure, materialsAvailable);
 
 		if (criticalFailure) StartCoroutine(appearance.PlayPerfectSubassemblyAnimation());
 
@@ -381,7 +384,7 @@ public partial class Stand : MonoBehaviour
 			}
 
 			Tick();
-			yield return new WaitForSeconds(Singleton<ProductionController>.Instance.upgradeAndBuildFrequency);
+			yield return new WaitForSeconds(Constants.TickInterval);
 		}
 	}
 
@@ -428,7 +431,7 @@ public partial class Stand : MonoBehaviour
 		data.productionTapsNeeded = subassemblyWhichArrived.GetTapsNeeded();
 		if (Singleton<Testing>.Instance != null && Singleton<Testing>.Instance.singleTap) data.productionTapsNeeded = 1;
 
-		if (!tapCompleted)
+		if (!tapCompleted && !upgradingInProgress)
 		{
 			appearance.ShowProgressbar();
 			ChangeState(StandState.Production);
@@ -549,7 +552,7 @@ public partial class Stand : MonoBehaviour
 			{
 				if (state != StandState.Building)
 				{
-					offlineTimeInSeconds -= Singleton<ProductionController>.Instance.upgradeAndBuildFrequency;
+					offlineTimeInSeconds -= updatesDelay;
 				}
 				else
 				{
@@ -583,7 +586,7 @@ public partial class Stand : MonoBehaviour
 			{
 				if (state != StandState.Upgrading)
 				{
-					offlineTimeInSeconds -= Singleton<ProductionController>.Instance.upgradeAndBuildFrequency;
+					offlineTimeInSeconds -= updatesDelay;
 				}
 				else
 				{

@@ -35,6 +35,7 @@ namespace Security.Tests
 
 		public void Dispose()
 		{
+			Time.timeScale = 1f;
 			Directory.Delete(dir, true);
 		}
 
@@ -58,37 +59,49 @@ namespace Security.Tests
 		}
 
 		[Fact]
-		public void Job6_UpgradeAStandShortenItWithAnAdAndSkipTheRest()
+		public void Job6_AnUpgradeStartedWithACarAtTheStandIsShortenedAndSkippedAfterARestart()
 		{
 			Stand stand = Build(1);
+			RunUntil(() => stand.subassembly != null, 120);
 			PlayerLoop.Command("click " + Line + "Stand 1/Upgrade button");
 			PlayerLoop.Command("click Canvas/Build or upgrade stand/Upgrade stand(Clone)/Upgrade button");
 			Assert.Equal(StandState.Upgrading, stand.state);
-
 			PlayerLoop.Command("click " + Line + "Stand 1/Timer/Build or upgrade timer(Clone)/Reduce by 45% button");
 			Assert.True(stand.UpgradingTimeLeft() < 0.56f * stand.upgradingTimeInSeconds);
+
+			PlayerLoop.Command("pause");
+			PlayerLoop.RunFor(0.2f);
+			PlayerPrefs.Reload();
+			StartGame();
+			stand = Stand(1);
+			Assert.NotNull(stand.subassembly);
 			PlayerLoop.Command("click " + Line + "Stand 1/Timer/Build or upgrade timer(Clone)/Skip currency button");
 			PlayerLoop.RunFor(0.3f);
 
 			Assert.Equal(1, stand.level);
 			Assert.Equal(1, stand.accuracy);
 			Assert.Equal(17, stand.durablityMin);
-			Assert.True(stand.state == StandState.Ready || stand.state == StandState.Production);
+			Assert.Equal(StandState.Production, stand.state);
 		}
 
 		[Fact]
-		public void Job7_TapsFinishTheCarAtAStandAndItMovesOn()
+		public void Job7_AHiredWorkerMakesTheCarWithoutTapsTapsSpeedItUpAndItMovesOn()
 		{
 			Stand stand = Build(1);
+			PlayerLoop.Command("click Canvas/Testing/Testing button");
+			PlayerLoop.Command("click Canvas/Testing/Container/Employ all workers");
 			RunUntil(() => stand.subassembly != null && stand.productionTapsNeeded > 0, 120);
 			Subassembly car = stand.subassembly;
 
+			RunUntil(() => stand.data.productionTaps >= 1f, 40);
+			Assert.NotEqual("0%", Text(Line + "Stand 1/Progressbar/Percent"));
+			float taps = stand.data.productionTaps;
 			Tap(stand, 1);
-			Assert.Equal("10.0%", Text(Line + "Stand 1/Progressbar/Percent"));
+			Assert.Equal(taps + 1f, stand.data.productionTaps);
 			Assert.Equal("5%", Text("Canvas/Combo/Percent"));
-			Tap(stand, stand.productionTapsNeeded);
+			Time.timeScale = 10f;
+			RunUntil(() => stand.subassembly == null, 100);
 
-			Assert.Null(stand.subassembly);
 			Assert.Equal(1, stand.unitsProduced);
 			Assert.Equal(1, car.upgradeLevel);
 		}
