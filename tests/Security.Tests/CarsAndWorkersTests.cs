@@ -6,25 +6,18 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Security.Tests.TestGame;
 
 namespace Security.Tests
 {
 	// Jobs 12-19: cars, parking, sales and workers, played through the Game scene as its builder makes it.
 	public class CarsAndWorkersTests : IDisposable
 	{
-		private readonly string dir = Path.Combine(Path.GetTempPath(), "security-cars-" + Guid.NewGuid().ToString("N"));
+		private readonly string dir = NewDataDir();
 
 		public CarsAndWorkersTests()
 		{
-			Directory.CreateDirectory(dir);
-			Environment.SetEnvironmentVariable("SECURITY_DATA_DIR", dir);
-			Environment.SetEnvironmentVariable("SECURITY_PLAYERPREFS", Path.Combine(dir, "playerprefs.json"));
-			PlayerPrefs.Reload();
-			Save("nick", "Tester");
-			Save("money", "1000000");
-			Save("crystals", "100");
-			Save("authToken", XORCipher.Encrypt(Guid.NewGuid().ToString("N")));
-			PlayerPrefs.Save();
+			SeedSave("Tester", 1000000, 100);
 			StartGame();
 		}
 
@@ -306,34 +299,6 @@ namespace Security.Tests
 			worker.availableTraining = 1;
 			HumanResources.Instance.EmployWorker(worker);
 			return worker;
-		}
-
-		private static void Save(string key, string value)
-		{
-			PlayerPrefs.SetString("savegame " + key, XORCipher.Encrypt(Newtonsoft.Json.JsonConvert.SerializeObject(value)));
-		}
-
-		private static void StartGame()
-		{
-			SceneManager.LoadScene(0);
-			PlayerLoop.Frame();
-			PlayerLoop.RunFor(3.6f);
-			RunUntil(() => SceneManager.GetActiveScene().name == "Game" && ProductionController.Instance != null && ProductionController.Instance.stands.Count == 5, 50);
-			PlayerLoop.RunFor(0.5f);
-		}
-
-		private static void RunUntil(Func<bool> done, int tenths)
-		{
-			for (int i = 0; i < tenths && !done(); i++)
-			{
-				PlayerLoop.RunFor(0.1f);
-			}
-			Assert.True(done());
-		}
-
-		private static string Text(string path)
-		{
-			return PlayerLoop.ResolvePath(path).GetComponent<TextMeshProUGUI>().text;
 		}
 	}
 }

@@ -8,6 +8,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Security.Tests.TestGame;
 
 namespace Security.Tests
 {
@@ -15,18 +16,11 @@ namespace Security.Tests
 	// bankruptcy; through the Game scene as its builder makes it, from a save as SaveGame writes it.
 	public class PowerupsAndPrestigeTests : IDisposable
 	{
-		private readonly string dir = Path.Combine(Path.GetTempPath(), "security-powerups-" + Guid.NewGuid().ToString("N"));
+		private readonly string dir = NewDataDir();
 
 		public PowerupsAndPrestigeTests()
 		{
-			Directory.CreateDirectory(dir);
-			Environment.SetEnvironmentVariable("SECURITY_DATA_DIR", dir);
-			Environment.SetEnvironmentVariable("SECURITY_PLAYERPREFS", Path.Combine(dir, "playerprefs.json"));
-			PlayerPrefs.Reload();
-			Save("nick", "Tester");
-			Save("money", "100000");
-			Save("crystals", "45");
-			Save("authToken", XORCipher.Encrypt(Guid.NewGuid().ToString("N")));
+			SeedSave("Tester", 100000, 45);
 		}
 
 		public void Dispose()
@@ -296,34 +290,6 @@ namespace Security.Tests
 
 		// --- helpers ---
 
-		private static void Save(string key, string value)
-		{
-			PlayerPrefs.SetString("savegame " + key, XORCipher.Encrypt(key == "timePlayed" || key == "savedAt" ? value : JsonConvert.SerializeObject(value)));
-			PlayerPrefs.Save();
-		}
-
-		// Scene 0, then the splash time (run faster), as the program starts.
-		private static void StartGame()
-		{
-			float timeScale = Time.timeScale;
-			Time.timeScale = 10f;
-			SceneManager.LoadScene(0);
-			PlayerLoop.Frame();
-			RunUntil(() => SceneManager.GetActiveScene().name == "Game" && Player.Instance != null && ProductionController.Instance != null, 100);
-			Time.timeScale = timeScale;
-			PlayerLoop.RunFor(0.5f);
-		}
-
-		// The game is left (its save is written) and started again after the time given.
-		private static void Restart(TimeSpan away)
-		{
-			PlayerLoop.Command("pause");
-			string savedAt = XORCipher.Decrypt(PlayerPrefs.GetString("savegame savedAt"));
-			Save("savedAt", JsonConvert.SerializeObject(JsonConvert.DeserializeObject<DateTime>(savedAt) - away));
-			PlayerPrefs.Reload();
-			StartGame();
-		}
-
 		private static T WaitForPowerup<T>() where T : DefaultPowerup
 		{
 			T shown = null;
@@ -342,28 +308,9 @@ namespace Security.Tests
 			PlayerLoop.Command("click " + path);
 		}
 
-		private static void RunUntil(Func<bool> done, int steps, float step = 0.1f)
-		{
-			for (int i = 0; i < steps && !done(); i++)
-			{
-				PlayerLoop.RunFor(step);
-			}
-			Assert.True(done());
-		}
-
 		private static T Field<T>(object target, string name)
 		{
 			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
-		}
-
-		private static bool Active(string path)
-		{
-			return PlayerLoop.ResolvePath(path).activeInHierarchy;
-		}
-
-		private static string Text(string path)
-		{
-			return PlayerLoop.ResolvePath(path).GetComponent<TextMeshProUGUI>().text;
 		}
 	}
 }

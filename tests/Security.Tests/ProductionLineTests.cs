@@ -9,6 +9,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Security.Tests.TestGame;
 
 namespace Security.Tests
 {
@@ -17,19 +18,11 @@ namespace Security.Tests
 	{
 		private const string Line = "World/Production line/";
 
-		private readonly string dir = Path.Combine(Path.GetTempPath(), "security-line-" + Guid.NewGuid().ToString("N"));
+		private readonly string dir = NewDataDir();
 
 		public ProductionLineTests()
 		{
-			Directory.CreateDirectory(dir);
-			Environment.SetEnvironmentVariable("SECURITY_DATA_DIR", dir);
-			Environment.SetEnvironmentVariable("SECURITY_PLAYERPREFS", Path.Combine(dir, "playerprefs.json"));
-			PlayerPrefs.Reload();
-			Save("nick", "Tester");
-			Save("money", "100000");
-			Save("crystals", "100");
-			Save("authToken", XORCipher.Encrypt(Guid.NewGuid().ToString("N")));
-			PlayerPrefs.Save();
+			SeedSave("Tester", 100000, 100);
 			StartGame();
 		}
 
@@ -175,10 +168,7 @@ namespace Security.Tests
 		{
 			PlayerLoop.Command("click " + Line + "Stand 1/Create stand button");
 			PlayerLoop.Command("click Canvas/Build or upgrade stand/Build stand(Clone)/Construct button");
-			PlayerLoop.Command("pause");
-			PlayerLoop.RunFor(0.2f);
-			PlayerPrefs.Reload();
-			StartGame();
+			Restart();
 			Stand stand = Stand(1);
 			Assert.Equal(StandState.Building, stand.state);
 			float passed = stand.buildingTimePassed;
@@ -262,40 +252,6 @@ namespace Security.Tests
 		private static Stand Stand(int number)
 		{
 			return ProductionController.Instance.GetStand(number);
-		}
-
-		private static void Save(string key, string value)
-		{
-			PlayerPrefs.SetString("savegame " + key, XORCipher.Encrypt(JsonConvert.SerializeObject(value)));
-		}
-
-		private static void StartGame()
-		{
-			SceneManager.LoadScene(0);
-			PlayerLoop.Frame();
-			PlayerLoop.RunFor(3.6f);
-			RunUntil(() => SceneManager.GetActiveScene().name == "Game" && ProductionController.Instance != null && ProductionController.Instance.stands.Count == 5, 50);
-			PlayerLoop.RunFor(0.5f);
-		}
-
-		private static void RunUntil(Func<bool> done, int tenths)
-		{
-			for (int i = 0; i < tenths && !done(); i++)
-			{
-				PlayerLoop.RunFor(0.1f);
-			}
-			Assert.True(done());
-		}
-
-		private static bool Active(string path)
-		{
-			return PlayerLoop.ResolvePath(path).activeInHierarchy;
-		}
-
-		private static string Text(string path, bool legacy = false)
-		{
-			GameObject go = PlayerLoop.ResolvePath(path);
-			return legacy ? go.GetComponent<Text>().text : go.GetComponent<TextMeshProUGUI>().text;
 		}
 	}
 }

@@ -8,6 +8,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Security.Tests.TestGame;
 
 namespace Security.Tests
 {
@@ -15,18 +16,11 @@ namespace Security.Tests
 	// through the Game scene as its builder makes it; then the rules they rest on.
 	public class ProgressAndRewardsTests : IDisposable
 	{
-		private readonly string dir = Path.Combine(Path.GetTempPath(), "security-rewards-" + Guid.NewGuid().ToString("N"));
+		private readonly string dir = NewDataDir();
 
 		public ProgressAndRewardsTests()
 		{
-			Directory.CreateDirectory(dir);
-			Environment.SetEnvironmentVariable("SECURITY_DATA_DIR", dir);
-			Environment.SetEnvironmentVariable("SECURITY_PLAYERPREFS", Path.Combine(dir, "playerprefs.json"));
-			PlayerPrefs.Reload();
-			Save("nick", "Tester");
-			Save("money", "100000");
-			Save("crystals", "100");
-			Save("authToken", XORCipher.Encrypt(Guid.NewGuid().ToString("N")));
+			SeedSave("Tester", 100000, 100);
 			Save("tutorial", JsonConvert.SerializeObject(new TutorialData { skip = true }));
 			StartGame();
 		}
@@ -313,33 +307,6 @@ namespace Security.Tests
 			StartGame();
 		}
 
-		// A value as SaveGame.SaveString keeps it.
-		private static void Save(string key, string value)
-		{
-			PlayerPrefs.SetString("savegame " + key, XORCipher.Encrypt(JsonConvert.SerializeObject(value)));
-			PlayerPrefs.Save();
-		}
-
-		private static void StartGame()
-		{
-			SceneManager.LoadScene(0);
-			PlayerLoop.Frame();
-			for (int i = 0; i < 100 && !(SceneManager.GetActiveScene().name == "Game" && ProductionController.Instance != null); i++)
-			{
-				PlayerLoop.RunFor(0.1f);
-			}
-			PlayerLoop.RunFor(0.5f);
-			PanelManager.Instance.TryToClosePanel(Panel.OfflineIncome);
-		}
-
-		// The game is left (SaveGame writes its save on pause) and started again.
-		private static void Restart()
-		{
-			PlayerLoop.Command("pause");
-			PlayerPrefs.Reload();
-			StartGame();
-		}
-
 		private static GameObject Find(string path)
 		{
 			return PlayerLoop.ResolvePath(path);
@@ -348,11 +315,6 @@ namespace Security.Tests
 		private static Button Button(string path)
 		{
 			return Find(path).GetComponent<Button>();
-		}
-
-		private static string Text(string path)
-		{
-			return Find(path).GetComponent<TextMeshProUGUI>().text;
 		}
 	}
 }

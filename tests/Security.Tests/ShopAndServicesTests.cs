@@ -14,6 +14,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Security.Tests.TestGame;
 using Notices = Assets.SimpleAndroidNotifications.NotificationManager;
 
 namespace Security.Tests
@@ -25,15 +26,11 @@ namespace Security.Tests
 		private const string Shop = "Canvas/Buying crystals/Panel container(Clone)/";
 		private const string SettingsPanelPath = "Canvas/Settings/Panel container(Clone)/";
 
-		private readonly string dir = Path.Combine(Path.GetTempPath(), "security-shop-" + Guid.NewGuid().ToString("N"));
+		private readonly string dir = NewDataDir();
 
 		public ShopAndServicesTests()
 		{
-			Directory.CreateDirectory(dir);
-			Environment.SetEnvironmentVariable("SECURITY_DATA_DIR", dir);
-			Environment.SetEnvironmentVariable("SECURITY_PLAYERPREFS", Path.Combine(dir, "playerprefs.json"));
 			Environment.SetEnvironmentVariable("SECURITY_OFFLINE", null);
-			PlayerPrefs.Reload();
 		}
 
 		public void Dispose()
@@ -458,33 +455,12 @@ namespace Security.Tests
 
 		private static void Seed()
 		{
-			Seed("Tester", Guid.NewGuid().ToString("N"));
+			SeedSave("Tester", 12345, 45);
 		}
 
-		// A save as SaveGame writes it (each value as JSON text, XOR-ciphered): nick, 12 345 money, 45 crystals, the token.
 		private static void Seed(string nick, string token)
 		{
-			Save("nick", nick);
-			Save("money", "12345");
-			Save("crystals", "45");
-			if (token != null)
-			{
-				Save("authToken", XORCipher.Encrypt(token));
-			}
-			PlayerPrefs.Save();
-		}
-
-		private static void Save(string key, string value)
-		{
-			PlayerPrefs.SetString("savegame " + key, XORCipher.Encrypt(JsonConvert.SerializeObject(value)));
-		}
-
-		private static void StartGame()
-		{
-			SceneManager.LoadScene(0);
-			PlayerLoop.Frame();
-			PlayerLoop.RunFor(3.6f);
-			Assert.Equal("Game", SceneManager.GetActiveScene().name);
+			SeedSave(nick, 12345, 45, token);
 		}
 
 		private static void PlayedFor(TimeSpan time)
@@ -504,15 +480,6 @@ namespace Security.Tests
 			return JObject.Parse(client.GetStringAsync(GameServer.Url + path).Result);
 		}
 
-		private static void RunUntil(Func<bool> done)
-		{
-			for (int i = 0; i < 100 && !done(); i++)
-			{
-				PlayerLoop.RunFor(0.1f);
-			}
-			Assert.True(done());
-		}
-
 		private static void Click(string path)
 		{
 			Assert.NotNull(PlayerLoop.ResolvePath(path));
@@ -524,11 +491,6 @@ namespace Security.Tests
 			GameObject go = PlayerLoop.ResolvePath(path);
 			Assert.NotNull(go);
 			return go;
-		}
-
-		private static string Text(string path)
-		{
-			return Object(path).GetComponent<TextMeshProUGUI>().text;
 		}
 	}
 }

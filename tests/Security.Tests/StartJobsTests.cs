@@ -12,21 +12,14 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Security.Tests.TestGame;
 
 namespace Security.Tests
 {
 	// Jobs 1-4: the start, the first run's nick, save and reload, the camera; through the scenes as the builders make them.
 	public class StartJobsTests : IDisposable
 	{
-		private readonly string dir = Path.Combine(Path.GetTempPath(), "security-start-" + Guid.NewGuid().ToString("N"));
-
-		public StartJobsTests()
-		{
-			Directory.CreateDirectory(dir);
-			Environment.SetEnvironmentVariable("SECURITY_DATA_DIR", dir);
-			Environment.SetEnvironmentVariable("SECURITY_PLAYERPREFS", Path.Combine(dir, "playerprefs.json"));
-			PlayerPrefs.Reload();
-		}
+		private readonly string dir = NewDataDir();
 
 		public void Dispose()
 		{
@@ -79,9 +72,7 @@ namespace Security.Tests
 			StartGame();
 			Player.AddMoney(1000);
 
-			PlayerLoop.Command("pause");
-			PlayerPrefs.Reload();
-			StartGame();
+			Restart();
 
 			Assert.Equal("Tester", Player.Instance.nick);
 			Assert.Equal("13345", Player.Instance.money.ToString());
@@ -107,47 +98,10 @@ namespace Security.Tests
 			Assert.Equal(5f, camera.orthographicSize);
 		}
 
-		// A save as SaveGame writes it: each key's value as JSON text, XOR-ciphered; a token as the server would give one.
-		private static void SeedSave(string nick, ulong money, long crystals)
-		{
-			Save("nick", nick);
-			Save("money", money.ToString());
-			Save("crystals", crystals.ToString());
-			Save("authToken", XORCipher.Encrypt(Guid.NewGuid().ToString("N")));
-			PlayerPrefs.Save();
-		}
-
-		private static void Save(string key, string value)
-		{
-			PlayerPrefs.SetString("savegame " + key, XORCipher.Encrypt(JsonConvert.SerializeObject(value)));
-		}
-
-		// Scene 0, then the splash time, as the program starts.
-		private static void StartGame()
-		{
-			SceneManager.LoadScene(0);
-			PlayerLoop.Frame();
-			PlayerLoop.RunFor(3.6f);
-		}
-
-		private static void RunUntil(Func<bool> done)
-		{
-			for (int i = 0; i < 100 && !done(); i++)
-			{
-				PlayerLoop.RunFor(0.1f);
-			}
-			Assert.True(done());
-		}
-
 		private static void Touch(TouchPhase phase, float x)
 		{
 			Input.currentTouches = new[] { new Touch { phase = phase, position = new Vector2(x, 500f) } };
 			PlayerLoop.Frame();
-		}
-
-		private static string Text(string path)
-		{
-			return PlayerLoop.ResolvePath(path).GetComponent<TextMeshProUGUI>().text;
 		}
 	}
 
