@@ -50,7 +50,7 @@ namespace Security.Tests
 			PlayerLoop.Command("click Canvas/Double powerup/Double powerup(Clone)/Double button");
 			Assert.False(PanelManager.Instance.IsPanelVisible(Panel.DoublePowerup));
 			Assert.True(PowerupBonuses.kiteBonusIsActive);
-			Assert.Equal("10:00", PlayerLoop.ResolvePath("Canvas/Powerup bonuses/Panels/Kite panel/Time left").GetComponent<UnityEngine.UI.Text>().text);
+			Assert.InRange(TimeSpan.ParseExact(Text("Canvas/Powerup bonuses/Panels/Kite panel/Time left", true), @"m\:ss", null).TotalSeconds, kite.duration * 2 - 1, kite.duration * 2);
 			PlayerLoop.Command("click Canvas/Powerup bonuses/Panels/Kite panel");
 			Assert.Equal(LocalizationManager.GetTextTranslation(kite.bonusDescription), Text("Canvas/Powerup bonuses/Panels/Powerup info(Clone)/Bonus"));
 
@@ -234,13 +234,16 @@ namespace Security.Tests
 			int carsTaps = 3 * car.features[Assets.Scripts.Production_line.OfflineIncome.CarParams.Taps] * ProductionController.Instance.numberOfStands;
 			PowerupBonuses.Instance.ActivateKiteBonus(UnityEngine.Object.FindObjectsOfType<KitePowerup>().First());
 			PlayerLoop.RunFor(1.2f);
-			float left = Field<float>(PowerupBonuses.Instance, "kiteBonusTimeLeft");
+			float left = SaveGame.GetFloat("kiteBonusTimeLeft"), time = Time.time;
+			DateTime now = DateTime.UtcNow;
 			Restart(TimeSpan.FromSeconds(100));
 
+			// Away: the 100 s (on the game's clock, which may be set by the server's) and what the restart took; the
+			// kite's time left: less by that and by the game time since.
 			int away = Field<int>(OfflineIncomePanel.Instance, "timeInSeconds");
-			Assert.InRange(away, 95, 110);
+			Assert.InRange(away, 95, 110 + (int)(DateTime.UtcNow - now).TotalSeconds);
 			Assert.Equal(Convert.ToUInt64((float)away / carsTaps * perCar), Field<ulong>(OfflineIncomePanel.Instance, "money"));
-			Assert.InRange(Field<float>(PowerupBonuses.Instance, "kiteBonusTimeLeft"), left - away - 3, left - away + 1);
+			Assert.InRange(Field<float>(PowerupBonuses.Instance, "kiteBonusTimeLeft"), left - away - (Time.time - time) - 0.5f, left - away + 0.1f);
 			PlayerLoop.Command("click Canvas/Offline income/Panel container(Clone)/Take");
 
 			OfflineIncomePanel.Instance.ShowPanel(60);

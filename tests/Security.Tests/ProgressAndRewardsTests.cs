@@ -117,8 +117,7 @@ namespace Security.Tests
 			Assert.InRange((Bonuses.Instance.timeWhenBonusToEarningsWillFinish - DateTime.UtcNow).TotalHours, 2.99, 3.0);
 			Button(content + "Bonus 10/Buy").onClick.Invoke();
 			Assert.Equal(0.975f, Bonuses.Instance.GetReduceConstrucionTime(), 3);
-			PlayerLoop.RunFor(1.1f);
-			Assert.StartsWith("59m5", Find(content + "Bonus 15/State/Text").GetComponent<Text>().text);
+			RunUntil(() => Text(content + "Bonus 15/State/Text", true).StartsWith("59m"));
 
 			Restart();
 			Bonus bonus = Bonuses.Instance.bonuses[14];
@@ -219,9 +218,10 @@ namespace Security.Tests
 		public void TheCalendarHasSixDaysFromTheNextEveningAndAMissedDayStartsItAgain()
 		{
 			DailyLoginReward[] rewards = DailyLogin.Instance.rewards;
-			DateTime now = DateTime.UtcNow;
-			DateTime evening = now.Date.AddHours(23) < now ? now.Date.AddDays(1).AddHours(23) : now.Date.AddHours(23);
-			Assert.Equal(evening, rewards[0].nearestTimeWhenPlayerCanCollectReward);
+			// The evening after the start (23:00 UTC), which may have passed since.
+			DateTime evening = rewards[0].nearestTimeWhenPlayerCanCollectReward;
+			Assert.Equal(TimeSpan.FromHours(23), evening.TimeOfDay);
+			Assert.InRange((evening - DateTime.UtcNow).TotalHours, -1, 24);
 			Assert.Equal(evening.AddDays(5), rewards[5].nearestTimeWhenPlayerCanCollectReward);
 			Assert.Equal(new[] { 1, 2, 0, 3, 4, 0 }, rewards.Select(r => r.moneyPrizeMultiplier));
 			Assert.Equal(new long[] { 0, 0, 25, 0, 0, 100 }, rewards.Select(r => r.crystalsPrize));

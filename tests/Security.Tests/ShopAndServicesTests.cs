@@ -68,7 +68,7 @@ namespace Security.Tests
 			Seed();
 			StartGame();
 			PlayedFor(TimeSpan.FromHours(6));
-			PlayerLoop.RunFor(1.1f);
+			RunUntil(() => Active("Canvas/Great offer/Great offer button"));
 
 			Click("Canvas/Great offer/Great offer button");
 			Assert.Equal("20", Text("Canvas/Great offer panel/Panel container(Clone)/Old price"));
