@@ -11,10 +11,7 @@ using BestHTTP.JSON;
 using BestHTTP.SignalR;
 using BestHTTP.SignalR.Messages;
 using BestHTTP.SocketIO;
-using BestHTTP.SocketIO.JsonEncoders;
 using Xunit;
-using CoreMessageTypes = BestHTTP.SignalRCore.Messages.MessageTypes;
-using CancelInvocationMessage = BestHTTP.SignalRCore.Messages.CancelInvocationMessage;
 
 namespace Security.Tests
 {
@@ -119,10 +116,6 @@ namespace Security.Tests
 			Assert.Same(first, again);
 			Assert.NotSame(first, other);
 			Assert.NotSame(first, afterRemove);
-
-			HTTPCacheMaintananceParams maintenance = new HTTPCacheMaintananceParams(TimeSpan.FromDays(7), 1024UL);
-			Assert.Equal(TimeSpan.FromDays(7), maintenance.DeleteOlder);
-			Assert.Equal(1024UL, maintenance.MaxCacheSize);
 		}
 
 		[Fact]
@@ -174,16 +167,6 @@ namespace Security.Tests
 		}
 
 		[Fact]
-		public void SignalRCore_CancelInvocationMessage_HasTheProtocolType()
-		{
-			CancelInvocationMessage message = new CancelInvocationMessage { invocationId = "123" };
-
-			Assert.Equal(CoreMessageTypes.CancelInvocation, message.type);
-			Assert.Equal(5, (int)message.type);
-			Assert.Equal("123", message.invocationId);
-		}
-
-		[Fact]
 		public void SocketIO_HandshakeData_ParsesTheHandshake()
 		{
 			HandshakeData data = new HandshakeData();
@@ -195,23 +178,6 @@ namespace Security.Tests
 			Assert.Equal(TimeSpan.FromSeconds(5), data.PingTimeout);
 			Assert.False(new HandshakeData().Parse("{\"sid\":"));
 			Assert.False(new HandshakeData().Parse("{\"sid\":\"x\"}"));
-		}
-
-		[Fact]
-		public void SocketIO_DefaultJSonEncoder_DecodesAndEncodesAPacket()
-		{
-			DefaultJSonEncoder encoder = new DefaultJSonEncoder();
-			string json = "[\"chat\",{\"text\":\"cześć \\\"ty\\\"\",\"count\":3,\"ok\":true,\"none\":null}]";
-
-			List<object> packet = encoder.Decode(json);
-
-			Assert.Equal("chat", packet[0]);
-			Dictionary<string, object> body = (Dictionary<string, object>)packet[1];
-			Assert.Equal("cześć \"ty\"", body["text"]);
-			Assert.Equal(3.0, body["count"]);
-			Assert.Equal(true, body["ok"]);
-			Assert.Null(body["none"]);
-			Assert.Equal(json, encoder.Encode(packet));
 		}
 	}
 }

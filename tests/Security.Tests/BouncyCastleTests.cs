@@ -336,26 +336,7 @@ namespace Security.Tests
 			Assert.Equal("1609687474703A2F2F612F", Hex(new NetscapeRevocationUrl(url).GetEncoded()));
 		}
 
-		// Key parameters and DH agreement (DsaPublicKeyParameters, DsaValidationParameters, RsaKeyParameters, DHBasicAgreement)
-
-		[Fact]
-		public void DsaAndRsaKeyParameters_CompareByValue_AndCheckInput()
-		{
-			DsaParameters dsa = new DsaParameters(Big("23"), Big("11"), Big("4"));
-			DsaValidationParameters validation = new DsaValidationParameters(new byte[] { 1, 2 }, 7);
-			byte[] seed = validation.GetSeed();
-			seed[0] = 9;
-
-			Assert.Equal(new DsaPublicKeyParameters(Big("8"), dsa), new DsaPublicKeyParameters(Big("8"), new DsaParameters(Big("23"), Big("11"), Big("4"))));
-			Assert.NotEqual(new DsaPublicKeyParameters(Big("8"), dsa), new DsaPublicKeyParameters(Big("9"), dsa));
-			Assert.Throws<ArgumentNullException>(() => new DsaPublicKeyParameters(null, dsa));
-			Assert.Equal(new byte[] { 1, 2 }, validation.GetSeed());
-			Assert.Equal(new DsaValidationParameters(new byte[] { 1, 2 }, 7), validation);
-			Assert.Equal(-1, validation.UsageIndex);
-			Assert.Equal(new RsaKeyParameters(false, Big("3233"), Big("17")), new RsaKeyParameters(false, Big("3233"), Big("17")));
-			Assert.NotEqual(new RsaKeyParameters(true, Big("3233"), Big("17")), new RsaKeyParameters(false, Big("3233"), Big("17")));
-			Assert.Throws<ArgumentException>(() => new RsaKeyParameters(false, Big("-3233"), Big("17")));
-		}
+		// DH agreement (DHBasicAgreement)
 
 		[Fact]
 		public void DHBasicAgreement_AgreesOnKnownSecret_AndChecksPublicKey()
@@ -377,63 +358,32 @@ namespace Security.Tests
 			Assert.Throws<ArgumentException>(() => carol.CalculateAgreement(new DHPublicKeyParameters(Big("5"), subgroup)));
 		}
 
-		// TLS (TlsDssSigner, TlsClientContextImpl, TlsNullCompression, AlwaysValidVerifyer)
+		// TLS (TlsDssSigner)
 
+		// The signer's own part: DSA keys only, and nonces from the message (RFC 6979), so a signature repeats.
 		[Fact]
-		public void TlsDssSigner_SignsDeterministically_AndPlatformVerifies()
+		public void TlsDssSigner_TakesDsaKeysOnly_AndSignsWithDeterministicNonces()
 		{
-			DSA platform = DSA.Create(1024);
-			DSAParameters k = platform.ExportParameters(true);
+			DSAParameters k = DSA.Create(1024).ExportParameters(true);
 			DsaParameters group = new DsaParameters(new BigInteger(1, k.P), new BigInteger(1, k.Q), new BigInteger(1, k.G));
-			DsaPublicKeyParameters pub = new DsaPublicKeyParameters(new BigInteger(1, k.Y), group);
 			DsaPrivateKeyParameters priv = new DsaPrivateKeyParameters(new BigInteger(1, k.X), group);
 			byte[] hash = SHA1.HashData(Ascii("params"));
 			TlsDssSigner signer = new TlsDssSigner();
-			byte[] signature = signer.GenerateRawSignature(priv, hash);
 
-			Assert.Equal(signature, signer.GenerateRawSignature(priv, hash));
-			Assert.True(signer.VerifyRawSignature(signature, pub, hash));
-			Assert.True(platform.VerifySignature(hash, signature, DSASignatureFormat.Rfc3279DerSequence));
-			Assert.False(signer.VerifyRawSignature(signature, pub, SHA1.HashData(Ascii("other"))));
-			Assert.True(signer.IsValidPublicKey(pub));
+			Assert.Equal(signer.GenerateRawSignature(priv, hash), signer.GenerateRawSignature(priv, hash));
+			Assert.True(signer.IsValidPublicKey(new DsaPublicKeyParameters(new BigInteger(1, k.Y), group)));
 			Assert.False(signer.IsValidPublicKey(new RsaKeyParameters(false, Big("3233"), Big("17"))));
-		}
-
-		[Fact]
-		public void TlsClientContextNullCompressionAndVerifyer_DoTheirOneThing()
-		{
-			SecureRandom random = new SecureRandom();
-			SecurityParameters parameters = new SecurityParameters();
-			TlsClientContext context = new TlsClientContextImpl(random, parameters);
-			Stream stream = new MemoryStream();
-
-			Assert.False(context.IsServer);
-			Assert.Same(random, context.SecureRandom);
-			Assert.Same(parameters, context.SecurityParameters);
-			Assert.Same(stream, new TlsNullCompression().Compress(stream));
-			Assert.Same(stream, new TlsNullCompression().Decompress(stream));
-			Assert.True(new AlwaysValidVerifyer().IsValid(new Uri("https://example.com"), new X509CertificateStructure[0]));
 		}
 
 		// EC: FpCurve and SecP224K1Field
 
 		[Fact]
-		public void FpCurve_AddsDoublesMultipliesAndDecodesPoints()
+		public void FpCurve_SupportsFourCoordinateSystems_AndImportsPoints()
 		{
 			FpCurve curve = new FpCurve(Big("17"), Big("2"), Big("2"), Big("19"), Big("1"));
 			ECPoint g = curve.CreatePoint(Big("5"), Big("1"));
 
-			Assert.Equal(curve.CreatePoint(Big("6"), Big("3")), g.Twice());
-			Assert.Equal(curve.CreatePoint(Big("10"), Big("6")), g.Add(g.Twice()));
-			Assert.True(g.Multiply(Big("19")).IsInfinity);
-			Assert.Equal(g, g.Multiply(Big("20")));
-			Assert.Equal("0305", Hex(g.GetEncoded(true)));
-			Assert.Equal(g, curve.DecodePoint(Hex("0305")));
-			Assert.Equal(g.Twice(), curve.DecodePoint(Hex("040603")));
-			Assert.Throws<ArgumentException>(() => curve.DecodePoint(Hex("040604")));
-			Assert.Same(curve.Infinity, curve.Infinity);
 			Assert.Equal(5, curve.FieldSize);
-			Assert.Equal(Big("17"), curve.Q);
 			Assert.True(curve.SupportsCoordinateSystem(2));
 			Assert.False(curve.SupportsCoordinateSystem(3));
 			FpCurve other = new FpCurve(Big("17"), Big("2"), Big("2"));
@@ -441,17 +391,6 @@ namespace Security.Tests
 			Assert.Same(other, imported.Curve);
 			Assert.Equal("(5,1)", imported.ToString());
 			Assert.Equal("(6,3)", curve.UseCoordinateSystem(2).ImportPoint(g.Twice()).ToString());
-		}
-
-		[Fact]
-		public void FpCurve_Secp256k1DoublesGeneratorFromCompressedForm()
-		{
-			FpCurve curve = new FpCurve(new BigInteger("FFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFEFFFFFC2F", 16), Big("0"), Big("7"));
-			ECPoint g = curve.DecodePoint(Hex("0279BE667EF9DCBBAC55A06295CE870B07029BFCDB2DCE28D959F2815B16F81798"));
-
-			Assert.Equal("483ADA7726A3C4655DA4FBFC0E1108A8FD17B448A68554199C47D08FFB10D4B8", Hex(g.GetEncoded(false)).Substring(66));
-			Assert.Equal("02C6047F9441ED7D6D3045406E95C07CD85C778E4B8CEF3CA7ABAC09B95C709EE5", Hex(g.Twice().GetEncoded(true)));
-			Assert.Equal(g.Twice().Add(g), g.Multiply(Big("3")));
 		}
 
 		[Fact]

@@ -51,6 +51,7 @@ namespace Security.Tests
 			for (int i = 0; i < 40 && !car.isMovingAway; i++)
 			{
 				PlayerLoop.Command("click " + Parking + "Progressbar");
+				Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<CurrencyAnimationImage>());
 				PlayerLoop.RunFor(0.1f);
 			}
 
@@ -59,7 +60,7 @@ namespace Security.Tests
 			Assert.True(Combo.Instance.GetMultiplier() > 1.5f);
 			Assert.Equal((long)(price * Combo.Instance.GetMultiplier()), car.price);
 			Assert.True(long.Parse(Player.Instance.money.ToString()) > 1000000 + car.price);
-			Assert.NotNull(GameObject.Find("Currency animation image Pool"));
+			Assert.Equal(DisplayedAmount.GetDisplayedAmount(car.price), car.transform.Find("Canvas/Text").GetComponent<TextMeshProUGUI>().text);
 			RunUntil(() => global::Parking.Instance.parkingCars.Count == 0, 600);
 		}
 

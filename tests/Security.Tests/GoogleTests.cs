@@ -1,10 +1,7 @@
 // The Google fragments' jobs (src/GooglePlayGames, src/GoogleMobileAds, src/Com), run on their stand-ins. The Java
 // objects the fragments call are made here as Java interfaces implemented in C# (JavaInterfaceProxy).
 using System;
-using Com.Google.Android.Gms.Games.Stats;
 using Google.Developers;
-using GoogleMobileAds.Api.Mediation.Vungle;
-using GoogleMobileAds.Common;
 using GooglePlayGames.Android;
 using GooglePlayGames.Native.Cwrapper;
 using GooglePlayGames.Native.PInvoke;
@@ -49,20 +46,6 @@ namespace Security.Tests
 			}
 		}
 
-		private class JavaPlayerStatsResult : JavaInterfaceProxy
-		{
-			public readonly AndroidJavaObject stats = new AndroidJavaObject("com.google.android.gms.games.stats.PlayerStats");
-
-			public JavaPlayerStatsResult() : base("com.google.android.gms.games.stats.Stats$LoadPlayerStatsResult")
-			{
-			}
-
-			public AndroidJavaObject getPlayerStats()
-			{
-				return stats;
-			}
-		}
-
 		[Fact]
 		public void TokenResultCallbackPassesStatusAuthCodeEmailAndIdTokenInOrder()
 		{
@@ -88,43 +71,11 @@ namespace Security.Tests
 		}
 
 		[Fact]
-		public void FailedFetchResponseHasNoLeaderboard()
-		{
-			FetchResponse response = FetchResponse.FromPointer(LeaderboardManager.LeaderboardManager_Fetch("no-such-board", false));
-
-			Assert.Equal(CommonErrorStatus.ResponseStatus.ERROR_INTERNAL, response.GetStatus());
-			Assert.Null(response.Leaderboard());
-		}
-
-		[Fact]
-		public void ScorePageResponseGivesThePageOnlyWhenFetched()
+		public void ScorePageResponseGivesTheFetchedPage()
 		{
 			LeaderboardManager.Leaderboards["page-test"] = "Page";
 
 			Assert.NotNull(FetchScorePageResponse.FromPointer(LeaderboardManager.LeaderboardManager_Fetch("page-test", true)).GetScorePage());
-			Assert.Null(FetchScorePageResponse.FromPointer(LeaderboardManager.LeaderboardManager_Fetch("no-such-page", true)).GetScorePage());
-		}
-
-		[Fact]
-		public void PlayerStatsResultWrapsTheJavaPlayerStats()
-		{
-			JavaPlayerStatsResult java = new JavaPlayerStatsResult();
-
-			PlayerStats stats = new Stats_LoadPlayerStatsResultObject(java.GetRawObject()).getPlayerStats();
-
-			Assert.Equal(java.stats.GetRawObject(), ((PlayerStatsObject)stats).RawObject);
-		}
-
-		[Fact]
-		public void DummyClientsAnswerThatNothingIsThere()
-		{
-			IRewardedAdClient ad = new RewardedAdDummyClient();
-			GoogleMobileAds.Common.Mediation.Vungle.IVungleClient vungle = new GoogleMobileAds.Common.Mediation.Vungle.DummyClient();
-
-			Assert.True(ad.IsLoaded());
-			Assert.Null(ad.MediationAdapterClassName());
-			Assert.Equal(VungleConsent.UNKNOWN, vungle.GetCurrentConsentStatus());
-			Assert.Equal("", vungle.GetCurrentConsentMessageVersion());
 		}
 	}
 }

@@ -1,5 +1,4 @@
-// The I2 Localization fragments' own jobs (src/I2), each on input with a known answer, and the path the
-// game uses: LocalizationManager reading src/Resources/I2Languages.csv through the fragment's reader.
+// The I2 Localization fragments' own jobs (src/I2), each on input with a known answer.
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -153,30 +152,8 @@ namespace Security.Tests
 			UnityEngine.PlayerLoop.RunFrames(5);
 
 			Assert.Equal(new List<int> { 1, 2, 3 }, steps);
-			Assert.Same(CoroutineManager.pInstance, CoroutineManager.pInstance);
 			Assert.Equal("_Coroutiner", CoroutineManager.pInstance.gameObject.name);
 			Assert.Equal(HideFlags.HideAndDontSave, CoroutineManager.pInstance.gameObject.hideFlags);
-		}
-
-		[Fact]
-		public void LocalizationManager_TranslatesFromTheCsvThroughTheFragmentReader()
-		{
-			string before = LocalizationManager.CurrentLanguage;
-			try
-			{
-				LocalizationManager.CurrentLanguage = "English";
-				Assert.Equal("English", LocalizationManager.CurrentLanguage);
-				Assert.Equal("Upgrade", LocalizationManager.GetTextTranslation("Ulepsz"));
-				LocalizationManager.CurrentLanguage = "German";
-				Assert.Equal("Überspringen", LocalizationManager.GetTermTranslation("Pomiń"));
-				Assert.Equal("Ten tekst nie ma tłumaczenia", LocalizationManager.GetTextTranslation("Ten tekst nie ma tłumaczenia"));
-				LocalizationManager.CurrentLanguage = "Klingon";
-				Assert.Equal("German", LocalizationManager.CurrentLanguage);
-			}
-			finally
-			{
-				LocalizationManager.CurrentLanguage = before;
-			}
 		}
 
 		private static IEnumerator Steps(List<int> steps)

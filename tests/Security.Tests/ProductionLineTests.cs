@@ -148,7 +148,7 @@ namespace Security.Tests
 		}
 
 		[Fact]
-		public void Job11_TheWholeLineBuiltGivesCongratulationsAndTheFirstEra()
+		public void Job11_TheWholeLineBuiltGivesCongratulationsAndTheErasComeWithTheLevels()
 		{
 			for (int number = 1; number <= 5; number++)
 			{
@@ -161,6 +161,19 @@ namespace Security.Tests
 			Assert.Equal("Wybudowałeś całą linię produkcyjną!", Text("Canvas/Congratulations/Congratulations(Clone)/Information"));
 			PlayerLoop.Command("click Canvas/Congratulations/Congratulations(Clone)/OK button");
 			Assert.False(PanelManager.Instance.IsPanelVisible(Panel.Congratulations));
+
+			// The next era comes when every stand and the storehouse reach its level, once.
+			foreach (Stand stand in ProductionController.Instance.stands)
+			{
+				stand.data.level = 4;
+			}
+			Era.Instance.TryToAddEra();
+			Assert.Equal(1, Era.Instance.GetEra());
+			Storehouse.Instance.data.level = 9;
+			Era.Instance.TryToAddEra();
+			Assert.Equal(2, Era.Instance.GetEra());
+			Era.Instance.TryToAddEra();
+			Assert.Equal(2, Era.Instance.GetEra());
 		}
 
 		[Fact]
@@ -207,27 +220,6 @@ namespace Security.Tests
 				{ CarParams.FirstResource, 1 }, { CarParams.SecondResource, 1 }, { CarParams.ThirdResource, 1 }, { CarParams.FourthResource, 1 }, { CarParams.FifthResource, 1 }
 			};
 			Assert.Equal(1000, storehouse.GetPriceOfMaterialsNeededToBuildCar(compact));
-		}
-
-		[Fact]
-		public void AnEraComesWhenEveryStandAndTheStorehouseReachItsLevel()
-		{
-			for (int number = 1; number <= 5; number++)
-			{
-				Build(number);
-			}
-			foreach (Stand stand in ProductionController.Instance.stands)
-			{
-				stand.data.level = 4;
-			}
-			Era.Instance.TryToAddEra();
-			Assert.Equal(1, Era.Instance.GetEra());
-
-			Storehouse.Instance.data.level = 9;
-			Era.Instance.TryToAddEra();
-			Assert.Equal(2, Era.Instance.GetEra());
-			Era.Instance.TryToAddEra();
-			Assert.Equal(2, Era.Instance.GetEra());
 		}
 
 		// Opens the build panel, builds and skips the build with crystals.

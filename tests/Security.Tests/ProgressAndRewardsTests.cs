@@ -36,9 +36,12 @@ namespace Security.Tests
 			Achievement money = Achievements.Instance.data.achievements.First(a => a.type == AchievementType.Money);
 			Player.AddMoney(100000L);
 			Assert.True(money.rewardCanBeCollected);
-			PlayerLoop.RunFor(1f);
-			PlayerLoop.Command("click Canvas/Achievements/Achievement unlocked animation container/Achievement unlocked animation(Clone)/Background");
-			Assert.Null(Find("Canvas/Achievements/Achievement unlocked animation container/Achievement unlocked animation(Clone)"));
+			const string unlocked = "Canvas/Achievements/Achievement unlocked animation container/Achievement unlocked animation(Clone)";
+			RunUntil(() => Find(unlocked) != null);
+			PlayerLoop.Frame();
+			PlayerLoop.Command("click " + unlocked + "/Background");
+			PlayerLoop.RunFrames(2);
+			Assert.Null(Find(unlocked));
 
 			PlayerLoop.Command("click Canvas/Menu/Right menu/Achievements button");
 			Assert.Equal("100K/100K", money.container.transform.Find("Progress/Fill Area/Description").GetComponent<Text>().text);

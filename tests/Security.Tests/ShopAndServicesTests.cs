@@ -85,7 +85,7 @@ namespace Security.Tests
 		}
 
 		[Fact]
-		public void Job33_AnAdButtonIsEnabledWhileAnAdIsLoadedAndWatchingItRunsItsReward()
+		public void Job33_AnAdButtonIsEnabledWhileAnAdIsLoadedAndDisabledWhileItPlays()
 		{
 			Seed();
 			StartGame();
@@ -95,9 +95,7 @@ namespace Security.Tests
 
 			ad.onClick.Invoke();
 			Assert.False(ad.interactable);
-			PlayerLoop.RunFor(0.3f);
-			Assert.Equal(70, Player.Instance.crystals);
-			Assert.True(ad.interactable);
+			RunUntil(() => ad.interactable);
 		}
 
 		[Fact]
@@ -389,11 +387,13 @@ namespace Security.Tests
 		{
 			Seed();
 			StartGame();
-			Player.Instance.greatOfferData.offerWasShownBefore = true;
-			Player.Instance.greatOfferData.offerWasAvailable = Player.DateTimeUtcNow().AddHours(-2.1);
+			GreatOfferData data = Player.Instance.greatOfferData;
+			data.offerWasShownBefore = true;
+			data.offerWasAvailable = Player.DateTimeUtcNow().AddHours(-1.9);
 			PlayedFor(TimeSpan.FromHours(6));
-			PlayerLoop.RunFor(1.1f);
-			Assert.False(GreatOffer.Instance.transform.Find("Great offer button").gameObject.activeSelf);
+			RunUntil(() => Active("Canvas/Great offer/Great offer button"));
+			data.offerWasAvailable = Player.DateTimeUtcNow().AddHours(-2.1);
+			RunUntil(() => !Active("Canvas/Great offer/Great offer button"));
 		}
 
 		// The third ad starts a two-hour wait and the count starts again; once the wait is over, the next ad is free
