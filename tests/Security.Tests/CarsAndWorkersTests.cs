@@ -6,25 +6,18 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Security.Tests.TestGame;
 
 namespace Security.Tests
 {
 	// Jobs 12-19: cars, parking, sales and workers, played through the Game scene as its builder makes it.
 	public class CarsAndWorkersTests : IDisposable
 	{
-		private readonly string dir = Path.Combine(Path.GetTempPath(), "security-cars-" + Guid.NewGuid().ToString("N"));
+		private readonly string dir = NewDataDir();
 
 		public CarsAndWorkersTests()
 		{
-			Directory.CreateDirectory(dir);
-			Environment.SetEnvironmentVariable("SECURITY_DATA_DIR", dir);
-			Environment.SetEnvironmentVariable("SECURITY_PLAYERPREFS", Path.Combine(dir, "playerprefs.json"));
-			PlayerPrefs.Reload();
-			Save("nick", "Tester");
-			Save("money", "1000000");
-			Save("crystals", "100");
-			Save("authToken", XORCipher.Encrypt(Guid.NewGuid().ToString("N")));
-			PlayerPrefs.Save();
+			SeedSave("Tester", 1000000, 100);
 			StartGame();
 		}
 
@@ -58,6 +51,7 @@ namespace Security.Tests
 			for (int i = 0; i < 40 && !car.isMovingAway; i++)
 			{
 				PlayerLoop.Command("click " + Parking + "Progressbar");
+				Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<CurrencyAnimationImage>());
 				PlayerLoop.RunFor(0.1f);
 			}
 
@@ -66,7 +60,7 @@ namespace Security.Tests
 			Assert.True(Combo.Instance.GetMultiplier() > 1.5f);
 			Assert.Equal((long)(price * Combo.Instance.GetMultiplier()), car.price);
 			Assert.True(long.Parse(Player.Instance.money.ToString()) > 1000000 + car.price);
-			Assert.NotNull(GameObject.Find("Currency animation image Pool"));
+			Assert.Equal(DisplayedAmount.GetDisplayedAmount(car.price), car.transform.Find("Canvas/Text").GetComponent<TextMeshProUGUI>().text);
 			RunUntil(() => global::Parking.Instance.parkingCars.Count == 0, 600);
 		}
 
@@ -311,34 +305,6 @@ namespace Security.Tests
 			worker.availableTraining = 1;
 			HumanResources.Instance.EmployWorker(worker);
 			return worker;
-		}
-
-		private static void Save(string key, string value)
-		{
-			PlayerPrefs.SetString("savegame " + key, XORCipher.Encrypt(Newtonsoft.Json.JsonConvert.SerializeObject(value)));
-		}
-
-		private static void StartGame()
-		{
-			SceneManager.LoadScene(0);
-			PlayerLoop.Frame();
-			PlayerLoop.RunFor(3.6f);
-			RunUntil(() => SceneManager.GetActiveScene().name == "Game" && ProductionController.Instance != null && ProductionController.Instance.stands.Count == 5, 50);
-			PlayerLoop.RunFor(0.5f);
-		}
-
-		private static void RunUntil(Func<bool> done, int tenths)
-		{
-			for (int i = 0; i < tenths && !done(); i++)
-			{
-				PlayerLoop.RunFor(0.1f);
-			}
-			Assert.True(done());
-		}
-
-		private static string Text(string path)
-		{
-			return PlayerLoop.ResolvePath(path).GetComponent<TextMeshProUGUI>().text;
 		}
 	}
 }

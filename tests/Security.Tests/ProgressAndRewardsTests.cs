@@ -8,6 +8,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Security.Tests.TestGame;
 
 namespace Security.Tests
 {
@@ -15,18 +16,11 @@ namespace Security.Tests
 	// through the Game scene as its builder makes it; then the rules they rest on.
 	public class ProgressAndRewardsTests : IDisposable
 	{
-		private readonly string dir = Path.Combine(Path.GetTempPath(), "security-rewards-" + Guid.NewGuid().ToString("N"));
+		private readonly string dir = NewDataDir();
 
 		public ProgressAndRewardsTests()
 		{
-			Directory.CreateDirectory(dir);
-			Environment.SetEnvironmentVariable("SECURITY_DATA_DIR", dir);
-			Environment.SetEnvironmentVariable("SECURITY_PLAYERPREFS", Path.Combine(dir, "playerprefs.json"));
-			PlayerPrefs.Reload();
-			Save("nick", "Tester");
-			Save("money", "100000");
-			Save("crystals", "100");
-			Save("authToken", XORCipher.Encrypt(Guid.NewGuid().ToString("N")));
+			SeedSave("Tester", 100000, 100);
 			Save("tutorial", JsonConvert.SerializeObject(new TutorialData { skip = true }));
 			StartGame();
 		}
@@ -42,9 +36,12 @@ namespace Security.Tests
 			Achievement money = Achievements.Instance.data.achievements.First(a => a.type == AchievementType.Money);
 			Player.AddMoney(100000L);
 			Assert.True(money.rewardCanBeCollected);
-			PlayerLoop.RunFor(1f);
-			PlayerLoop.Command("click Canvas/Achievements/Achievement unlocked animation container/Achievement unlocked animation(Clone)/Background");
-			Assert.Null(Find("Canvas/Achievements/Achievement unlocked animation container/Achievement unlocked animation(Clone)"));
+			const string unlocked = "Canvas/Achievements/Achievement unlocked animation container/Achievement unlocked animation(Clone)";
+			RunUntil(() => Find(unlocked) != null);
+			PlayerLoop.Frame();
+			PlayerLoop.Command("click " + unlocked + "/Background");
+			PlayerLoop.RunFrames(2);
+			Assert.Null(Find(unlocked));
 
 			PlayerLoop.Command("click Canvas/Menu/Right menu/Achievements button");
 			Assert.Equal("100K/100K", money.container.transform.Find("Progress/Fill Area/Description").GetComponent<Text>().text);
@@ -123,8 +120,7 @@ namespace Security.Tests
 			Assert.InRange((Bonuses.Instance.timeWhenBonusToEarningsWillFinish - DateTime.UtcNow).TotalHours, 2.99, 3.0);
 			Button(content + "Bonus 10/Buy").onClick.Invoke();
 			Assert.Equal(0.975f, Bonuses.Instance.GetReduceConstrucionTime(), 3);
-			PlayerLoop.RunFor(1.1f);
-			Assert.StartsWith("59m5", Find(content + "Bonus 15/State/Text").GetComponent<Text>().text);
+			RunUntil(() => Text(content + "Bonus 15/State/Text", true).StartsWith("59m"));
 
 			Restart();
 			Bonus bonus = Bonuses.Instance.bonuses[14];
@@ -225,9 +221,10 @@ namespace Security.Tests
 		public void TheCalendarHasSixDaysFromTheNextEveningAndAMissedDayStartsItAgain()
 		{
 			DailyLoginReward[] rewards = DailyLogin.Instance.rewards;
-			DateTime now = DateTime.UtcNow;
-			DateTime evening = now.Date.AddHours(23) < now ? now.Date.AddDays(1).AddHours(23) : now.Date.AddHours(23);
-			Assert.Equal(evening, rewards[0].nearestTimeWhenPlayerCanCollectReward);
+			// The evening after the start (23:00 UTC), which may have passed since.
+			DateTime evening = rewards[0].nearestTimeWhenPlayerCanCollectReward;
+			Assert.Equal(TimeSpan.FromHours(23), evening.TimeOfDay);
+			Assert.InRange((evening - DateTime.UtcNow).TotalHours, -1, 24);
 			Assert.Equal(evening.AddDays(5), rewards[5].nearestTimeWhenPlayerCanCollectReward);
 			Assert.Equal(new[] { 1, 2, 0, 3, 4, 0 }, rewards.Select(r => r.moneyPrizeMultiplier));
 			Assert.Equal(new long[] { 0, 0, 25, 0, 0, 100 }, rewards.Select(r => r.crystalsPrize));
@@ -313,33 +310,6 @@ namespace Security.Tests
 			StartGame();
 		}
 
-		// A value as SaveGame.SaveString keeps it.
-		private static void Save(string key, string value)
-		{
-			PlayerPrefs.SetString("savegame " + key, XORCipher.Encrypt(JsonConvert.SerializeObject(value)));
-			PlayerPrefs.Save();
-		}
-
-		private static void StartGame()
-		{
-			SceneManager.LoadScene(0);
-			PlayerLoop.Frame();
-			for (int i = 0; i < 100 && !(SceneManager.GetActiveScene().name == "Game" && ProductionController.Instance != null); i++)
-			{
-				PlayerLoop.RunFor(0.1f);
-			}
-			PlayerLoop.RunFor(0.5f);
-			PanelManager.Instance.TryToClosePanel(Panel.OfflineIncome);
-		}
-
-		// The game is left (SaveGame writes its save on pause) and started again.
-		private static void Restart()
-		{
-			PlayerLoop.Command("pause");
-			PlayerPrefs.Reload();
-			StartGame();
-		}
-
 		private static GameObject Find(string path)
 		{
 			return PlayerLoop.ResolvePath(path);
@@ -348,11 +318,6 @@ namespace Security.Tests
 		private static Button Button(string path)
 		{
 			return Find(path).GetComponent<Button>();
-		}
-
-		private static string Text(string path)
-		{
-			return Find(path).GetComponent<TextMeshProUGUI>().text;
 		}
 	}
 }

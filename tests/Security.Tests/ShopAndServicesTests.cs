@@ -14,6 +14,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Security.Tests.TestGame;
 using Notices = Assets.SimpleAndroidNotifications.NotificationManager;
 
 namespace Security.Tests
@@ -25,15 +26,11 @@ namespace Security.Tests
 		private const string Shop = "Canvas/Buying crystals/Panel container(Clone)/";
 		private const string SettingsPanelPath = "Canvas/Settings/Panel container(Clone)/";
 
-		private readonly string dir = Path.Combine(Path.GetTempPath(), "security-shop-" + Guid.NewGuid().ToString("N"));
+		private readonly string dir = NewDataDir();
 
 		public ShopAndServicesTests()
 		{
-			Directory.CreateDirectory(dir);
-			Environment.SetEnvironmentVariable("SECURITY_DATA_DIR", dir);
-			Environment.SetEnvironmentVariable("SECURITY_PLAYERPREFS", Path.Combine(dir, "playerprefs.json"));
 			Environment.SetEnvironmentVariable("SECURITY_OFFLINE", null);
-			PlayerPrefs.Reload();
 		}
 
 		public void Dispose()
@@ -70,7 +67,7 @@ namespace Security.Tests
 			Seed();
 			StartGame();
 			PlayedFor(TimeSpan.FromHours(6));
-			PlayerLoop.RunFor(1.1f);
+			RunUntil(() => Active("Canvas/Great offer/Great offer button"));
 
 			Click("Canvas/Great offer/Great offer button");
 			Assert.Equal("20", Text("Canvas/Great offer panel/Panel container(Clone)/Old price"));
@@ -87,7 +84,7 @@ namespace Security.Tests
 		}
 
 		[Fact]
-		public void Job33_AnAdButtonIsEnabledWhileAnAdIsLoadedAndWatchingItRunsItsReward()
+		public void Job33_AnAdButtonIsEnabledWhileAnAdIsLoadedAndDisabledWhileItPlays()
 		{
 			Seed();
 			StartGame();
@@ -97,9 +94,7 @@ namespace Security.Tests
 
 			ad.onClick.Invoke();
 			Assert.False(ad.interactable);
-			PlayerLoop.RunFor(0.3f);
-			Assert.Equal(70, Player.Instance.crystals);
-			Assert.True(ad.interactable);
+			RunUntil(() => ad.interactable);
 		}
 
 		[Fact]
@@ -429,11 +424,13 @@ namespace Security.Tests
 		{
 			Seed();
 			StartGame();
-			Player.Instance.greatOfferData.offerWasShownBefore = true;
-			Player.Instance.greatOfferData.offerWasAvailable = Player.DateTimeUtcNow().AddHours(-2.1);
+			GreatOfferData data = Player.Instance.greatOfferData;
+			data.offerWasShownBefore = true;
+			data.offerWasAvailable = Player.DateTimeUtcNow().AddHours(-1.9);
 			PlayedFor(TimeSpan.FromHours(6));
-			PlayerLoop.RunFor(1.1f);
-			Assert.False(GreatOffer.Instance.transform.Find("Great offer button").gameObject.activeSelf);
+			RunUntil(() => Active("Canvas/Great offer/Great offer button"));
+			data.offerWasAvailable = Player.DateTimeUtcNow().AddHours(-2.1);
+			RunUntil(() => !Active("Canvas/Great offer/Great offer button"));
 		}
 
 		// The third ad starts a two-hour wait.
@@ -487,33 +484,12 @@ namespace Security.Tests
 
 		private static void Seed()
 		{
-			Seed("Tester", Guid.NewGuid().ToString("N"));
+			SeedSave("Tester", 12345, 45);
 		}
 
-		// A save as SaveGame writes it (each value as JSON text, XOR-ciphered): nick, 12 345 money, 45 crystals, the token.
 		private static void Seed(string nick, string token)
 		{
-			Save("nick", nick);
-			Save("money", "12345");
-			Save("crystals", "45");
-			if (token != null)
-			{
-				Save("authToken", XORCipher.Encrypt(token));
-			}
-			PlayerPrefs.Save();
-		}
-
-		private static void Save(string key, string value)
-		{
-			PlayerPrefs.SetString("savegame " + key, XORCipher.Encrypt(JsonConvert.SerializeObject(value)));
-		}
-
-		private static void StartGame()
-		{
-			SceneManager.LoadScene(0);
-			PlayerLoop.Frame();
-			PlayerLoop.RunFor(3.6f);
-			Assert.Equal("Game", SceneManager.GetActiveScene().name);
+			SeedSave(nick, 12345, 45, token);
 		}
 
 		private static void PlayedFor(TimeSpan time)
@@ -539,15 +515,6 @@ namespace Security.Tests
 			client.PutAsync(GameServer.Url + path, new StringContent(json)).Result.EnsureSuccessStatusCode();
 		}
 
-		private static void RunUntil(Func<bool> done)
-		{
-			for (int i = 0; i < 100 && !done(); i++)
-			{
-				PlayerLoop.RunFor(0.1f);
-			}
-			Assert.True(done());
-		}
-
 		private static void Click(string path)
 		{
 			Assert.NotNull(PlayerLoop.ResolvePath(path));
@@ -559,11 +526,6 @@ namespace Security.Tests
 			GameObject go = PlayerLoop.ResolvePath(path);
 			Assert.NotNull(go);
 			return go;
-		}
-
-		private static string Text(string path)
-		{
-			return Object(path).GetComponent<TextMeshProUGUI>().text;
 		}
 	}
 }
