@@ -150,7 +150,7 @@ public class PanelManager : Singleton<PanelManager> {
 		if (animation)
 			StartCoroutine(Singleton<PanelAnimation>.Instance.Animation(backgroundGameObject, panelGameObject, startDirection, onShowPanel));
 
-		ToggleScrollingScreenAndParkingProgressbarButton(false);
+		ToggleScrollingScreenAndParkingProgressbarButton(!IsAnyPanelVisible());
 
 		if (logPanelAsShown && panel != Panel.Hidden && panel != Panel.BuyingCrystals)
 			AnalyticsEvents.EventsManagerMethods.OnPanelWasShown(CamelCaseToNormalText(panel.ToString()));
