@@ -492,10 +492,9 @@ namespace UnityEngine
 					Frame();
 					break;
 				case "type":
-					int space = rest.LastIndexOf(' ');
-					GameObject field = ResolvePath(space < 0 ? rest : FindPathPrefix(rest));
-					InputField input = field?.GetComponent<InputField>();
 					string path = FindPathPrefix(rest);
+					GameObject field = ResolvePath(path);
+					InputField input = field?.GetComponent<InputField>();
 					if (field?.GetComponent<Slider>() is Slider slider && rest.Length > path.Length)
 					{
 						slider.value = float.Parse(rest.Substring(path.Length + 1), System.Globalization.CultureInfo.InvariantCulture);
