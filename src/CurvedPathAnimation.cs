@@ -15,6 +15,6 @@ public static class CurvedPathAnimation
 			Vector3 direction = end - start;
 			Vector3 control = (start + end) / 2f + new Vector3(-direction.y, direction.x, 0f) * curveStrength;
 			target.position = Vector3.Lerp(Vector3.Lerp(start, control, progress), Vector3.Lerp(control, end, progress), progress);
-		}, 1f, duration).SetEase(ease).OnComplete(onComplete);
+		}, 1f, duration).SetTarget(target).SetEase(ease).OnComplete(onComplete);
 	}
 }
