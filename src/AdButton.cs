@@ -23,4 +23,9 @@ public class AdButton : MonoBehaviour
 	{
 		_button.interactable = false;
 	}
+
+	private void OnDestroy()
+	{
+		EventManager.RemoveListener("adAvailabilityChanged", UpdateButton);
+	}
 }
