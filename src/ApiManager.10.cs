@@ -102,6 +102,7 @@ public class ApiManager : Singleton<ApiManager>
                 serverDateTime = ParseDateTime.GetDate(data.datetime);
                 var serverTimeOffsetInSeconds = (serverDateTime - Player.DateTimeUtcNow()).Value.TotalSeconds;
                 Player.serverTimeOffsetInSeconds = serverTimeOffsetInSeconds;
+                success.Invoke();
             },
             failed,failed, 5, 5
         ));
