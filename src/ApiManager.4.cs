@@ -34,17 +34,21 @@ public partial class ApiManager : Singleton<ApiManager>
     
     public void GetArray(string login, UnityAction<JArray> result, UnityAction onSuccess = null, UnityAction onFail = null, bool checkIfRequestTakesTooLong = false, bool customTimeout = false, bool customPacked = false)
     {
-        StartCoroutine(GetCoroutine(login, result, onSuccess, onFail, customPacked));
+        StartCoroutine(GetCoroutine(login, result, onSuccess, onFail, customPacked, checkIfRequestTakesTooLong, customTimeout));
     }
 
-    private IEnumerator GetCoroutine(string login, UnityAction<JArray> result, UnityAction onSuccess = null, UnityAction onFail = null, bool customPacked = false)
+    private IEnumerator GetCoroutine(string login, UnityAction<JArray> result, UnityAction onSuccess = null, UnityAction onFail = null, bool customPacked = false, bool checkIfRequestTakesTooLong = true, bool customTimeout = false)
     {
         var request = new HTTPRequest(new Uri(GetUrl(login)), HTTPMethods.Get, (req, resp) =>
         {
             HandleResult(req, result, onSuccess, onFail);
         });
 
-        StartCoroutine(CheckIfRequestTakesTooLong(request));
+        if (checkIfRequestTakesTooLong)
+            StartCoroutine(CheckIfRequestTakesTooLong(request));
+
+        if (customTimeout)
+            request.Timeout = TimeSpan.FromSeconds(10);
 
         if (customPacked)
             request.AddHeader(headerAuthorisation, $"{headerPartBearer}{XORCipher.Decrypt(authToken)}");
