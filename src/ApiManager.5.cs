@@ -89,7 +89,7 @@ public partial class ApiManager : Singleton<ApiManager>
 	{
 		string jsonString = rawData.ToString(Formatting.None);
 		var bytes = System.Text.Encoding.UTF8.GetBytes(jsonString);
-		HTTPRequest httpRequest = new HTTPRequest(new Uri(GetUrl(endPoint)), HTTPMethods.Put, (originalRequest, response) =>
+		HTTPRequest httpRequest = new HTTPRequest(new Uri(GetUrl(endPoint)), HTTPMethods.Patch, (originalRequest, response) =>
 		{
 			HandleResult(originalRequest, response, OnSuccessUnityAction, OnRequestError, OnServerError, incorrectMobileVersion);
 		});
@@ -105,7 +105,7 @@ public partial class ApiManager : Singleton<ApiManager>
 
 	public IEnumerator PatchRequest(string endPoint, UnityAction<JArray> OnSuccessUnityAction, UnityAction OnRequestError, UnityAction OnServerError, UnityAction incorrectMobileVersion)
 	{
-		HTTPRequest httpRequest = new HTTPRequest(new Uri(GetUrl(endPoint)), HTTPMethods.Put, (originalRequest, response) =>
+		HTTPRequest httpRequest = new HTTPRequest(new Uri(GetUrl(endPoint)), HTTPMethods.Patch, (originalRequest, response) =>
 		{
 			HandleResult(originalRequest, response, OnSuccessUnityAction, OnRequestError, OnServerError, incorrectMobileVersion);
 		});
@@ -123,7 +123,7 @@ public partial class ApiManager : Singleton<ApiManager>
 	{
 		string jsonString = rawData.ToString(Formatting.None);
 		var bytes = System.Text.Encoding.UTF8.GetBytes(jsonString);
-		HTTPRequest httpRequest = new HTTPRequest(new Uri(GetUrl(endPoint)), HTTPMethods.Patch, (originalRequest, response) =>
+		HTTPRequest httpRequest = new HTTPRequest(new Uri(GetUrl(endPoint)), HTTPMethods.Put, (originalRequest, response) =>
 		{
 			HandleResult(originalRequest, response, OnSuccessUnityAction, OnRequestError, OnServerError, incorrectMobileVersion);
 		});
