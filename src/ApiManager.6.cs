@@ -132,7 +132,7 @@ public partial class ApiManager : Singleton<ApiManager>
 	}
 	public IEnumerator GetErrorResponse(string dataToSend, string apiEndPoint, bool shouldNotTakeTooLong = false, UnityAction onSuccess = null, UnityAction onFailed = null, UnityAction<string> onResponse = null)
 	{
-		byte[] body = Encoding.UTF8.GetBytes(dataToSend);
+		byte[] body = dataToSend != null ? Encoding.UTF8.GetBytes(dataToSend) : null;
 		var request = new HTTPRequest(new System.Uri(GetUrl(apiEndPoint)), HTTPMethods.Post, (req, resp) =>
 		{
 			HandleResult(req, onSuccess, onFailed, onResponse);
@@ -153,7 +153,7 @@ public partial class ApiManager : Singleton<ApiManager>
 	}
 	public IEnumerator GetErrorResponseIndented(string dataToSend, string apiEndPoint, bool shouldNotTakeTooLong = false, UnityAction onSuccess = null, UnityAction onFailed = null, UnityAction<string> onResponse = null)
 	{
-		byte[] body = Encoding.UTF8.GetBytes(dataToSend);
+		byte[] body = dataToSend != null ? Encoding.UTF8.GetBytes(dataToSend) : null;
 		var request = new HTTPRequest(new System.Uri(GetUrl(apiEndPoint)), HTTPMethods.Post, (req, resp) =>
 		{
 			HandleResult(req, onSuccess, onFailed, onResponse);
