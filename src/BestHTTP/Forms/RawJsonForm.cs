@@ -46,7 +46,7 @@ namespace BestHTTP.Forms
 
         public override byte[] __BB_OBFUSCATOR_BABABB()
         {
-            if(cachedData != null && !base.__BB_OBFUSCATOR_BABBAB())
+            if(cachedData != null && !base.IsChanged)
                 return cachedData;
             var d = this.__BB_OBFUSCATOR_AABBB().ToDictionary((HTTPFieldData field) =>
                                                                     {
@@ -216,7 +216,7 @@ namespace BestHTTP.Forms
 
         public byte[] __BB_OBFUSCATOR_BAAB()
         {
-            if (cachedData != null && !base.__BB_OBFUSCATOR_BABBAB())
+            if (cachedData != null && !base.IsChanged)
                 return cachedData;
             var d = this.__BB_OBFUSCATOR_AABBB().ToDictionary((field) =>
                                                                     {
@@ -250,7 +250,7 @@ namespace BestHTTP.Forms
 
         public override byte[] __BB_OBFUSCATOR_AABBAB()
         {
-            if (cachedData != null && !base.__BB_OBFUSCATOR_BABBAB())
+            if (cachedData != null && !base.IsChanged)
                 return cachedData;
             var d = this.__BB_OBFUSCATOR_ABBAAAB().ToDictionary((field) =>
                                                                     {
