@@ -141,6 +141,7 @@ public class BuyingCrystalsPanel : Singleton<BuyingCrystalsPanel>
             data.adWasWatched++;
             if (data.adWasWatched >= 3)
             {
+                data.adWasWatched = 0;
                 if (Testing.Instance.shorterTime)
                 {
                     data.canReceiveFreeCrystals = Player.DateTimeUtcNow().AddMinutes(2);
