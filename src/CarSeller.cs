@@ -120,7 +120,10 @@ public class CarSeller : Singleton<CarSeller>
 
         if (data.isCurrentlySellingCar && this.nextCarToSell != null)
         {
-            StartCoroutine(this.StartOrContinueSelling(this.nextCarToSell, false));
+            if (this.CarToSell != this.nextCarToSell)
+            {
+                StartCoroutine(this.StartOrContinueSelling(this.nextCarToSell, false));
+            }
         }
         else if (Singleton<Parking>.Instance.parkingCars.Count > 0)
         {
