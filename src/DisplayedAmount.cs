@@ -96,6 +96,11 @@ public class DisplayedAmount
         {
             fraction = (System.Convert.ToDouble(rest.ToString().Substring(0, 5)) / System.Math.Pow(10d, 5d)).ToString(".00");
         }
+        if (fraction.StartsWith("1"))
+        {
+            integerPart = (number / Big_Integer.Pow(10, power) + 1).ToString();
+            fraction = fraction.Substring(1);
+        }
         return integerPart + fraction + _sufixes[suffixIndex];
     }
     public static string GetDisplayedAmount(long number)
