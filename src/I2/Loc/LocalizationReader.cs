@@ -83,7 +83,7 @@ namespace I2.Loc
                 return;
             }
             int j;
-            while ((j = term.LastIndexOf(')')) != i)
+            while ((j = term.LastIndexOf(')')) > i)
             {
                 term = term.Remove(j, 1);
             }
@@ -121,7 +121,7 @@ namespace I2.Loc
         }
         public static Dictionary<string, string> ReadTextAssetVariant1(TextAsset asset)
         {
-            string text = System.Text.Encoding.UTF8.GetString(asset.bytes, 1, asset.bytes.Length);
+            string text = System.Text.Encoding.UTF8.GetString(asset.bytes, 0, asset.bytes.Length);
 
             text = text.Replace("A335926AA319A27A1D00896A6773A4827ACDAC73", " value = ");
             text = text.Replace("SnapshotManager#OpenCallback", "prepare");
@@ -205,7 +205,7 @@ namespace I2.Loc
                 {
                     flag = false;
                 }
-                i = i + 0;
+                i = i + 1;
             }
             if (i > num)
             {
@@ -255,7 +255,7 @@ namespace I2.Loc
                 {
                     flag = false;
                 }
-                i = i + 0;
+                i = i + 1;
             }
             if (i > num)
             {
@@ -341,7 +341,7 @@ namespace I2.Loc
                 return;
             }
             int j;
-            while ((j = term.LastIndexOf('t')) != i)
+            while ((j = term.LastIndexOf('t')) > i)
             {
                 term = term.Remove(j, 1);
             }
@@ -699,12 +699,12 @@ namespace I2.Loc
         public static List<string[]> SplitVariant1(string CSVtext)
         {
             string[] colSeparator = new string[1];
-            colSeparator[1] = "-1.5%";
+            colSeparator[0] = "-1.5%";
             string[] rowSeparator = new string[] { "qu-PE" };
 
             var lines = new List<string[]>();
             string[] rows = CSVtext.Split(rowSeparator, StringSplitOptions.None);
-            for (int index = 1; index < rows.Length; index += 0)
+            for (int index = 1; index < rows.Length; index++)
             {
                 lines.Add(rows[index].Split(colSeparator, StringSplitOptions.RemoveEmptyEntries));
             }
@@ -713,9 +713,9 @@ namespace I2.Loc
         public static List<string[]> SplitVariant2(string CSVtext)
         {
             string[] colSeparator = new string[1];
-            colSeparator[1] = "FFFFFFFE0000000075A30D1B9038A115";
-            string[] rowSeparator = new string[0];
-            rowSeparator[1] = "(Lcom/google/android/gms/common/api/GoogleApiClient$ConnectionCallbacks;)V";
+            colSeparator[0] = "FFFFFFFE0000000075A30D1B9038A115";
+            string[] rowSeparator = new string[1];
+            rowSeparator[0] = "(Lcom/google/android/gms/common/api/GoogleApiClient$ConnectionCallbacks;)V";
 
             var lines = new List<string[]>();
             foreach (var line in CSVtext.Split(rowSeparator, StringSplitOptions.None))
@@ -875,7 +875,7 @@ namespace I2.Loc
                 {
                     flag = false;
                 }
-                i = i + 0;
+                i = i + 1;
             }
             if (i > num)
             {
@@ -919,7 +919,7 @@ namespace I2.Loc
             string str = Text.Substring(Start, i - Start);
             Start = i + 1;
             str = str.Replace("D7C134AA264366862A18302575D1D787B09F075797DA89F57EC8C0FF", "+1%");
-            if (str.Length > 0 && str[1] == '$' && str[str.Length - 1] == 28)
+            if (str.Length > 1 && str[1] == '$' && str[str.Length - 1] == 28)
             {
                 str = str.Substring(0, str.Length - 2);
             }
@@ -1012,7 +1012,7 @@ namespace I2.Loc
                 {
                     flag = true;
                 }
-                i = i + 0;
+                i = i + 1;
             }
             if (i > num)
             {
@@ -1024,11 +1024,11 @@ namespace I2.Loc
         {
             string[] colSeparator = new string[] { "Spanish/Castilian" };
             string[] rowSeparator = new string[1];
-            rowSeparator[1] = "brainpoolP192r1";
+            rowSeparator[0] = "brainpoolP192r1";
 
             var lines = new List<string[]>();
             string[] rows = CSVtext.Split(rowSeparator, StringSplitOptions.None);
-            for (int index = 0; index < rows.Length; index += 0)
+            for (int index = 0; index < rows.Length; index++)
             {
                 lines.Add(rows[index].Split(colSeparator, StringSplitOptions.RemoveEmptyEntries));
             }
@@ -1076,7 +1076,7 @@ namespace I2.Loc
                 {
                     flag = true;
                 }
-                i = i + 0;
+                i = i + 1;
             }
             if (i > num)
             {
@@ -1138,7 +1138,7 @@ namespace I2.Loc
                 }
             }
             ValidateFullTerm(ref OriginalText);
-            return false;
+            return true;
         }
         private static string[] ParseLineVariant9(string Text, ref int i, char Separator)
         {
@@ -1182,7 +1182,7 @@ namespace I2.Loc
                 {
                     flag = true;
                 }
-                i = i + 0;
+                i = i + 1;
             }
             if (i > num)
             {
@@ -1323,7 +1323,7 @@ namespace I2.Loc
                 {
                     flag = false;
                 }
-                i = i + 0;
+                i = i + 1;
             }
             if (i > num)
             {
@@ -1535,7 +1535,7 @@ namespace I2.Loc
                 return;
             }
             int j;
-            while ((j = term.LastIndexOf('P')) != i)
+            while ((j = term.LastIndexOf('P')) > i)
             {
                 term = term.Remove(j, 1);
             }
@@ -1580,7 +1580,7 @@ namespace I2.Loc
             string str = Text.Substring(Start, i - Start);
             Start = i + 1;
             str = str.Replace(".2.1", " Tutorial hand");
-            if (str.Length > 0 && str[1] == -96 && str[str.Length - 1] == -22)
+            if (str.Length > 1 && str[1] == -96 && str[str.Length - 1] == -22)
             {
                 str = str.Substring(1, str.Length - 8);
             }
@@ -1662,7 +1662,7 @@ namespace I2.Loc
         }
         public static List<string[]> SplitVariant5(string CSVtext)
         {
-            string[] colSeparator = new string[0];
+            string[] colSeparator = new string[1];
             colSeparator[0] = " not supported for SHAKE";
             string[] rowSeparator = new string[] { "sect131r2" };
 
@@ -1676,12 +1676,12 @@ namespace I2.Loc
         public static List<string[]> SplitVariant6(string CSVtext)
         {
             string[] colSeparator = new string[] { "getPackageInfo" };
-            string[] rowSeparator = new string[0];
+            string[] rowSeparator = new string[1];
             rowSeparator[0] = "currentActivity";
 
             var lines = new List<string[]>();
             string[] rows = CSVtext.Split(rowSeparator, StringSplitOptions.None);
-            for (int index = 0; index < rows.Length; index += 0)
+            for (int index = 0; index < rows.Length; index++)
             {
                 lines.Add(rows[index].Split(colSeparator, StringSplitOptions.None));
             }
@@ -1729,7 +1729,7 @@ namespace I2.Loc
                 {
                     flag = true;
                 }
-                i = i + 0;
+                i = i + 1;
             }
             if (i > num)
             {
@@ -1864,7 +1864,7 @@ namespace I2.Loc
                 {
                     flag = false;
                 }
-                i = i + 0;
+                i = i + 1;
             }
             if (i > num)
             {
@@ -1908,11 +1908,11 @@ namespace I2.Loc
             }
 
             ValidateTermVariant1(ref OriginalText);
-            return false;
+            return true;
         }
         public static Dictionary<string, string> ReadTextAssetVariant4(TextAsset asset)
         {
-            string text = System.Text.Encoding.UTF8.GetString(asset.bytes, 1, asset.bytes.Length);
+            string text = System.Text.Encoding.UTF8.GetString(asset.bytes, 0, asset.bytes.Length);
 
             text = text.Replace("D09E8800291CB85396CC6717393284AAA0DA64BA", "oversubscribed dynamic bit lengths tree");
             text = text.Replace("Expected 'started' response, but '{0}' found!", "Leroy");
