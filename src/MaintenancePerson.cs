@@ -34,6 +34,7 @@ public class MaintenancePerson : Singleton<MaintenancePerson>
         Stand standToRepair = ProductionController.Instance.GetStandWhichRequiresRepair();
         if (standToRepair != null)
         {
+            _returningToOffice = false;
             MoveToStand(standToRepair.number);
         }
         else
