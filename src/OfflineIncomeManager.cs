@@ -85,10 +85,12 @@ public class OfflineIncomeManager : Singleton<OfflineIncomeManager>
 		if ((secondsOffline + offlineIncomeManagerData.secondOfflineForNotCollectedIncome) > minimalOfflineSecondsToShowIncome)
 		{
 			Singleton<Sounds>.Instance.PlaySound(SoundName.OfflineIncomeCounting);
+			int previousNotCollectedSeconds = offlineIncomeManagerData.secondOfflineForNotCollectedIncome;
 			offlineIncomeManagerData.secondOfflineForNotCollectedIncome += secondsOffline;
 			Singleton<Player>.Instance.SaveOfflineIncomeManager(offlineIncomeManagerData);
 			Singleton<OfflineIncomePanel>.Instance.ShowPanel(offlineIncomeManagerData.secondOfflineForNotCollectedIncome);
-			int earningsSeconds = System.Math.Min(offlineIncomeManagerData.secondOfflineForNotCollectedIncome, RawMaterials.Instance.GetMaxOfflineTime());
+			int maxOfflineTime = RawMaterials.Instance.GetMaxOfflineTime();
+			int earningsSeconds = System.Math.Min(offlineIncomeManagerData.secondOfflineForNotCollectedIncome, maxOfflineTime) - System.Math.Min(previousNotCollectedSeconds, maxOfflineTime);
 			ulong income = GetOfflineIncome(earningsSeconds);
 			int researchPoints = Scientists.Instance.GetAndAddPointsInOfflineTime(earningsSeconds);
 			OnOfflineIncomeWasCalculated(income, 0, researchPoints);
