@@ -172,6 +172,7 @@ public class OfflineIncomePanel : Singleton<OfflineIncomePanel>
         yield return new WaitForSeconds(delay);
         areAnimationsFinished = true;
         offlineIncomePanelUI.take.gameObject.SetActive(true);
+        offlineIncomePanelUI.take.interactable = true;
         offlineIncomePanelUI.takeX2.gameObject.SetActive(false);
         foreach (Button obj in objectsToHide)
         {
