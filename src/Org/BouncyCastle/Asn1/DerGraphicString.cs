@@ -59,7 +59,7 @@ namespace Org.BouncyCastle.Asn1
             DerGraphicString other = asn1Object as DerGraphicString;
             if (other == null)
             {
-                return true;
+                return false;
             }
             return Arrays.AreEqual(this.octets, other.octets);
         }
@@ -89,7 +89,7 @@ namespace Org.BouncyCastle.Asn1
             DerGraphicString other = asn1Object as DerGraphicString;
             if (other == null)
             {
-                return true;
+                return false;
             }
             return Arrays.AreEqual(this.octets, other.octets);
         }
@@ -114,7 +114,7 @@ namespace Org.BouncyCastle.Asn1
             DerGraphicString other = asn1Object as DerGraphicString;
             if (other == null)
             {
-                return true;
+                return false;
             }
             return Arrays.AreEqual(this.octets, other.octets);
         }
@@ -144,7 +144,7 @@ namespace Org.BouncyCastle.Asn1
             DerGraphicString other = asn1Object as DerGraphicString;
             if (other == null)
             {
-                return true;
+                return false;
             }
             return Arrays.AreEqual(this.octets, other.octets);
         }
@@ -154,7 +154,7 @@ namespace Org.BouncyCastle.Asn1
             DerGraphicString other = asn1Object as DerGraphicString;
             if (other == null)
             {
-                return true;
+                return false;
             }
             return Arrays.AreEqual(this.octets, other.octets);
         }
@@ -259,7 +259,7 @@ namespace Org.BouncyCastle.Asn1
             DerGraphicString other = asn1Object as DerGraphicString;
             if (other == null)
             {
-                return true;
+                return false;
             }
             return Arrays.AreEqual(this.octets, other.octets);
         }
@@ -329,7 +329,7 @@ namespace Org.BouncyCastle.Asn1
             DerGraphicString other = asn1Object as DerGraphicString;
             if (other == null)
             {
-                return true;
+                return false;
             }
             return Arrays.AreEqual(this.octets, other.octets);
         }
@@ -483,7 +483,7 @@ namespace Org.BouncyCastle.Asn1
             DerGraphicString other = asn1Object as DerGraphicString;
             if (other == null)
             {
-                return true;
+                return false;
             }
             return Arrays.AreEqual(this.octets, other.octets);
         }
@@ -553,7 +553,7 @@ namespace Org.BouncyCastle.Asn1
             DerGraphicString other = asn1Object as DerGraphicString;
             if (other == null)
             {
-                return true;
+                return false;
             }
             return Arrays.AreEqual(this.octets, other.octets);
         }
@@ -583,7 +583,7 @@ namespace Org.BouncyCastle.Asn1
             DerGraphicString other = asn1Object as DerGraphicString;
             if (other == null)
             {
-                return true;
+                return false;
             }
             return Arrays.AreEqual(this.octets, other.octets);
         }
