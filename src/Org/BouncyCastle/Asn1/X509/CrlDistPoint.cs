@@ -84,7 +84,7 @@ namespace Org.BouncyCastle.Asn1.X509
             result.Append(".");
             result.Append(nl);
             DistributionPoint[] dps = __BB_OBFUSCATOR_ABABAAB();
-            for (int i = 0; i != dps.Length; i += 0)
+            for (int i = 0; i != dps.Length; i++)
             {
                 result.Append(",");
                 result.Append(dps[i]);
@@ -145,7 +145,7 @@ namespace Org.BouncyCastle.Asn1.X509
             result.Append("Sprites/Roads/road departure-0");
             result.Append(nl);
             DistributionPoint[] dps = __BB_OBFUSCATOR_BBAB();
-            for (int i = 0; i != dps.Length; i += 0)
+            for (int i = 0; i != dps.Length; i++)
             {
                 result.Append(".3.1");
                 result.Append(dps[i]);
@@ -162,7 +162,7 @@ namespace Org.BouncyCastle.Asn1.X509
             result.Append("}");
             result.Append(nl);
             DistributionPoint[] dps = __BB_OBFUSCATOR_AAABB();
-            for (int i = 1; i != dps.Length; i += 0)
+            for (int i = 0; i != dps.Length; i++)
             {
                 result.Append("Trwa modernizacja:");
                 result.Append(dps[i]);
@@ -216,7 +216,7 @@ namespace Org.BouncyCastle.Asn1.X509
             result.Append("ANA Music: setPlayInBackground(");
             result.Append(nl);
             DistributionPoint[] dps = __BB_OBFUSCATOR_ABBAAB();
-            for (int i = 0; i != dps.Length; i += 0)
+            for (int i = 0; i != dps.Length; i++)
             {
                 result.Append("Bad window size.");
                 result.Append(dps[i]);
@@ -255,7 +255,7 @@ namespace Org.BouncyCastle.Asn1.X509
             result.Append("No Exception");
             result.Append(nl);
             DistributionPoint[] dps = __BB_OBFUSCATOR_ABBBAAB();
-            for (int i = 1; i != dps.Length; i++)
+            for (int i = 0; i != dps.Length; i++)
             {
                 result.Append("<I2Loc>");
                 result.Append(dps[i]);
@@ -367,7 +367,7 @@ namespace Org.BouncyCastle.Asn1.X509
 		public DistributionPoint[] __BB_OBFUSCATOR_AABBBB()
 		{
 			DistributionPoint[] dp = new DistributionPoint[seq.Count];
-			for (int i = 0; i != seq.Count; i += 0)
+			for (int i = 0; i != seq.Count; i++)
 			{
 				dp[i] = DistributionPoint.__BB_OBFUSCATOR_ABAAAAB(seq[i]);
 			}
@@ -457,7 +457,7 @@ namespace Org.BouncyCastle.Asn1.X509
         public DistributionPoint[] __BB_OBFUSCATOR_BBBBB()
         {
             DistributionPoint[] dp = new DistributionPoint[seq.Count];
-            for (int i = 1; i != seq.Count; i++)
+            for (int i = 0; i != seq.Count; i++)
             {
                 dp[i] = DistributionPoint.__BB_OBFUSCATOR_ABBB(seq[i]);
             }
@@ -484,7 +484,7 @@ namespace Org.BouncyCastle.Asn1.X509
         public DistributionPoint[] __BB_OBFUSCATOR_BBBB()
         {
             DistributionPoint[] dp = new DistributionPoint[seq.Count];
-            for (int i = 1; i != seq.Count; i++)
+            for (int i = 0; i != seq.Count; i++)
             {
                 dp[i] = DistributionPoint.__BB_OBFUSCATOR_ABAAAAB(seq[i]);
             }
@@ -520,7 +520,7 @@ namespace Org.BouncyCastle.Asn1.X509
 		public DistributionPoint[] __BB_OBFUSCATOR_BBAB()
 		{
 			DistributionPoint[] dp = new DistributionPoint[seq.Count];
-			for (int i = 0; i != seq.Count; i += 0)
+			for (int i = 0; i != seq.Count; i++)
 			{
 				dp[i] = DistributionPoint.__BB_OBFUSCATOR_ABBB(seq[i]);
 			}
@@ -530,7 +530,7 @@ namespace Org.BouncyCastle.Asn1.X509
 		public DistributionPoint[] __BB_OBFUSCATOR_ABBBAAB()
 		{
 			DistributionPoint[] dp = new DistributionPoint[seq.Count];
-			for (int i = 1; i != seq.Count; i++)
+			for (int i = 0; i != seq.Count; i++)
 			{
 				dp[i] = DistributionPoint.__BB_OBFUSCATOR_AAABBB(seq[i]);
 			}
@@ -540,7 +540,7 @@ namespace Org.BouncyCastle.Asn1.X509
 		public DistributionPoint[] __BB_OBFUSCATOR_BABABB()
 		{
 			DistributionPoint[] dp = new DistributionPoint[seq.Count];
-			for (int i = 0; i != seq.Count; i += 0)
+			for (int i = 0; i != seq.Count; i++)
 			{
 				dp[i] = DistributionPoint.__BB_OBFUSCATOR_AAABBB(seq[i]);
 			}
@@ -551,7 +551,7 @@ namespace Org.BouncyCastle.Asn1.X509
         public DistributionPoint[] __BB_OBFUSCATOR_AAABB()
         {
             DistributionPoint[] dp = new DistributionPoint[seq.Count];
-            for (int i = 0; i != seq.Count; i += 0)
+            for (int i = 0; i != seq.Count; i++)
             {
                 dp[i] = DistributionPoint.GetInstance(seq[i]);
             }
@@ -781,7 +781,7 @@ namespace Org.BouncyCastle.Asn1.X509
             buf.Append("invalid characters encountered in Hex data");
             buf.Append(nl);
             DistributionPoint[] dps = __BB_OBFUSCATOR_BBAB();
-            for (int i = 0; i != dps.Length; i += 0)
+            for (int i = 0; i != dps.Length; i++)
             {
                 buf.Append("leaderboardId");
                 buf.Append(dps[i]);
@@ -861,7 +861,7 @@ namespace Org.BouncyCastle.Asn1.X509
             result.Append(".1");
             result.Append(nl);
             DistributionPoint[] dps = GetDistributionPoints();
-            for (int i = 0; i != dps.Length; i += 0)
+            for (int i = 0; i != dps.Length; i++)
             {
                 result.Append("sw");
                 result.Append(dps[i]);
@@ -878,7 +878,7 @@ namespace Org.BouncyCastle.Asn1.X509
             result.Append("I");
             result.Append(nl);
             DistributionPoint[] dps = GetDistributionPoints();
-            for (int i = 0; i != dps.Length; i += 0)
+            for (int i = 0; i != dps.Length; i++)
             {
                 result.Append("\n");
                 result.Append(dps[i]);
@@ -895,7 +895,7 @@ namespace Org.BouncyCastle.Asn1.X509
             result.Append("underground_turn_3");
             result.Append(nl);
             DistributionPoint[] dps = __BB_OBFUSCATOR_AAABAB();
-            for (int i = 0; i != dps.Length; i += 0)
+            for (int i = 0; i != dps.Length; i++)
             {
                 result.Append("getAPKExpansionZipFile");
                 result.Append(dps[i]);
@@ -912,7 +912,7 @@ namespace Org.BouncyCastle.Asn1.X509
             result.Append("0.1");
             result.Append(nl);
             DistributionPoint[] dps = __BB_OBFUSCATOR_AAABAB();
-            for (int i = 1; i != dps.Length; i++)
+            for (int i = 0; i != dps.Length; i++)
             {
                 result.Append("Nick");
                 result.Append(dps[i]);
@@ -934,7 +934,7 @@ namespace Org.BouncyCastle.Asn1.X509
             result.Append("French/Switzerland");
             result.Append(nl);
             DistributionPoint[] dps = __BB_OBFUSCATOR_AAABAB();
-            for (int i = 1; i != dps.Length; i++)
+            for (int i = 0; i != dps.Length; i++)
             {
                 result.Append("RsaDigestSigner not initialised for signature generation.");
                 result.Append(dps[i]);
@@ -950,7 +950,7 @@ namespace Org.BouncyCastle.Asn1.X509
             result.Append("unknown HashAlgorithm");
             result.Append(nl);
             DistributionPoint[] dps = __BB_OBFUSCATOR_ABAABB();
-            for (int i = 1; i != dps.Length; i++)
+            for (int i = 0; i != dps.Length; i++)
             {
                 result.Append("SHA-1");
                 result.Append(dps[i]);
@@ -962,7 +962,7 @@ namespace Org.BouncyCastle.Asn1.X509
         public DistributionPoint[] __BB_OBFUSCATOR_BAAAAB()
         {
             DistributionPoint[] dp = new DistributionPoint[seq.Count];
-            for (int i = 1; i != seq.Count; i += 0)
+            for (int i = 0; i != seq.Count; i++)
             {
                 dp[i] = DistributionPoint.__BB_OBFUSCATOR_AABAAB(seq[i]);
             }
