@@ -149,6 +149,8 @@ public class PanelManager : Singleton<PanelManager> {
 
 		if (animation)
 			StartCoroutine(Singleton<PanelAnimation>.Instance.Animation(backgroundGameObject, panelGameObject, startDirection, onShowPanel));
+		else if (onShowPanel != null)
+			onShowPanel();
 
 		ToggleScrollingScreenAndParkingProgressbarButton(!IsAnyPanelVisible());
 
