@@ -193,8 +193,8 @@ public class ParkingCar : CarPartGraphics
 
     public void SetSortingOrdersForCircleParticlesAndExtraParticles()
     {
-        circleParticleSystem.GetComponent<ParticleSystemRenderer>().sortingOrder = SortingOrder - 1;
-        extraParticles.sortingOrder = SortingOrder;
+        circleParticleSystem.GetComponent<ParticleSystemRenderer>().sortingOrder = spriteRenderer.sortingOrder - 1;
+        extraParticles.sortingOrder = spriteRenderer.sortingOrder;
     }
 
     public void Move()
