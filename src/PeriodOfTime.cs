@@ -16,7 +16,7 @@ public class PeriodOfTime
     private static DateTime GetNextDateTime(DateTime timeUtcNow)
     {
         var limitTime = new DateTime(timeUtcNow.Year, timeUtcNow.Month, timeUtcNow.Day, 23, 0, 0);
-        if (DateTime.UtcNow > limitTime)
+        if (timeUtcNow > limitTime)
             limitTime = limitTime.AddDays(1);
         return limitTime;
     }
