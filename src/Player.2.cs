@@ -390,6 +390,7 @@ public partial class Player
 
     public void OnBankruptcy()
     {
+        _hasNegativeAmountOfMoney = false;
         SetMoney((Big_Integer)_startMoney, false);
         SetEarnedMoneyCurrentPrestige(0);
         SetFans(0);
