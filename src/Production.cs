@@ -180,7 +180,7 @@ public class Production : Singleton<Production> {
 	public void SetCarStatus(CarInformation car) {
 		if (developedCars.Contains(car.id)) {
 			car.carStatus = CarStatus.Developed;
-		} else if (endOfDevelopment.ContainsKey(car.id)) {
+		} else if (endOfDevelopment.ContainsKey(car.id) && endOfDevelopment[car.id] <= Player.DateTimeUtcNow()) {
 			car.carStatus = CarStatus.Developed;
 			endOfDevelopment.Remove(car.id);
 			developedCars.Add(car.id);
