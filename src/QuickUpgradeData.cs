@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using I2.Loc;
 using UnityEngine;
 
@@ -30,22 +31,22 @@ public class QuickUpgradeData
         if (feature.Contains("%"))
         {
             featureType = QuickUpgradeFeatureType.Percent;
-            this.feature = float.Parse(feature.Replace("%", string.Empty));
+            this.feature = float.Parse(feature.Replace("%", string.Empty), CultureInfo.InvariantCulture);
         }
         else if (feature.Contains("s"))
         {
             featureType = QuickUpgradeFeatureType.Seconds;
-            this.feature = float.Parse(feature.Replace("s", string.Empty));
+            this.feature = float.Parse(feature.Replace("s", string.Empty), CultureInfo.InvariantCulture);
         }
         else if (type == QuickUpgradeType.PlayersTapingPower)
         {
             featureType = QuickUpgradeFeatureType.NumberWithAFraction;
-            this.feature = float.Parse(feature);
+            this.feature = float.Parse(feature, CultureInfo.InvariantCulture);
         }
         else
         {
             featureType = QuickUpgradeFeatureType.Integer;
-            this.feature = float.Parse(feature);
+            this.feature = float.Parse(feature, CultureInfo.InvariantCulture);
         }
         this.maxLevel = maxLevel;
         this.startPrice = startPrice;
