@@ -223,10 +223,10 @@ public class QuickUpgrades : Singleton<QuickUpgrades>
     
     private void AddUpgrade(QuickUpgradeData upgradeData)
     {
-        var upgrade = quickUpgradesData.upgrades.Any(e => e.era == upgradeData.era && e.payButtonType == upgradeData.payButtonType);
+        var upgrade = quickUpgradesData.upgrades.Any(e => e.era == upgradeData.era && e.type == upgradeData.type && e.payButtonType == upgradeData.payButtonType);
         if (upgrade)
         {
-            var upg = quickUpgradesData.upgrades.First(e => e.era == upgradeData.era && e.payButtonType == upgradeData.payButtonType);
+            var upg = quickUpgradesData.upgrades.First(e => e.era == upgradeData.era && e.type == upgradeData.type && e.payButtonType == upgradeData.payButtonType);
 
             upgradeData.level = upg.level;
         }
