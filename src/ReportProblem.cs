@@ -97,7 +97,9 @@ public class ReportProblem : Singleton<ReportProblem>
         }
 
         File.Delete(screenshotFilePath);
-        return Convert.ToBase64String(tex.EncodeToPNG());
+        string screenshot = Convert.ToBase64String(tex.EncodeToPNG());
+        Destroy(tex);
+        return screenshot;
     }
 
     /// <summary>
