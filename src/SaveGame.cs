@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
@@ -179,7 +180,7 @@ public class SaveGame : Singleton<SaveGame>
             Instance.saveGameData.dictionary[key] = value;
 
         PlayerPrefs.SetString(PLAY_PREFS_KEY_NAME + " " + key,
-            XORCipher.Encrypt(JsonConvert.SerializeObject(value.ToString())));
+            XORCipher.Encrypt(JsonConvert.SerializeObject(Convert.ToString(value, CultureInfo.InvariantCulture))));
     }
 
     public static byte[] PrepareEncryptedData(SaveGameData data = null)
@@ -357,7 +358,7 @@ public class SaveGame : Singleton<SaveGame>
 
         foreach (var keyValuePair in fromSinglePlayerPrefs.dictionary)
             PlayerPrefs.SetString(PLAY_PREFS_KEY_NAME + " " + keyValuePair.Key,
-                XORCipher.Encrypt(JsonConvert.SerializeObject(keyValuePair.Value.ToString())));
+                XORCipher.Encrypt(JsonConvert.SerializeObject(Convert.ToString(keyValuePair.Value, CultureInfo.InvariantCulture))));
 
         PlayerPrefs.Save();
     }
