@@ -59,7 +59,14 @@ public class SaveGameCloud : Singleton<SaveGameCloud>
 
     private static void OnSavedGameWritten(SavedGameRequestStatus status, ISavedGameMetadata meta)
     {
-        Singleton<SettingsPanel>.Instance.OnSaveSucces();
+        if (status == SavedGameRequestStatus.Success)
+        {
+            Singleton<SettingsPanel>.Instance.OnSaveSucces();
+        }
+        else
+        {
+            ErrorSavingGameToCloud(status);
+        }
     }
 
     private static void OnSavedGameDataRead(SavedGameRequestStatus status, byte[] data)
