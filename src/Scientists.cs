@@ -107,6 +107,7 @@ public class Scientists : Singleton<Scientists>
                 yield return null;
             }
 
+            float cyclePointsAdded = 0;
             if (isNeedToFlash)
             {
                 isNeedToFlash = false;
@@ -114,10 +115,11 @@ public class Scientists : Singleton<Scientists>
             }
             else
             {
+                cyclePointsAdded = GetPointsAdded();
                 StartCoroutine(AddPointsAnimation());
             }
 
-            if (data.points + GetPointsAdded() >= requiredPointsToUnlock)
+            if (data.points + cyclePointsAdded >= requiredPointsToUnlock)
             {
                 data.unlockingIsInProgress = false;
                 yield return waitOneSecond;
