@@ -34,6 +34,7 @@ public class Sounds : Singleton<Sounds>
         if (Application.platform == RuntimePlatform.Android)
         {
             musicPosition = ANAMusic.load(folder + music, false, true, OnMusicLoaded, false);
+            isMusicPaused = true;
 
             AndroidNativeAudio.makePool(Enum.GetValues(typeof(SoundName)).Length);
 
@@ -75,6 +76,7 @@ public class Sounds : Singleton<Sounds>
         yield return www;
 
         backgroundMusic = www.GetAudioClip(false, false, AudioType.MPEG);
+        www.Dispose();
         OnMusicLoaded(0);
     }
 
@@ -105,6 +107,7 @@ public class Sounds : Singleton<Sounds>
         yield return www;
 
         sounds_unity.Add(soundName, www.GetAudioClip(false, false, AudioType.MPEG));
+        www.Dispose();
     }
 
     public void PlaySound(SoundName soundName)
