@@ -140,6 +140,11 @@ public class Storehouse : Singleton<Storehouse>
     {
         var capacity = this.capacity;
 
+        for (var i = 0; i < this.level; i++)
+        {
+            capacity -= GetAddedCapacity(i);
+        }
+
         for (var i = 0; i < level - 1; i++)
         {
             capacity += GetAddedCapacity(i);
