@@ -27,6 +27,6 @@ public class SubassemblyData
 
     public long GetPrice()
     {
-        return Mathf.RoundToInt((float)(priceOfMaterials * 2));
+        return priceOfMaterials * 2;
     }
 }
