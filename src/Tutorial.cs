@@ -219,12 +219,15 @@ public class Tutorial : Singleton<Tutorial>
 
     private IEnumerator ShowAssistant(float duration)
     {
+        TutorialMessageData message = currentTutorialMessage;
         yield return new WaitForSeconds(duration);
+        if (!tutorialIsShowed || currentTutorialMessage != message)
+            yield break;
         GameObject assistantInstance = Instantiate((GameObject)Resources.Load("Animations/Assistant animation"), transform);
         GameObject textField = assistantInstance.transform.Find("Message").gameObject;
-        textField.GetComponent<TextMeshProUGUI>().text = I2.Loc.LocalizationManager.GetTextTranslation(currentTutorialMessage.message);
-        textField.AddComponent<Button>().onClick.AddListener(() => TryToHide(currentTutorialMessage.name));
-        assistantInstance.transform.Find("Close").GetComponent<Button>().onClick.AddListener(() => TryToHide(currentTutorialMessage.name));
+        textField.GetComponent<TextMeshProUGUI>().text = I2.Loc.LocalizationManager.GetTextTranslation(message.message);
+        textField.AddComponent<Button>().onClick.AddListener(() => TryToHide(message.name));
+        assistantInstance.transform.Find("Close").GetComponent<Button>().onClick.AddListener(() => TryToHide(message.name));
         currentTutorialAnimations.Add(assistantInstance);
     }
     
