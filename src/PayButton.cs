@@ -61,4 +61,10 @@ public class PayButton : MonoBehaviour, IPointerDownHandler
             Singleton<BuyingCrystalsPanel>.Instance.Show();
         }
     }
+
+    private void OnDestroy()
+    {
+        EventManager.RemoveListener(this.type == PayButtonType.Money ? "moneyAmountChanged"
+            : "crystalsAmountChanged", SetInteractable);
+    }
 }
