@@ -129,6 +129,15 @@ namespace Security.Tests
 			Big_Integer moneyBefore = Player.Instance.money;
 			ulong income = Field<ulong>(OfflineIncomePanel.Instance, "money");
 			Assert.True(income > 0);
+
+			// Away again before taking it: the whole time away is paid at the same rate, the earlier time not twice.
+			int away = Field<int>(OfflineIncomePanel.Instance, "timeInSeconds");
+			Restart(TimeSpan.FromMinutes(10));
+			PlayerLoop.RunFor(1.5f);
+			ulong whole = income * (ulong)Field<int>(OfflineIncomePanel.Instance, "timeInSeconds") / (ulong)away;
+			income = Field<ulong>(OfflineIncomePanel.Instance, "money");
+			Assert.InRange(income, whole - 2, whole + 2);
+			moneyBefore = Player.Instance.money;
 			PlayerLoop.Command("click Canvas/Offline income/Panel container(Clone)/Take x2");
 			PlayerLoop.Command("click Canvas/Offline income/Panel container(Clone)/Take");
 			Assert.False(PanelManager.Instance.IsPanelVisible(Panel.OfflineIncome));

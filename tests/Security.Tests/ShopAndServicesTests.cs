@@ -448,6 +448,14 @@ namespace Security.Tests
 			Assert.InRange((data.canReceiveFreeCrystals - Player.DateTimeUtcNow()).TotalMinutes, 119, 120);
 			Assert.False(Object("Canvas/Free crystals button").GetComponent<Button>().interactable);
 			Assert.Equal(120, Player.Instance.crystals);
+
+			// Once the wait is over, one more ad (the shop's offer) starts a new count of three, not another wait.
+			data.canReceiveFreeCrystals = Player.DateTimeUtcNow();
+			Click("Canvas/Top bar/Crystals container/Buy button image");
+			Click(Shop + "Ad offer/Buy");
+			PlayerLoop.RunFor(0.2f);
+			Assert.Equal(145, Player.Instance.crystals);
+			Assert.True(BuyingCrystalsPanel.Instance.CanReceiveFreeCrystals());
 		}
 
 		// Answers go to their callbacks: a success to the success callback with its JSON, a refusal to the server-error

@@ -39,6 +39,10 @@ namespace Security.Tests
 			Assert.EndsWith(" 45", Text("Canvas/Top bar/Crystals container/Text"));
 			Assert.EndsWith(" 0", Text("Canvas/Top bar/Fans container/Text"));
 			Assert.Equal("Forest", Text("Canvas/Top bar/City container/Text"));
+
+			// A rest that rounds up to a whole thousand carries into the thousands.
+			Player.SetMoney(1999);
+			Assert.EndsWith(" 2.00K", Text("Canvas/Top bar/Money container/Text"));
 		}
 
 		[Fact]
