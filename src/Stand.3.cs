@@ -6,32 +6,32 @@ using UnityEngine;
 public partial class Stand : MonoBehaviour {
     private sealed partial class _ContinuePostponedWork_c__Iterator45 : IEnumerator, IDisposable, IEnumerator<object> {
         public bool MoveNext() {
-            int num = AAB;
-            AAB = -1;
+            int num = state;
+            state = -1;
             switch (num) {
                 case 0:
-                    AB = new WaitForSeconds(A);
-                    if (!BB) {
-                        AAB = 1;
+                    current = new WaitForSeconds(seconds);
+                    if (!disposing) {
+                        state = 1;
                     }
                     return true;
                 case 1:
-                    if (B.subassembly == null && B.state == StandState.Production || B.data.state == StandState.Broken && B.unitsProduced < B.durabilityMax) {
-                        B.data.state = !Singleton<Storehouse>.Instance.IsThereEnoughMaterials(B.number) ? StandState.NoMaterials : StandState.Ready;
-                        B.NextSubassembly();
-                        B.appearance.VisualizeState(true);
+                    if (stand.subassembly == null && stand.state == StandState.Production || stand.data.state == StandState.Broken && stand.unitsProduced < stand.durabilityMax) {
+                        stand.data.state = !Singleton<Storehouse>.Instance.IsThereEnoughMaterials(stand.number) ? StandState.NoMaterials : StandState.Ready;
+                        stand.NextSubassembly();
+                        stand.appearance.VisualizeState(true);
                     }
-                    if (B.subassembly == null) {
-                        B.appearance.HideProgressbar();
-                        B.TryToFinishWorkOfWorker();
+                    if (stand.subassembly == null) {
+                        stand.appearance.HideProgressbar();
+                        stand.TryToFinishWorkOfWorker();
                     }
-                    if (B.WasBuilt() && B.subassembly == null && B.state == StandState.NoMaterials && Singleton<Storehouse>.Instance.IsThereEnoughMaterials(B.number)) {
-                        B.data.state = StandState.Ready;
-                        B.NextSubassembly();
-                        B.appearance.VisualizeState(true);
+                    if (stand.WasBuilt() && stand.subassembly == null && stand.state == StandState.NoMaterials && Singleton<Storehouse>.Instance.IsThereEnoughMaterials(stand.number)) {
+                        stand.data.state = StandState.Ready;
+                        stand.NextSubassembly();
+                        stand.appearance.VisualizeState(true);
                     }
-                    Singleton<Player>.Instance.SaveStand(B.number, B.data);
-                    AAB = -1;
+                    Singleton<Player>.Instance.SaveStand(stand.number, stand.data);
+                    state = -1;
                     break;
             }
             return false;
@@ -39,8 +39,8 @@ public partial class Stand : MonoBehaviour {
 
         [System.Diagnostics.DebuggerHidden]
         public void Dispose() {
-            BB = true;
-            AAB = -1;
+            disposing = true;
+            state = -1;
         }
 
         [System.Diagnostics.DebuggerHidden]
@@ -51,27 +51,27 @@ public partial class Stand : MonoBehaviour {
         object IEnumerator<object>.Current {
             [System.Diagnostics.DebuggerHidden]
             get {
-                return AB;
+                return current;
             }
         }
 
         object IEnumerator.Current {
             [System.Diagnostics.DebuggerHidden]
             get {
-                return AB;
+                return current;
             }
         }
     }
 
     private sealed partial class _ContinuePostponedWork_c__Iterator45 : IEnumerator, IDisposable, IEnumerator<object> {
-        internal float A;
+        internal float seconds;
 
-        internal Stand B;
+        internal Stand stand;
 
-        internal object AB;
+        internal object current;
 
-        internal bool BB;
+        internal bool disposing;
 
-        internal int AAB;
+        internal int state;
     }
 }
