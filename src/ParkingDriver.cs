@@ -93,12 +93,12 @@ public class ParkingDriver : Singleton<ParkingDriver>
         return true;
     }
 
-    private Waypoint GetNextWaypointToParkingSpot(Waypoint parkingSpotWaypoint, Waypoint waypoint, bool isMovingAway)
+    private Waypoint GetNextWaypointToParkingSpot(Waypoint parkingSpotWaypoint, Waypoint waypoint, bool isMovingToParkingSpot)
     {
         List<string> waypointIDList = new List<string>();
 
 
-        if (isMovingAway)
+        if (isMovingToParkingSpot)
         {
             waypointIDList = Singleton<RoutesTracer>.Instance.GetRouteFromInitToParkingSpot(parkingSpotWaypoint);
         }
@@ -153,9 +153,9 @@ public class ParkingDriver : Singleton<ParkingDriver>
 
         var sourceWaypoint = parkingCar.sourceWaypoint;
 
-        var isMovingAway = !parkingCar.isMovingAway;
+        var isMovingToParkingSpot = !parkingCar.isMovingAway;
 
-        var nextWaypoint = GetNextWaypointToParkingSpot(parkingCar.parkingSpot, sourceWaypoint, isMovingAway);
+        var nextWaypoint = GetNextWaypointToParkingSpot(parkingCar.parkingSpot, sourceWaypoint, isMovingToParkingSpot);
 
         if (!CarCanMoveToWaypoint(parkingCar, nextWaypoint))
             return;
