@@ -146,7 +146,7 @@ public class ParkingDriver : Singleton<ParkingDriver>
 
     #region moving
 
-    public void MoveParkingCar(ParkingCar parkingCar, bool dothemove = true)
+    public void MoveParkingCar(ParkingCar parkingCar, bool moveWaitingCars = true)
     {
         if (!parkingCar.IsReadyToMove())
             return;
@@ -162,7 +162,7 @@ public class ParkingDriver : Singleton<ParkingDriver>
 
         parkingCar.SetNextWaypoint(nextWaypoint);
         parkingCar.Move();
-        if (dothemove)
+        if (moveWaitingCars)
             MoveWaitingCars();
     }
 
