@@ -7,12 +7,12 @@ public class DisplayedAmount
     private static string FormatText(string number)
     {
         number = number.Replace(",", ".");
-        int _num_test = 3;
-        if (number.Length < _num_test)
+        int maxLength = 3;
+        if (number.Length < maxLength)
         {
             return number;
         }
-        number = number.Substring(0, _num_test);
+        number = number.Substring(0, maxLength);
         if (number[number.Length - 1] == '.')
         {
             return number.Replace(".", string.Empty);
