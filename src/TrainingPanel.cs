@@ -46,12 +46,12 @@ public class TrainingPanel : Singleton<TrainingPanel>
 	{
 		while (worker.trains)
 		{
-			float A = (float)(worker.trainingInformation.endDate - worker.trainingInformation.startDate).TotalSeconds;
-			float B = Singleton<HumanResources>.Instance.GetTrainingTimeLeft(worker);
-            trainingProgress.text = Singleton<HumanResources>.Instance.GetTrainingText(B);
-            float AB = (A - B) / A;
-			SetSkipCrystalsButtonText(AB);
-			trainingProgressbar.value = AB;
+			float totalTime = (float)(worker.trainingInformation.endDate - worker.trainingInformation.startDate).TotalSeconds;
+			float timeLeft = Singleton<HumanResources>.Instance.GetTrainingTimeLeft(worker);
+            trainingProgress.text = Singleton<HumanResources>.Instance.GetTrainingText(timeLeft);
+            float progress = (totalTime - timeLeft) / totalTime;
+			SetSkipCrystalsButtonText(progress);
+			trainingProgressbar.value = progress;
 			yield return new WaitForSeconds(updateTrainingFrequency);
 		}
 	}
@@ -82,17 +82,17 @@ public class TrainingPanel : Singleton<TrainingPanel>
 		Singleton<HumanResources>.Instance.SkipTrainingCrystals(worker);
 	}
 
-	private void SetSkipCrystalsButtonText(float A)
+	private void SetSkipCrystalsButtonText(float progress)
 	{
-		crystalsForSkip = Convert.ToInt32(Mathf.Clamp(Mathf.CeilToInt((1f - A) * skipCrystalsPrice), 1, skipCrystalsPrice));
+		crystalsForSkip = Convert.ToInt32(Mathf.Clamp(Mathf.CeilToInt((1f - progress) * skipCrystalsPrice), 1, skipCrystalsPrice));
 		skipCrystalsPriceText.text = crystalsForSkip.ToString() + " " + Sprites.crystalsSprite;
 		skipCrystalsButton.price = Convert.ToUInt64(crystalsForSkip);
 	}
 
-	private void UpdateProgressbar(GameObject A, int B)
+	private void UpdateProgressbar(GameObject characteristic, int value)
 	{
-		Slider component = A.transform.Find("Progressbar").GetComponent<Slider>();
-		component.value = B;
+		Slider component = characteristic.transform.Find("Progressbar").GetComponent<Slider>();
+		component.value = value;
 		if (component.normalizedValue != 1f)
 		{
 			component.transform.Find("End").gameObject.SetActive(false);
@@ -107,28 +107,28 @@ public class TrainingPanel : Singleton<TrainingPanel>
 		strengthArrow.SetActive(worker.trainingInformation.trainingEffects.willStrengthIncrease);
 	}
 
-	private void InformationInPanel(GameObject A)
+	private void InformationInPanel(GameObject panel)
 	{
-		A.transform.Find("Image/Worker image").GetComponent<Image>().sprite = Singleton<HumanResources>.Instance.GetWorkerSprite(worker);
-		GameObject obj = A.transform.Find("Worker information").gameObject;
+		panel.transform.Find("Image/Worker image").GetComponent<Image>().sprite = Singleton<HumanResources>.Instance.GetWorkerSprite(worker);
+		GameObject obj = panel.transform.Find("Worker information").gameObject;
 		obj.transform.Find("Name").GetComponent<Text>().text = worker.name;
 		obj.transform.Find("Available training").GetComponent<TextMeshProUGUI>().text = Singleton<HumanResources>.Instance.GetTrainingInformation(worker);
 		obj.transform.Find("Perk").GetComponent<TextMeshProUGUI>().text = Singleton<HumanResources>.Instance.GetPerkInformation(worker);
 		obj.transform.Find("Wages").GetComponent<TextMeshProUGUI>().text = Singleton<HumanResources>.Instance.GetWagesInformation(worker, false);
 		wagesArrow = obj.transform.Find("Arrow").gameObject;
-		GameObject A2 = A.transform.Find("Accuracy").gameObject;
-		UpdateProgressbar(A2, worker.characteristics.accuracy);
-		SetFields(A2, ref accuracyArrow, ref accuracyLockAtStart, ref accuracyLockAtHalf);
-		GameObject A3 = A.transform.Find("Speed").gameObject;
-		UpdateProgressbar(A3, worker.characteristics.speed);
-		SetFields(A3, ref speedArrow, ref speedLockAtStart, ref speedLockAtHalf);
-		GameObject A4 = A.transform.Find("Strength").gameObject;
-		UpdateProgressbar(A4, worker.characteristics.strength);
-		SetFields(A4, ref strengthArrow, ref strengthLockAtStart, ref strengthLockAtHalf);
-		trainingInProgress = A.transform.Find("Training in progress").gameObject;
+		GameObject accuracy = panel.transform.Find("Accuracy").gameObject;
+		UpdateProgressbar(accuracy, worker.characteristics.accuracy);
+		SetFields(accuracy, ref accuracyArrow, ref accuracyLockAtStart, ref accuracyLockAtHalf);
+		GameObject speed = panel.transform.Find("Speed").gameObject;
+		UpdateProgressbar(speed, worker.characteristics.speed);
+		SetFields(speed, ref speedArrow, ref speedLockAtStart, ref speedLockAtHalf);
+		GameObject strength = panel.transform.Find("Strength").gameObject;
+		UpdateProgressbar(strength, worker.characteristics.strength);
+		SetFields(strength, ref strengthArrow, ref strengthLockAtStart, ref strengthLockAtHalf);
+		trainingInProgress = panel.transform.Find("Training in progress").gameObject;
 		trainingProgress = trainingInProgress.transform.Find("Training progress").GetComponent<TextMeshProUGUI>();
-		trainingProgressbar = A.transform.Find("Training in progress/Training progressbar").GetComponent<Slider>();
-		trainingIsNotInProgress = A.transform.Find("Training not in progress").gameObject;
+		trainingProgressbar = panel.transform.Find("Training in progress/Training progressbar").GetComponent<Slider>();
+		trainingIsNotInProgress = panel.transform.Find("Training not in progress").gameObject;
 		HideLocks();
 		if (worker.trains)
 		{
@@ -174,27 +174,27 @@ public class TrainingPanel : Singleton<TrainingPanel>
 		}
 	}
 
-	private void HideLocksForCharacteristic(int A, GameObject B, GameObject AB)
+	private void HideLocksForCharacteristic(int maxValue, GameObject lockAtStart, GameObject lockAtHalf)
 	{
-		if (A == 0)
+		if (maxValue == 0)
 		{
-			AB.SetActive(false);
+			lockAtHalf.SetActive(false);
 		}
-		else if (A == Singleton<HumanResources>.Instance.maxTrainingCharacteristicsValue / 2)
+		else if (maxValue == Singleton<HumanResources>.Instance.maxTrainingCharacteristicsValue / 2)
 		{
-			B.SetActive(false);
+			lockAtStart.SetActive(false);
 		}
-		else if (A == Singleton<HumanResources>.Instance.maxTrainingCharacteristicsValue)
+		else if (maxValue == Singleton<HumanResources>.Instance.maxTrainingCharacteristicsValue)
 		{
-			AB.SetActive(false);
-			B.SetActive(false);
+			lockAtHalf.SetActive(false);
+			lockAtStart.SetActive(false);
 		}
 	}
 
-	private void SetFields(GameObject A, ref GameObject B, ref GameObject AB, ref GameObject BB)
+	private void SetFields(GameObject characteristic, ref GameObject arrow, ref GameObject lockAtStart, ref GameObject lockAtHalf)
 	{
-		B = A.transform.Find("Arrow").gameObject;
-		AB = A.transform.Find("Progressbar/Lock at start").gameObject;
-		BB = A.transform.Find("Progressbar/Lock at half").gameObject;
+		arrow = characteristic.transform.Find("Arrow").gameObject;
+		lockAtStart = characteristic.transform.Find("Progressbar/Lock at start").gameObject;
+		lockAtHalf = characteristic.transform.Find("Progressbar/Lock at half").gameObject;
 	}
 }
