@@ -3,131 +3,131 @@ using UnityEngine;
 
 public class UpgradeTimeAndPrice : Singleton<UpgradeTimeAndPrice>
 {
-	public long GetParkingAndStorehouseUpgradePrice(int A)
+	public long GetParkingAndStorehouseUpgradePrice(int level)
 	{
-		return Convert.ToInt64((double)(long)ParkingAndStorehouseUpgradePrice(A) * Singleton<PowerupsController>.Instance.GetCheaperBuildingsUpgradeFactor());
+		return Convert.ToInt64((double)(long)ParkingAndStorehouseUpgradePrice(level) * Singleton<PowerupsController>.Instance.GetCheaperBuildingsUpgradeFactor());
 	}
 
-	public double ParkingAndStorehouseUpgradePrice(int A)
+	public double ParkingAndStorehouseUpgradePrice(int level)
 	{
-		if (A != 1)
+		if (level != 1)
 		{
-			if (A >= 2 && A <= 9)
+			if (level >= 2 && level <= 9)
 			{
-				return ParkingAndStorehouseUpgradePrice(A - 1) * 1.8;
+				return ParkingAndStorehouseUpgradePrice(level - 1) * 1.8;
 			}
-			if (A >= 10 && A <= 19)
+			if (level >= 10 && level <= 19)
 			{
-				return ParkingAndStorehouseUpgradePrice(A - 1) * 1.5;
+				return ParkingAndStorehouseUpgradePrice(level - 1) * 1.5;
 			}
-			if (A >= 20 && A <= 29)
+			if (level >= 20 && level <= 29)
 			{
-				return ParkingAndStorehouseUpgradePrice(A - 1) * 1.3;
+				return ParkingAndStorehouseUpgradePrice(level - 1) * 1.3;
 			}
-			if (A >= 20 && A <= 39)
+			if (level >= 20 && level <= 39)
 			{
-				return ParkingAndStorehouseUpgradePrice(A - 1) * 1.2;
+				return ParkingAndStorehouseUpgradePrice(level - 1) * 1.2;
 			}
-			return ParkingAndStorehouseUpgradePrice(A - 1) * 1.15;
+			return ParkingAndStorehouseUpgradePrice(level - 1) * 1.15;
 		}
 		return 1000.0;
 	}
 
-	public float GetStandUpgradeTime(int A)
+	public float GetStandUpgradeTime(int level)
 	{
-		if (A != 1)
+		if (level != 1)
 		{
-			if (A >= 2 && A <= 4)
+			if (level >= 2 && level <= 4)
 			{
-				return GetStandUpgradeTime(A - 1) * 2.8f;
+				return GetStandUpgradeTime(level - 1) * 2.8f;
 			}
-			if (A >= 5 && A <= 9)
+			if (level >= 5 && level <= 9)
 			{
-				return GetStandUpgradeTime(A - 1) * 1.4f;
+				return GetStandUpgradeTime(level - 1) * 1.4f;
 			}
-			if (A >= 10 && A <= 14)
+			if (level >= 10 && level <= 14)
 			{
-				return GetStandUpgradeTime(A - 1) * 1.2f;
+				return GetStandUpgradeTime(level - 1) * 1.2f;
 			}
-			return GetStandUpgradeTime(A - 1) * 1.1f;
+			return GetStandUpgradeTime(level - 1) * 1.1f;
 		}
 		return 180f * Singleton<Bonuses>.Instance.GetReduceConstrucionTime() * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.StandUpgradeTime);
 	}
 
-	public int AmountOfCrystalsToSkipUpgradeOfStand(int A)
+	public int AmountOfCrystalsToSkipUpgradeOfStand(int level)
 	{
-		if (A <= 14)
+		if (level <= 14)
 		{
 			return 10;
 		}
-		if (A <= 19)
+		if (level <= 19)
 		{
 			return 15;
 		}
 		return 20;
 	}
 
-	public int AmountOfCrystalsToSkipBuildOfStand(int A)
+	public int AmountOfCrystalsToSkipBuildOfStand(int standNumber)
 	{
-		return (A == 1) ? 3 : 10;
+		return (standNumber == 1) ? 3 : 10;
 	}
 
-	public float GetParkingAndStorehouseUpgradeTime(int A, UpgradeBuildingType B)
+	public float GetParkingAndStorehouseUpgradeTime(int level, UpgradeBuildingType buildingType)
 	{
-		if (A != 1)
+		if (level != 1)
 		{
-			if (A >= 2 && A <= 9)
+			if (level >= 2 && level <= 9)
 			{
-				return GetParkingAndStorehouseUpgradeTime(A - 1, B) * 1.7f;
+				return GetParkingAndStorehouseUpgradeTime(level - 1, buildingType) * 1.7f;
 			}
-			if (A >= 10 && A <= 19)
+			if (level >= 10 && level <= 19)
 			{
-				return GetParkingAndStorehouseUpgradeTime(A - 1, B) * 1.2f;
+				return GetParkingAndStorehouseUpgradeTime(level - 1, buildingType) * 1.2f;
 			}
-			return GetParkingAndStorehouseUpgradeTime(A - 1, B) * 1.05f;
+			return GetParkingAndStorehouseUpgradeTime(level - 1, buildingType) * 1.05f;
 		}
-		return 120f * Singleton<Bonuses>.Instance.GetReduceConstrucionTime() * Singleton<QuickUpgrades>.Instance.GetUpgrade(((B != UpgradeBuildingType.Parking) ? QuickUpgradeType.StorehouseUpgradeTime : QuickUpgradeType.ParkingUpgradeTime));
+		return 120f * Singleton<Bonuses>.Instance.GetReduceConstrucionTime() * Singleton<QuickUpgrades>.Instance.GetUpgrade(((buildingType != UpgradeBuildingType.Parking) ? QuickUpgradeType.StorehouseUpgradeTime : QuickUpgradeType.ParkingUpgradeTime));
 	}
 
-	public int AmountOfCrystalsToSkipUpgradeOfParkingOrStorehouse(int A)
+	public int AmountOfCrystalsToSkipUpgradeOfParkingOrStorehouse(int level)
 	{
-		if (A <= 30)
+		if (level <= 30)
 		{
 			return 10;
 		}
-		if (A <= 40)
+		if (level <= 40)
 		{
 			return 15;
 		}
 		return 20;
 	}
 
-	public long GetStandUpgradePrice(int A)
+	public long GetStandUpgradePrice(int level)
 	{
-		return Convert.ToInt64((double)(long)StandUpgradePrice(A) * Singleton<PowerupsController>.Instance.GetCheaperBuildingsUpgradeFactor());
+		return Convert.ToInt64((double)(long)StandUpgradePrice(level) * Singleton<PowerupsController>.Instance.GetCheaperBuildingsUpgradeFactor());
 	}
 
-	private double StandUpgradePrice(int A)
+	private double StandUpgradePrice(int level)
 	{
-		if (A != 1)
+		if (level != 1)
 		{
-			if (A >= 2 && A <= 4)
+			if (level >= 2 && level <= 4)
 			{
-				return StandUpgradePrice(A - 1) * 3.0;
+				return StandUpgradePrice(level - 1) * 3.0;
 			}
-			if (A >= 5 && A <= 9)
+			if (level >= 5 && level <= 9)
 			{
-				return StandUpgradePrice(A - 1) * 2.3;
+				return StandUpgradePrice(level - 1) * 2.3;
 			}
-			if (A >= 10 && A <= 14)
+			if (level >= 10 && level <= 14)
 			{
-				return StandUpgradePrice(A - 1) * 2.0;
+				return StandUpgradePrice(level - 1) * 2.0;
 			}
-			if (A >= 15 && A <= 19)
+			if (level >= 15 && level <= 19)
 			{
-				return StandUpgradePrice(A - 1) * 1.6;
+				return StandUpgradePrice(level - 1) * 1.6;
 			}
-			return StandUpgradePrice(A - 1) * 1.3;
+			return StandUpgradePrice(level - 1) * 1.3;
 		}
 		return 1000.0;
 	}
