@@ -3,74 +3,74 @@ using UnityEngine;
 
 public class DisplayedLeftTime : MonoBehaviour
 {
-    private static string Hours(TimeSpan A)
+    private static string Hours(TimeSpan time)
     {
-        return (A.Days * 24 + A.Hours).ToString().PadLeft(2, '0');
+        return (time.Days * 24 + time.Hours).ToString().PadLeft(2, '0');
     }
 
-    public static string WithoutSquareBrackets(float A)
+    public static string WithoutSquareBrackets(float seconds)
     {
-        TimeSpan B = TimeSpan.FromSeconds((double)A);
-        return Hours(B) + "h" + Minutes(B, 2) + "m" + Seconds(B) + "s";
+        TimeSpan time = TimeSpan.FromSeconds((double)seconds);
+        return Hours(time) + "h" + Minutes(time, 2) + "m" + Seconds(time) + "s";
     }
 
-    private static string Minutes(TimeSpan A, int B = 2)
+    private static string Minutes(TimeSpan time, int length = 2)
     {
-        return A.Minutes.ToString().PadLeft(B, '0');
+        return time.Minutes.ToString().PadLeft(length, '0');
     }
 
-    public static string WithSquareBrackets(float A)
+    public static string WithSquareBrackets(float seconds)
     {
-        TimeSpan B = TimeSpan.FromSeconds((double)A);
-        if (B.TotalHours < 1 && B.Minutes == 0)
+        TimeSpan time = TimeSpan.FromSeconds((double)seconds);
+        if (time.TotalHours < 1 && time.Minutes == 0)
         {
-            return "[" + Seconds(B) + "s]";
+            return "[" + Seconds(time) + "s]";
         }
-        if (B.TotalHours < 1)
+        if (time.TotalHours < 1)
         {
-            return "[" + Minutes(B, 2) + "m" + Seconds(B) + "s]";
+            return "[" + Minutes(time, 2) + "m" + Seconds(time) + "s]";
         }
-        return "[" + Hours(B) + "h" + Minutes(B, 2) + "m" + Seconds(B) + "s]";
+        return "[" + Hours(time) + "h" + Minutes(time, 2) + "m" + Seconds(time) + "s]";
     }
 
-    public static string WithoutSquareBracketsAndWithoutZeros(float A)
+    public static string WithoutSquareBracketsAndWithoutZeros(float seconds)
     {
-        TimeSpan B = TimeSpan.FromSeconds((double)(A + 0.25f));
-        string A2 = (B.Days == 0) ? string.Empty : B.Days.ToString() + "d";
-        string A3 = (B.Hours == 0) ? string.Empty : B.Hours.ToString() + "h";
-        string A4 = (B.Minutes == 0) ? string.Empty : B.Minutes.ToString() + "m";
-        string A5 = (B.Seconds == 0) ? string.Empty : B.Seconds.ToString() + "s";
-        if (B.TotalSeconds <= 1)
+        TimeSpan time = TimeSpan.FromSeconds((double)(seconds + 0.25f));
+        string days = (time.Days == 0) ? string.Empty : time.Days.ToString() + "d";
+        string hours = (time.Hours == 0) ? string.Empty : time.Hours.ToString() + "h";
+        string minutes = (time.Minutes == 0) ? string.Empty : time.Minutes.ToString() + "m";
+        string secs = (time.Seconds == 0) ? string.Empty : time.Seconds.ToString() + "s";
+        if (time.TotalSeconds <= 1)
         {
             return "1s";
         }
-        return A2 + A3 + A4 + A5;
+        return days + hours + minutes + secs;
     }
 
-    public static string WithoutSquareBracketsOnlyMinutesAndSeconds(float A)
+    public static string WithoutSquareBracketsOnlyMinutesAndSeconds(float seconds)
     {
-        TimeSpan B = TimeSpan.FromSeconds((double)A);
-        return Minutes(B, 1) + ":" + Seconds(B);
+        TimeSpan time = TimeSpan.FromSeconds((double)seconds);
+        return Minutes(time, 1) + ":" + Seconds(time);
     }
 
-    public static string WithoutSquareBracketsAndWithoutZerosOnlyMinutes(float A)
+    public static string WithoutSquareBracketsAndWithoutZerosOnlyMinutes(float seconds)
     {
-        return Convert.ToInt32(TimeSpan.FromSeconds((double)(A + 0.25f)).TotalMinutes).ToString() + "m";
+        return Convert.ToInt32(TimeSpan.FromSeconds((double)(seconds + 0.25f)).TotalMinutes).ToString() + "m";
     }
 
-    private static string Seconds(TimeSpan A)
+    private static string Seconds(TimeSpan time)
     {
-        return A.Seconds.ToString().PadLeft(2, '0');
+        return time.Seconds.ToString().PadLeft(2, '0');
     }
 
-    public static string WithoutSquareBracketsAndWithoutZerosOnlyHoursAndMinutes(float A)
+    public static string WithoutSquareBracketsAndWithoutZerosOnlyHoursAndMinutes(float seconds)
     {
-        TimeSpan B = TimeSpan.FromSeconds((double)(A + 0.25f));
-        string A2 = Convert.ToInt32(B.Minutes).ToString() + "m";
-        if (B.TotalHours < 1)
+        TimeSpan time = TimeSpan.FromSeconds((double)(seconds + 0.25f));
+        string minutes = Convert.ToInt32(time.Minutes).ToString() + "m";
+        if (time.TotalHours < 1)
         {
-            return A2;
+            return minutes;
         }
-        return Convert.ToInt32(Math.Floor(B.TotalHours)).ToString() + "h" + A2;
+        return Convert.ToInt32(Math.Floor(time.TotalHours)).ToString() + "h" + minutes;
     }
 }
