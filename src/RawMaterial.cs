@@ -22,11 +22,11 @@ public class RawMaterial : MonoBehaviour
 		}
 	}
 
-	public void Add(int A)
+	public void Add(int amount)
 	{
 		Stand stand = Singleton<ProductionController>.Instance.stands[this.number - 1];
 		if (stand.state == StandState.Available || stand.state == StandState.Hidden) return;
-		this.quantity += A;
+		this.quantity += amount;
 		base.StartCoroutine(this.TryToCreateNewSubassembly(0f));
 		if (!Singleton<Storehouse>.Instance.IsThereEnoughMaterials(this.number))
 		{
@@ -56,7 +56,7 @@ public class RawMaterial : MonoBehaviour
 				stand.ChangeState(StandState.Production);
 			}
 		}
-		if (A >= 0)
+		if (amount >= 0)
 		{
 			Singleton<Forklift>.Instance.TryToDrive();
 		}
@@ -71,28 +71,28 @@ public class RawMaterial : MonoBehaviour
 		}
 		Singleton<Player>.Instance.SaveStorehouse(Singleton<Storehouse>.Instance.data);
 	}
-	public void Substract(int A, bool B = true)
+	public void Substract(int amount, bool playSound = true)
 	{
-		if (this.quantity - A < 0)
+		if (this.quantity - amount < 0)
 		{
 			this.Add(-this.quantity);
 		}
 		else
 		{
-			this.Add(-A);
+			this.Add(-amount);
 		}
-		if (B) Singleton<Sounds>.Instance.PlaySound(SoundName.MaterialSold);
+		if (playSound) Singleton<Sounds>.Instance.PlaySound(SoundName.MaterialSold);
 	}
-	private IEnumerator TryToCreateNewSubassembly(float A = 0f)
+	private IEnumerator TryToCreateNewSubassembly(float delay = 0f)
 	{
-		if (A > 0f)
+		if (delay > 0f)
 		{
-			yield return new WaitForSeconds(A);
+			yield return new WaitForSeconds(delay);
 		}
-		Stand E = Singleton<ProductionController>.Instance.stands[this.number - 1];
+		Stand stand = Singleton<ProductionController>.Instance.stands[this.number - 1];
 		if (this.number == 1 && Singleton<Storehouse>.Instance.IsThereEnoughMaterials(1))
 		{
-			if (E.state == StandState.Ready || E.state == StandState.NoMaterials)
+			if (stand.state == StandState.Ready || stand.state == StandState.NoMaterials)
 			{
 				if (Singleton<ProductionController>.Instance.stands[0].subassembly == null)
 				{
@@ -101,9 +101,9 @@ public class RawMaterial : MonoBehaviour
 			}
 		}
 	}
-	public int GetPrice(bool A = false)
+	public int GetPrice(bool withoutDiscounts = false)
 	{
-		if (A) return Convert.ToInt32(price);
+		if (withoutDiscounts) return Convert.ToInt32(price);
 		return Convert.ToInt32(price * Singleton<PowerupsController>.Instance.GetCheaperRawMaterialsFactor() * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.RawMaterialPrices, false, false));
 	}
 	public int PriceSell()
