@@ -40,7 +40,7 @@ public class Achievements : Singleton<Achievements>
                 data.achievements[i].UpdateRewardCanBeCollected();
             }
 
-            if (data.achievements.Any(A => A.rewardCanBeCollected))
+            if (data.achievements.Any(a => a.rewardCanBeCollected))
             {
                 Singleton<AchievementsPanel>.Instance.StartOrStopMenuPulseAnimation(true);
             }
@@ -129,22 +129,22 @@ public class Achievements : Singleton<Achievements>
     }
 
     /// <summary>Упрощенная функция SetAmountForAchievement для использования без дополнительных параметров.</summary>
-    public void SetAmountForAchievement(long A, AchievementType B) {
-        AddOrSetAmountForAchievement(A, B, false);
+    public void SetAmountForAchievement(long amount, AchievementType type) {
+        AddOrSetAmountForAchievement(amount, type, false);
     }
     /// <summary>Упрощенная функция AddAmountForAchievement.</summary>
-    public void AddAmountToAchievement(long A, AchievementType B) {
-        AddOrSetAmountForAchievement(A, B, true);
+    public void AddAmountToAchievement(long amount, AchievementType type) {
+        AddOrSetAmountForAchievement(amount, type, true);
     }
 
-    public void AddOrSetAmountForAchievement(long A, AchievementType B, bool AB) {
+    public void AddOrSetAmountForAchievement(long amount, AchievementType type, bool add) {
         if (data == null)
             Start();
-        var achievement = data.achievements.FirstOrDefault(a => a.type == B);
+        var achievement = data.achievements.FirstOrDefault(a => a.type == type);
         var prevAmount = achievement.amount;
         var prevLevel = achievement.level;
         var prevRewardCanBeCollected = achievement.rewardCanBeCollected;
-        achievement.AddOrSetAmount(A, AB);
+        achievement.AddOrSetAmount(amount, add);
         Singleton<AchievementsPanel>.Instance.OnAddOrSetAmountForAchievement(prevAmount, prevLevel, achievement, prevRewardCanBeCollected);
         Save();
     }
@@ -159,13 +159,13 @@ public class Achievements : Singleton<Achievements>
     }
 
     private void RemoveAchievement(AchievementType type) {
-        if (data.achievements.Any(A => A.type == type)) {
-            data.achievements.Remove(data.achievements.First(A => A.type == type));
+        if (data.achievements.Any(a => a.type == type)) {
+            data.achievements.Remove(data.achievements.First(a => a.type == type));
         }
     }
 
     private long GetSumOfAmounts() {
-        return data.achievements.Sum(A => A.amount);
+        return data.achievements.Sum(a => a.amount);
     }
 
     public void Save() {
