@@ -11,8 +11,8 @@ public class RoePowerup : DefaultPowerup
 	public RoePowerupType roePowerupType;
 	public float bonusFactor;
 
-	const float A = 0.1f;
-	const float B = 0.3f;
+	const float minSoldPercent = 0.1f;
+	const float maxSoldPercent = 0.3f;
 
 	public static bool fasterCarsSellingPowerupIsOn = false;
 	public static bool moreExpensiveCarsPowerupIsOn = false;
@@ -22,7 +22,7 @@ public class RoePowerup : DefaultPowerup
 	{
 		if (roePowerupType == RoePowerupType.InstantSellCars)
 		{
-			Singleton<CarSeller>.Instance.SellCars(UnityEngine.Random.Range(A, B));
+			Singleton<CarSeller>.Instance.SellCars(UnityEngine.Random.Range(minSoldPercent, maxSoldPercent));
 			PrepareNext();
 		}
 		else
