@@ -17,8 +17,8 @@ public class ParkingCar : CarPartGraphics
     [HideInInspector]
     public ParkingCarData data = new ParkingCarData();
 
-    private const float K = 2.5f;
-    private const float M = 2f;
+    private const float AdditionalSpeedDuration = 2.5f;
+    private const float AdditionalSpeedMultiplier = 2f;
 
     private const int SortingOrder = 10;
 
@@ -219,6 +219,6 @@ public class ParkingCar : CarPartGraphics
         DOTween.To(() => _speedMultiplier, (x) =>
         {
             _speedMultiplier = x;
-        }, 1f, K);
+        }, 1f, AdditionalSpeedDuration);
     }
 }
