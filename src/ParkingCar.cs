@@ -214,7 +214,7 @@ public class ParkingCar : CarPartGraphics
 
     public void AdditionalSpeed()
     {
-        _speedMultiplier = 2f;
+        _speedMultiplier = AdditionalSpeedMultiplier;
 
         DOTween.To(() => _speedMultiplier, (x) =>
         {
