@@ -10,7 +10,7 @@ using static Security.Tests.TestGame;
 
 namespace Security.Tests
 {
-	// Jobs 12-19: cars, parking, sales and workers, played through the Game scene as its builder makes it.
+	// Cars, parking, sales and workers, played through the Game scene as its builder makes it.
 	public class CarsAndWorkersTests : IDisposable
 	{
 		private readonly string dir = NewDataDir();

@@ -12,7 +12,7 @@ using static Security.Tests.TestGame;
 
 namespace Security.Tests
 {
-	// Jobs 25-30: powerups, the express line, free crystals and the offers of new games, offline income, prestige and
+	// Powerups, the express line, free crystals and the offers of new games, offline income, prestige and
 	// bankruptcy; through the Game scene as its builder makes it, from a save as SaveGame writes it.
 	public class PowerupsAndPrestigeTests : IDisposable
 	{
@@ -34,7 +34,7 @@ namespace Security.Tests
 			Directory.Delete(dir, true);
 		}
 
-		// Job 25: a kite offers its bonus doubled for an ad, the bonus shows its information and runs out; a plane pays.
+		// A kite offers its bonus doubled for an ad, the bonus shows its information and runs out; a plane pays.
 		[Fact]
 		public void Job25_PowerupsAppearPayAndTheirBonusesRunOut()
 		{
@@ -67,7 +67,7 @@ namespace Security.Tests
 			Assert.False(Active("Canvas/Powerup bonuses/Panels/Kite panel"));
 		}
 
-		// Job 26: the express line's ad doubles the factory's speed for five minutes.
+		// The express line's ad doubles the factory's speed for five minutes.
 		[Fact]
 		public void Job26_ExpressLineDoublesTheSpeedForAnAd()
 		{
@@ -88,7 +88,7 @@ namespace Security.Tests
 			Assert.True(Active("Canvas/Express line/Express line button"));
 		}
 
-		// Job 27: the free crystals box opens when its time is up and gives 5 crystals; an offer of a new game whose day
+		// The free crystals box opens when its time is up and gives 5 crystals; an offer of a new game whose day
 		// has come shows two minutes later and gives 50 crystals once.
 		[Fact]
 		public void Job27_FreeCrystalsBoxAndNewGameOfferGiveCrystals()
@@ -113,7 +113,7 @@ namespace Security.Tests
 			Assert.False(Active("Canvas/Our new games offer/Offer 1"));
 		}
 
-		// Job 28: after ten minutes away the welcome-back panel pays the offline income, twice over for an ad, and a
+		// After ten minutes away the welcome-back panel pays the offline income, twice over for an ad, and a
 		// parking upgrade that ended meanwhile is complete.
 		[Fact]
 		public void Job28_WelcomeBackPanelPaysOfflineIncomeAndEndedTimersComplete()
@@ -144,7 +144,7 @@ namespace Security.Tests
 			Assert.Equal((moneyBefore + new Big_Integer(income * 2)).ToString(), Player.Instance.money.ToString());
 		}
 
-		// Job 29: with 10 M earned the sheikh comes; the state panel shows the cities, selling the factory moves it to
+		// With 10 M earned the sheikh comes; the state panel shows the cities, selling the factory moves it to
 		// the next city with its rewards; the map shows the cities.
 		[Fact]
 		public void Job29_SheikhComesAndSellingTheFactoryMovesToTheNextCity()
@@ -174,7 +174,7 @@ namespace Security.Tests
 			Assert.NotNull(PlayerLoop.ResolvePath("Canvas/Panels/Map/Map(Clone)/Cities/Tokio"));
 		}
 
-		// Job 30: with no money for materials and nothing to sell the bankruptcy panel offers a new game.
+		// With no money for materials and nothing to sell the bankruptcy panel offers a new game.
 		[Fact]
 		public void Job30_BankruptcyPanelOffersANewGame()
 		{

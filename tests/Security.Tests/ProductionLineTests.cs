@@ -13,7 +13,7 @@ using static Security.Tests.TestGame;
 
 namespace Security.Tests
 {
-	// Jobs 5-11: the production line, played through the Game scene as its builder makes it.
+	// The production line, played through the Game scene as its builder makes it.
 	public class ProductionLineTests : IDisposable
 	{
 		private const string Line = "World/Production line/";

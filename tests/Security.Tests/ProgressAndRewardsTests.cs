@@ -12,7 +12,7 @@ using static Security.Tests.TestGame;
 
 namespace Security.Tests
 {
-	// Jobs 20-24: achievements, tasks, the daily-login calendar, bonuses, quick upgrades and the piggy bank, played
+	// Achievements, tasks, the daily-login calendar, bonuses, quick upgrades and the piggy bank, played
 	// through the Game scene as its builder makes it; then the rules they rest on.
 	public class ProgressAndRewardsTests : IDisposable
 	{

@@ -19,7 +19,7 @@ using Notices = Assets.SimpleAndroidNotifications.NotificationManager;
 
 namespace Security.Tests
 {
-	// Jobs 31-44: the shop, ads and billing, settings, the server and the rest, played through the Game scene as its
+	// The shop, ads and billing, settings, the server and the rest, played through the Game scene as its
 	// builder makes it; then the rules they rest on. Purchases succeed only here, by calling the game's own handlers.
 	public class ShopAndServicesTests : IDisposable
 	{

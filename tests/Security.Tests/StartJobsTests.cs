@@ -16,7 +16,7 @@ using static Security.Tests.TestGame;
 
 namespace Security.Tests
 {
-	// Jobs 1-4: the start, the first run's nick, save and reload, the camera; through the scenes as the builders make them.
+	// The start, the first run's nick, save and reload, the camera; through the scenes as the builders make them.
 	public class StartJobsTests : IDisposable
 	{
 		private readonly string dir = NewDataDir();
