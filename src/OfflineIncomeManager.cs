@@ -164,14 +164,14 @@ public class OfflineIncomeManager : Singleton<OfflineIncomeManager>
 		return (worker.trainingInformation.endDate - shiftedNow).TotalSeconds;
 	}
 
-	private ulong GetOfflineIncome(int isOffline)
+	private ulong GetOfflineIncome(int offlineSeconds)
 	{
 		CarInformation carInformation = Singleton<Production>.Instance.currentlyManufacturedCar;
 		int carFeatureHelper = carInformation.features[CarParams.Taps] * ProductionController.Instance.numberOfStands;
 		int carHelper = System.Convert.ToInt32(3f) * carFeatureHelper;
 		long averageCarValue = (carInformation.MinPrice() + carInformation.MaxPrice()) / 2; //Min - Max
 		averageCarValue = CarSeller.Instance.GetCarOrSubassemblyPrice(averageCarValue);
-		return System.Convert.ToUInt64((float)isOffline / (float)carHelper * averageCarValue);
+		return System.Convert.ToUInt64((float)offlineSeconds / (float)carHelper * averageCarValue);
 	}
 
 	public void OnOfflineIncomeWasCalculated(ulong _income, ulong _wagesForWorkers, int _bonusToEarning)
