@@ -168,7 +168,7 @@ public class OfflineIncomeManager : Singleton<OfflineIncomeManager>
 	{
 		CarInformation carInformation = Singleton<Production>.Instance.currentlyManufacturedCar;
 		int carFeatureHelper = carInformation.features[CarParams.Taps] * ProductionController.Instance.numberOfStands;
-		int carHelper = System.Convert.ToInt32(3f) * carFeatureHelper;
+		int carHelper = 3 * carFeatureHelper;
 		long averageCarValue = (carInformation.MinPrice() + carInformation.MaxPrice()) / 2; //Min - Max
 		averageCarValue = CarSeller.Instance.GetCarOrSubassemblyPrice(averageCarValue);
 		return System.Convert.ToUInt64((float)offlineSeconds / (float)carHelper * averageCarValue);
