@@ -10,7 +10,7 @@ public class DisplayedLeftTime : MonoBehaviour
 
     public static string WithoutSquareBrackets(float seconds)
     {
-        TimeSpan time = TimeSpan.FromSeconds((double)seconds);
+        TimeSpan time = TimeSpan.FromSeconds(seconds);
         return Hours(time) + "h" + Minutes(time, 2) + "m" + Seconds(time) + "s";
     }
 
@@ -21,7 +21,7 @@ public class DisplayedLeftTime : MonoBehaviour
 
     public static string WithSquareBrackets(float seconds)
     {
-        TimeSpan time = TimeSpan.FromSeconds((double)seconds);
+        TimeSpan time = TimeSpan.FromSeconds(seconds);
         if (time.TotalHours < 1 && time.Minutes == 0)
         {
             return "[" + Seconds(time) + "s]";
@@ -35,7 +35,7 @@ public class DisplayedLeftTime : MonoBehaviour
 
     public static string WithoutSquareBracketsAndWithoutZeros(float seconds)
     {
-        TimeSpan time = TimeSpan.FromSeconds((double)(seconds + 0.25f));
+        TimeSpan time = TimeSpan.FromSeconds(seconds + 0.25f);
         string days = (time.Days == 0) ? string.Empty : time.Days.ToString() + "d";
         string hours = (time.Hours == 0) ? string.Empty : time.Hours.ToString() + "h";
         string minutes = (time.Minutes == 0) ? string.Empty : time.Minutes.ToString() + "m";
@@ -49,13 +49,13 @@ public class DisplayedLeftTime : MonoBehaviour
 
     public static string WithoutSquareBracketsOnlyMinutesAndSeconds(float seconds)
     {
-        TimeSpan time = TimeSpan.FromSeconds((double)seconds);
+        TimeSpan time = TimeSpan.FromSeconds(seconds);
         return Minutes(time, 1) + ":" + Seconds(time);
     }
 
     public static string WithoutSquareBracketsAndWithoutZerosOnlyMinutes(float seconds)
     {
-        return Convert.ToInt32(TimeSpan.FromSeconds((double)(seconds + 0.25f)).TotalMinutes).ToString() + "m";
+        return Convert.ToInt32(TimeSpan.FromSeconds(seconds + 0.25f).TotalMinutes).ToString() + "m";
     }
 
     private static string Seconds(TimeSpan time)
@@ -65,8 +65,8 @@ public class DisplayedLeftTime : MonoBehaviour
 
     public static string WithoutSquareBracketsAndWithoutZerosOnlyHoursAndMinutes(float seconds)
     {
-        TimeSpan time = TimeSpan.FromSeconds((double)(seconds + 0.25f));
-        string minutes = Convert.ToInt32(time.Minutes).ToString() + "m";
+        TimeSpan time = TimeSpan.FromSeconds(seconds + 0.25f);
+        string minutes = time.Minutes.ToString() + "m";
         if (time.TotalHours < 1)
         {
             return minutes;
