@@ -103,7 +103,7 @@ public class RawMaterial : MonoBehaviour
 	}
 	public int GetPrice(bool withoutDiscounts = false)
 	{
-		if (withoutDiscounts) return Convert.ToInt32(price);
+		if (withoutDiscounts) return price;
 		return Convert.ToInt32(price * Singleton<PowerupsController>.Instance.GetCheaperRawMaterialsFactor() * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.RawMaterialPrices, false, false));
 	}
 	public int PriceSell()
