@@ -31,12 +31,12 @@ namespace Assets.Scripts.Production_line.OfflineIncome
                 return this.fixedSellValue;
             }
 
-            var a = this.GetTotalResourceCost();
-            var b = a * 2;
-            var d = a * 4;
+            var resourceCost = this.GetTotalResourceCost();
+            var minValue = resourceCost * 2;
+            var maxValue = resourceCost * 4;
 
-            var e = (d - b) * this.idealPartsNumber / 5;
-            var g = b + e;
+            var idealPartsBonus = (maxValue - minValue) * this.idealPartsNumber / 5;
+            var g = minValue + idealPartsBonus;
 
             return g;
         }
