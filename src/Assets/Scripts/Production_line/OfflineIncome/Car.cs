@@ -36,9 +36,7 @@ namespace Assets.Scripts.Production_line.OfflineIncome
             var maxValue = resourceCost * 4;
 
             var idealPartsBonus = (maxValue - minValue) * this.idealPartsNumber / 5;
-            var g = minValue + idealPartsBonus;
-
-            return g;
+            return minValue + idealPartsBonus;
         }
 
         public int GetNumOfIdealParts()
