@@ -34,125 +34,125 @@ public class PlanePowerup : DefaultPowerup
 	}
 	private void RotateHorizontally(float startY, float endY, bool isFlipped = false)
 	{
-		bool flag = endY >= startY;
-		float b = -11f;
-		float d = 11f;
-		float e = (!isFlipped) ? -40f : 40f;
-		int num;
+		bool goesUp = endY >= startY;
+		float minX = -11f;
+		float maxX = 11f;
+		float baseAngle = (!isFlipped) ? -40f : 40f;
+		int sign;
 		if (isFlipped)
 		{
-			num = ((!flag) ? 1 : -1);
+			sign = ((!goesUp) ? 1 : -1);
 		}
 		else
 		{
-			num = ((!flag) ? -1 : 1);
+			sign = ((!goesUp) ? -1 : 1);
 		}
 		Vector3 vector = base.transform.eulerAngles;
-		double num2 = (double)e + (double)num * Math.Atan2((double)Math.Abs(endY - startY), (double)Math.Abs(d - b)) * 180.0 / Math.PI;
-		vector.z = (float)num2;
+		double angle = (double)baseAngle + (double)sign * Math.Atan2((double)Math.Abs(endY - startY), (double)Math.Abs(maxX - minX)) * 180.0 / Math.PI;
+		vector.z = (float)angle;
 		base.transform.rotation = Quaternion.Euler(vector);
 	}
 	private void RotateVertically(float startX, float endX, bool isFlipped = false)
 	{
-		bool flag = endX >= startX;
-		float b = -8f;
-		float d = 7f;
-		float e = (!flag) ? 46f : -46f;
-		int num;
-		if (flag)
+		bool goesRight = endX >= startX;
+		float minY = -8f;
+		float maxY = 7f;
+		float baseAngle = (!goesRight) ? 46f : -46f;
+		int sign;
+		if (goesRight)
 		{
-			num = ((!isFlipped) ? 1 : -1);
+			sign = ((!isFlipped) ? 1 : -1);
 		}
 		else
 		{
-			num = ((!isFlipped) ? -1 : 1);
+			sign = ((!isFlipped) ? -1 : 1);
 		}
 		Vector3 vector = base.transform.eulerAngles;
-		double num2 = (double)e + (double)num * Math.Atan2((double)Math.Abs(d - b), (double)Math.Abs(endX - startX)) * 180.0 / Math.PI;
-		vector.z = (float)num2;
+		double angle = (double)baseAngle + (double)sign * Math.Atan2((double)Math.Abs(maxY - minY), (double)Math.Abs(endX - startX)) * 180.0 / Math.PI;
+		vector.z = (float)angle;
 		base.transform.rotation = Quaternion.Euler(vector);
 	}
 	protected override void SetRandomPosition()
 	{
-		int a = UnityEngine.Random.Range(1, 4);
-		a = ((a != 1) ? a : 0);
-		float b = -11f;
-		float d = 11f;
-		float e = -8f;
-		float g = 7f;
-		float l;
-		float q;
-		float r;
-		float u;
-		if (a == 0)
+		int side = UnityEngine.Random.Range(1, 4);
+		side = ((side != 1) ? side : 0);
+		float minX = -11f;
+		float maxX = 11f;
+		float minY = -8f;
+		float maxY = 7f;
+		float startX;
+		float startY;
+		float endX;
+		float endY;
+		if (side == 0)
 		{
-			l = b;
-			q = UnityEngine.Random.Range(e, g);
-			r = d;
-			float v = (g - q) / (g - e);
-			if (v >= 0.5f)
+			startX = minX;
+			startY = UnityEngine.Random.Range(minY, maxY);
+			endX = maxX;
+			float fromTop = (maxY - startY) / (maxY - minY);
+			if (fromTop >= 0.5f)
 			{
-				u = UnityEngine.Random.Range(0f, g);
+				endY = UnityEngine.Random.Range(0f, maxY);
 			}
 			else
 			{
-				u = UnityEngine.Random.Range(e, 0f);
+				endY = UnityEngine.Random.Range(minY, 0f);
 			}
 			this.ResetFlip();
-			this.RotateHorizontally(q, u, false);
+			this.RotateHorizontally(startY, endY, false);
 		}
-		else if (a == 1)
+		else if (side == 1)
 		{
-			l = UnityEngine.Random.Range(b, d);
-			q = g;
-			u = e;
-			float w = (d - l) / (d - b);
-			if (w >= 0.5f)
+			startX = UnityEngine.Random.Range(minX, maxX);
+			startY = maxY;
+			endY = minY;
+			float fromRight = (maxX - startX) / (maxX - minX);
+			if (fromRight >= 0.5f)
 			{
-				r = UnityEngine.Random.Range(0f, d);
+				endX = UnityEngine.Random.Range(0f, maxX);
 			}
 			else
 			{
-				r = UnityEngine.Random.Range(b, 0f);
+				endX = UnityEngine.Random.Range(minX, 0f);
 			}
 		}
-		else if (a == 2)
+		else if (side == 2)
 		{
-			l = d;
-			q = UnityEngine.Random.Range(e, g);
-			r = b;
-			float x = (g - q) / (g - e);
-			if (x >= 0.5f)
+			startX = maxX;
+			startY = UnityEngine.Random.Range(minY, maxY);
+			endX = minX;
+			float fromTop = (maxY - startY) / (maxY - minY);
+			if (fromTop >= 0.5f)
 			{
-				u = UnityEngine.Random.Range(0f, g);
+				endY = UnityEngine.Random.Range(0f, maxY);
 			}
 			else
 			{
-				u = UnityEngine.Random.Range(e, 0f);
+				endY = UnityEngine.Random.Range(minY, 0f);
 			}
 			this.FlipHorizontally();
-			this.RotateHorizontally(q, u, true);
+			this.RotateHorizontally(startY, endY, true);
 		}
 		else
 		{
-			l = UnityEngine.Random.Range(b, d);
-			q = e;
-			u = g;
-			float y = (d - l) / (d - b);
-			if (y >= 0.5f)
+			startX = UnityEngine.Random.Range(minX, maxX);
+			startY = minY;
+			endY = maxY;
+			float fromRight = (maxX - startX) / (maxX - minX);
+			if (fromRight >= 0.5f)
 			{
-				r = UnityEngine.Random.Range(0f, d);
+				endX = UnityEngine.Random.Range(0f, maxX);
 				this.ResetFlip();
 			}
 			else
 			{
-				r = UnityEngine.Random.Range(b, 0f);
+				endX = UnityEngine.Random.Range(minX, 0f);
 				this.FlipHorizontally();
 			}
-			this.RotateVertically(l, r, false);
+			this.RotateVertically(startX, endX, false);
 		}
-		base.transform.position = new Vector3(l, q);
-		this._targetPosition = new Vector3(r, u);
+		base.transform.position = new Vector3(startX, startY);
+		this._targetPosition = new Vector3(endX, endY);
 	}
 	protected override IEnumerator WaitToHide()
 	{
