@@ -48,7 +48,7 @@ public class PlanePowerup : DefaultPowerup
 			sign = ((!goesUp) ? -1 : 1);
 		}
 		Vector3 vector = base.transform.eulerAngles;
-		double angle = (double)baseAngle + (double)sign * Math.Atan2((double)Math.Abs(endY - startY), (double)Math.Abs(maxX - minX)) * 180.0 / Math.PI;
+		double angle = baseAngle + sign * Math.Atan2(Math.Abs(endY - startY), Math.Abs(maxX - minX)) * 180.0 / Math.PI;
 		vector.z = (float)angle;
 		base.transform.rotation = Quaternion.Euler(vector);
 	}
@@ -68,7 +68,7 @@ public class PlanePowerup : DefaultPowerup
 			sign = ((!isFlipped) ? -1 : 1);
 		}
 		Vector3 vector = base.transform.eulerAngles;
-		double angle = (double)baseAngle + (double)sign * Math.Atan2((double)Math.Abs(maxY - minY), (double)Math.Abs(endX - startX)) * 180.0 / Math.PI;
+		double angle = baseAngle + sign * Math.Atan2(Math.Abs(maxY - minY), Math.Abs(endX - startX)) * 180.0 / Math.PI;
 		vector.z = (float)angle;
 		base.transform.rotation = Quaternion.Euler(vector);
 	}
