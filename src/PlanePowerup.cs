@@ -170,7 +170,7 @@ public class PlanePowerup : DefaultPowerup
 	private void Awake()
 	{
 		this.powerupName = ((!this._isFastPlane) ? "Plane" : "Fast plane");
-		this._speed = ((!this._isFastPlane) ? 5f : 10f);
+		this._speed = ((!this._isFastPlane) ? normalSpeed : fastSpeed);
 	}
 	protected override void OnActivateBonus()
 	{
