@@ -154,26 +154,26 @@ public class Tasks : Singleton<Tasks>
 
     void CreateTrainWorkersTask()
     {
-        int amount = UnityEngine.Random.Range(1, 6);
-        float time = amount * 3600f;
-        int priceMoney = amount * 200000;
+        int amount = UnityEngine.Random.Range(1, maxWorkersToTrainExclusive);
+        float time = amount * secondsInHour;
+        int priceMoney = amount * moneyRewardPerUnit;
         tasksToSelectFrom.Add(new Task(TaskType.TrainWorkers, 0, string.Empty, amount, time, priceMoney));
     }
 
     void CreateTapTask()
     {
-        int amount = UnityEngine.Random.Range(100, 1001);
-        float time = amount * 10;
-        int priceMoney = Convert.ToInt32(Singleton<EarningsAnimatorManager>.Instance.GetDefaultIncome() * amount * 1.5f);
+        int amount = UnityEngine.Random.Range(minTaps, maxTapsExclusive);
+        float time = amount * secondsPerTap;
+        int priceMoney = Convert.ToInt32(Singleton<EarningsAnimatorManager>.Instance.GetDefaultIncome() * amount * taskMultiplier);
         tasksToSelectFrom.Add(new Task(TaskType.Tap, 0, string.Empty, amount, time, priceMoney));
     }
 
     private void CreateUpgradeBuildingsTask()
     {
-        int amount = UnityEngine.Random.Range(1, 8);
-        float time = amount * 3600f;
+        int amount = UnityEngine.Random.Range(1, maxBuildingsToUpgradeExclusive);
+        float time = amount * secondsInHour;
         int era = Singleton<Era>.Instance.GetEra();
-        int priceCrystals = amount * 200000 * (era == 0 ? 1 : era);
+        int priceCrystals = amount * moneyRewardPerUnit * (era == 0 ? 1 : era);
         tasksToSelectFrom.Add(new Task(TaskType.UpgradeBuildings, 0, string.Empty, amount, time, priceCrystals));
     }
 
@@ -184,7 +184,7 @@ public class Tasks : Singleton<Tasks>
         int amountOfCarsToBeProduced = 5 * (taskCounter + 1);
         int max = amountOfCarsToBeProduced + 5;
         int amount = UnityEngine.Random.Range(amountOfCarsToBeProduced, max + 1);
-        float time = car.GetCarConstructionTime() * amount * 1.5f;
+        float time = car.GetCarConstructionTime() * amount * taskMultiplier;
         if (Singleton<Testing>.Instance != null && Singleton<Testing>.Instance.shorterTime)
         {
             time /= 125;
@@ -198,8 +198,8 @@ public class Tasks : Singleton<Tasks>
         }
         if (!useCrystalsInReward)
         {
-            priceMoney *= 10;
-            numberOfCrystals *= 10;
+            priceMoney *= notDevelopedCarRewardMultiplier;
+            numberOfCrystals *= notDevelopedCarRewardMultiplier;
         }
         tasksToSelectFrom.Add(new Task(useCrystalsInReward ? TaskType.ProduceCars : TaskType.ProduceNotDevelopedCars, carId, carType, amount, time, priceMoney, numberOfCrystals));
     }
