@@ -173,8 +173,8 @@ public class Tasks : Singleton<Tasks>
         int amount = UnityEngine.Random.Range(1, maxBuildingsToUpgradeExclusive);
         float time = amount * secondsInHour;
         int era = Singleton<Era>.Instance.GetEra();
-        int priceCrystals = amount * moneyRewardPerUnit * (era == 0 ? 1 : era);
-        tasksToSelectFrom.Add(new Task(TaskType.UpgradeBuildings, 0, string.Empty, amount, time, priceCrystals));
+        int priceMoney = amount * moneyRewardPerUnit * (era == 0 ? 1 : era);
+        tasksToSelectFrom.Add(new Task(TaskType.UpgradeBuildings, 0, string.Empty, amount, time, priceMoney));
     }
 
     void CreateProduceCarsTask(CarInformation car, int taskCounter, bool useCrystalsInReward = true)
