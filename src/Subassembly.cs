@@ -95,7 +95,7 @@ public class Subassembly : CarPartGraphics
 		}, delegate(float x)
 		{
 			currentTimeSpeed = x;
-		}, 1f, 5.5f);
+		}, 1f, timeUntilAdditionalSpeedGoesDown);
 	}
 
 	[HideInInspector]
