@@ -54,7 +54,7 @@ public class RawMaterials : Singleton<RawMaterials> {
 
         AllBoxesState(true);
 
-        StartCoroutine(AnimateBoxes(2, 10));
+        StartCoroutine(AnimateBoxes(2, maxBoxes));
 
         Singleton<PanelManager>.Instance.TryToRefreshPanel(Panel.Scientists);  
     }
@@ -195,7 +195,7 @@ public class RawMaterials : Singleton<RawMaterials> {
         int minState = oldState;
 
         for (int i = minState; i < newState; ++i) {
-            panelUI.boxes[i].transform.DOScale(new Vector3(1.25f, 1.25f), 0.5f).SetLoops(2, LoopType.Yoyo).SetEase(Ease.Linear);
+            panelUI.boxes[i].transform.DOScale(new Vector3(scaleMaxState, scaleMaxState), 0.5f).SetLoops(2, LoopType.Yoyo).SetEase(Ease.Linear);
             panelUI.boxes[i].Show(1.0f);
 
             yield return boxWait;
