@@ -49,7 +49,7 @@ public class OfflineIncomeManager : Singleton<OfflineIncomeManager>
 		{
 			secondWhenPuaseReturn = System.Convert.ToInt32((DateTime.UtcNow - lostFocusTime).TotalSeconds);
 
-			if(secondWhenPuaseReturn > 30 && !Ads.Instance.WasAdJustShown() && !PanelManager.Instance.IsPanelVisible(Panel.OfflineIncome))
+			if(secondWhenPuaseReturn > minimalOfflineSecondsToShowIncome && !Ads.Instance.WasAdJustShown() && !PanelManager.Instance.IsPanelVisible(Panel.OfflineIncome))
 			{
 				Loading.Instance.ShowSceneLoadingPanel();
 				StartCoroutine(LoadGameSceneInNextFrame());
