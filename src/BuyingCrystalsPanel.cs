@@ -136,8 +136,8 @@ public class BuyingCrystalsPanel : Singleton<BuyingCrystalsPanel>
     {
         Ads.Instance.ShowAd(() =>
         {
-            Player.AddCrystals(25, AnalyticsEvents.SourceOfCrystalEarnings.Ad);
-            EarningsAnimatorManager.Instance.PlayCurrencyEarnAnimation(25, PositionsConverter.GetMousePosition(), CurrencyAnimType.Crystals, CanvasType.AboveUI);
+            Player.AddCrystals(freeCrystalsReward, AnalyticsEvents.SourceOfCrystalEarnings.Ad);
+            EarningsAnimatorManager.Instance.PlayCurrencyEarnAnimation(freeCrystalsReward, PositionsConverter.GetMousePosition(), CurrencyAnimType.Crystals, CanvasType.AboveUI);
             data.adWasWatched++;
             if (data.adWasWatched >= 3)
             {
@@ -148,7 +148,7 @@ public class BuyingCrystalsPanel : Singleton<BuyingCrystalsPanel>
                 }
                 else
                 {
-                    data.canReceiveFreeCrystals = Player.DateTimeUtcNow().AddHours(2);
+                    data.canReceiveFreeCrystals = Player.DateTimeUtcNow().AddHours(freeAdWaitTimeInHours);
                 }
                 StartCoroutine(UpdateFreeCrystalsButton());
                 StartCoroutine(UpdateWaitTime());
