@@ -299,9 +299,9 @@ public class Scientists : Singleton<Scientists>
         return Singleton<Production>.Instance.CanDevelopAnyCar();
     }
 
-    private void AddPointsAnimation(float i)
+    private void AddPointsAnimation(float points)
     {
-        string value = "-" + i;
+        string value = "-" + points;
         AddPointsAnimation(pointsAdded, pointsAddingAnimation, value, pointsAddedInProductionPanelMove);
 
         if (Singleton<PanelManager>.Instance.IsPanelVisible(Panel.AllCars))
