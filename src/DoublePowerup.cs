@@ -20,15 +20,15 @@ public class DoublePowerup : Singleton<DoublePowerup>
                 {
                     var powerupInfo = panelObject.GetComponent<PowerupInfoPanel>();
 
-                    int def = 0;
+                    int duration = 0;
 
                     if (powerup is RoePowerup) {
                         powerupInfo.Show(powerup as RoePowerup);
-                        def = (powerup as RoePowerup).duration;
+                        duration = (powerup as RoePowerup).duration;
                     }
                     else if (powerup is KitePowerup) {
                         powerupInfo.Show(powerup as KitePowerup);
-                        def = (powerup as KitePowerup).duration;
+                        duration = (powerup as KitePowerup).duration;
                     }
                     
                     powerupInfo.doubleButton.onClick.AddListener(() => {
@@ -37,7 +37,7 @@ public class DoublePowerup : Singleton<DoublePowerup>
                             Singleton<PanelManager>.Instance.TryToClosePanel(Panel.DoublePowerup);
                         }, true);
                     });
-                    powerupInfo.doubleButtonText.text = $"{def * multiplier}s {Sprites.advertisementSprite}";
+                    powerupInfo.doubleButtonText.text = $"{duration * multiplier}s {Sprites.advertisementSprite}";
 
 
                     powerupInfo.noDoubleButton.onClick.AddListener(() =>
@@ -45,7 +45,7 @@ public class DoublePowerup : Singleton<DoublePowerup>
                         Singleton<PanelManager>.Instance.TryToClosePanel(Panel.DoublePowerup);
                     });
 
-                    powerupInfo.noDoubleButtonText.text = $"{def}s";
+                    powerupInfo.noDoubleButtonText.text = $"{duration}s";
                 },
                 null,
                 null,
