@@ -60,16 +60,16 @@ public class QuickButtons : MonoBehaviour
 			return;
 		}
 		int materialsOnStand = Singleton<Storehouse>.Instance.GetMaterialsOnStand(stand.number);
-		int num = stand.materialsRequiredToBuildSubassembly - materialsOnStand;
-		if (num <= 0)
+		int missingMaterials = stand.materialsRequiredToBuildSubassembly - materialsOnStand;
+		if (missingMaterials <= 0)
 		{
 			Hide();
 			return;
 		}
-		int num2 = 5 * stand.materialsRequiredToBuildSubassembly;
-		int num3 = num2 * 3;
-		UpdateButton(num, buttonLow, buttonLowText, usePayButtons);
-		UpdateButton(num2, buttonMedium, buttonMediumText, usePayButtons);
-		UpdateButton(num3, buttonHigh, buttonHighText, usePayButtons);
+		int mediumAmount = 5 * stand.materialsRequiredToBuildSubassembly;
+		int highAmount = mediumAmount * 3;
+		UpdateButton(missingMaterials, buttonLow, buttonLowText, usePayButtons);
+		UpdateButton(mediumAmount, buttonMedium, buttonMediumText, usePayButtons);
+		UpdateButton(highAmount, buttonHigh, buttonHighText, usePayButtons);
 	}
 }
