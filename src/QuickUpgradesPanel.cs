@@ -52,8 +52,8 @@ public class QuickUpgradesPanel : Singleton<QuickUpgradesPanel>
                 bool all = actualEra == 10;
                 for (int i = 0; i < 10; ++i)
                 {
-                    bool flag1 = i == actualEra && !all;
-                    bool flag2 = i >= actualEra && !all;
+                    bool isCurrentEra = i == actualEra && !all;
+                    bool isCurrentOrLaterEra = i >= actualEra && !all;
                     int upForEra = Singleton<QuickUpgrades>.Instance.UpgradesInEra(i + 1);
                     GameObject gameObject = Instantiate<GameObject>(panelContainerRef.GetEraContainer(upForEra), panelContainerRef.eraContainersParent.transform);
                     gameObject.gameObject.SetActive(true);
@@ -72,8 +72,8 @@ public class QuickUpgradesPanel : Singleton<QuickUpgradesPanel>
                         SetDataInQuickUpgradeDataContainer(data, ui);
                         ++index;
                     }
-                    UpdateButtonsInEraContainer(component, !flag2);
-                    if (flag1)
+                    UpdateButtonsInEraContainer(component, !isCurrentOrLaterEra);
+                    if (isCurrentEra)
                     {
                         hotUpdateEra = gameObject;
                         hotUpdateEraRef = component.era;
