@@ -82,8 +82,7 @@ public class QuickUpgradesPanel : Singleton<QuickUpgradesPanel>
                     }
                     else if (!all)
                     {
-                        bool flag3 = i > actualEra;
-                        if (flag3)
+                        if (i > actualEra)
                         {
                             gameObject.gameObject.SetActive(false);
                             hotUpdateAllEra.Add(gameObject);
