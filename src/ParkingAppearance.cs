@@ -148,12 +148,12 @@ public class ParkingAppearance : MonoBehaviour
         component.text = LocalizationManager.GetTextTranslation("Trwa modernizacja:");
         leftTimeLabel = timerContainer.transform.Find("Frame/Time").GetComponent<Text>();
 
-        Button component2 = timerContainer.transform.Find("Skip currency button").GetComponent<Button>();
-        component2.onClick.AddListener(SkipUpgradeTime);
-        upgradingTimeSkipPriceLabel = component2.transform.Find("Skip").GetComponent<TextMeshProUGUI>();
+        Button skipButton = timerContainer.transform.Find("Skip currency button").GetComponent<Button>();
+        skipButton.onClick.AddListener(SkipUpgradeTime);
+        upgradingTimeSkipPriceLabel = skipButton.transform.Find("Skip").GetComponent<TextMeshProUGUI>();
 
         parking.skipCrystalsMaxPrice = Singleton<UpgradeTimeAndPrice>.Instance.AmountOfCrystalsToSkipUpgradeOfParkingOrStorehouse(parking.level);
-        parking.payButton = component2.gameObject.AddComponent<PayButton>();
+        parking.payButton = skipButton.gameObject.AddComponent<PayButton>();
         SetSkipCrystalsButtonText(0f);
         StartCoroutine(parking.payButton.UpdateSetInteractable(PayButtonType.Crystals, skipUpgradeTimespan));
 
