@@ -163,13 +163,13 @@ public class TrainingPanel : Singleton<TrainingPanel>
 			}
 			else
 			{
-				Button component2 = trainingIsNotInProgress.transform.Find("Train").GetComponent<Button>();
-				component2.onClick.AddListener(delegate
+				Button trainButton = trainingIsNotInProgress.transform.Find("Train").GetComponent<Button>();
+				trainButton.onClick.AddListener(delegate
 				{
 					Singleton<HumanResources>.Instance.StartTraining(worker);
 				});
-				component2.transform.Find("Text").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Szkól") + " " + DisplayedLeftTime.WithSquareBrackets(Singleton<HumanResources>.Instance.GetTrainingTime(worker.trainingInformation.amountOfTrainingCompleted));
-				component2.interactable = ((worker.availableTraining > 0) && worker.CanTrain());
+				trainButton.transform.Find("Text").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Szkól") + " " + DisplayedLeftTime.WithSquareBrackets(Singleton<HumanResources>.Instance.GetTrainingTime(worker.trainingInformation.amountOfTrainingCompleted));
+				trainButton.interactable = ((worker.availableTraining > 0) && worker.CanTrain());
 			}
 		}
 	}
