@@ -70,11 +70,11 @@ public class EarningsAnimatorManager : Singleton<EarningsAnimatorManager>
 	private CurrencyAnimationImage GetCurrencyAnimationImageFromPool(Vector2 position, Sprite sprite,
 		CanvasType canvasType)
 	{
-		var currencyAnimationImage1 =
+		var currencyAnimationImage =
 			_currencyAnimationImagePrefab.GetPooledInstance<CurrencyAnimationImage>(canvasType);
-		currencyAnimationImage1.transform.position = position;
-		currencyAnimationImage1.SetSprite(sprite);
-		currencyAnimationImage1.transform.DOKill();
-		return currencyAnimationImage1;
+		currencyAnimationImage.transform.position = position;
+		currencyAnimationImage.SetSprite(sprite);
+		currencyAnimationImage.transform.DOKill();
+		return currencyAnimationImage;
 	}
 }
