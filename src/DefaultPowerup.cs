@@ -16,12 +16,12 @@ public class DefaultPowerup : Powerup
 
 	protected override IEnumerator WaitToShow()
 	{
-		float num = RandomizeTimeout();
+		float timeout = RandomizeTimeout();
 		if (this is GnomePowerup)
 		{
-			num *= Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.Gnome, isDecrease: false, needToBeNegative: true);
+			timeout *= Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.Gnome, isDecrease: false, needToBeNegative: true);
 		}
-		yield return new WaitForSeconds(num);
+		yield return new WaitForSeconds(timeout);
 		bool flag = this is PlanePowerup && !(this as PlanePowerup).isOneOfManyPlanes && Singleton<PowerupsController>.Instance.CanShowManyPlanesCoroutine();
 		if (flag)
 		{
