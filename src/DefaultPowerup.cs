@@ -22,8 +22,7 @@ public class DefaultPowerup : Powerup
 			timeout *= Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.Gnome, isDecrease: false, needToBeNegative: true);
 		}
 		yield return new WaitForSeconds(timeout);
-		bool flag = this is PlanePowerup && !(this as PlanePowerup).isOneOfManyPlanes && Singleton<PowerupsController>.Instance.CanShowManyPlanesCoroutine();
-		if (flag)
+		if (this is PlanePowerup && !(this as PlanePowerup).isOneOfManyPlanes && Singleton<PowerupsController>.Instance.CanShowManyPlanesCoroutine())
 		{
 			StartCoroutine(Singleton<PowerupsController>.Instance.ShowManyPlanes(Show));
 		}
