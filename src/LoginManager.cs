@@ -111,8 +111,7 @@ public class LoginManager : Singleton<LoginManager>
 			JToken jtokenJSON = JObject.Parse(rawJSON.ToString());
 			string token = (string)jtokenJSON.SelectToken("auth_token");
 
-			bool flag = !string.IsNullOrEmpty(token);
-			if (flag)
+			if (!string.IsNullOrEmpty(token))
 			{
 				if (loggedInWithOldVersion)
 				{
