@@ -89,8 +89,7 @@ public class Forklift : Singleton<Forklift>
 	{
 		leftBox.transform.position = leftBoxPosition;
 		leftBox.transform.DOMove(loweredBoxPosition, lowerSpeed).SetSpeedBased(true).SetEase(Ease.Linear);
-		float num = 0.4f;
-		StartCoroutine(DriveBackward(num));
+		StartCoroutine(DriveBackward(0.4f));
 	}
 
 	private IEnumerator DriveBackward(float delay)
