@@ -175,13 +175,13 @@ public class PlanePowerup : DefaultPowerup
 	protected override void OnActivateBonus()
 	{
 		long maxPrice = Singleton<Production>.Instance.currentlyManufacturedCar.MaxPrice();
-		long num = Convert.ToInt64(maxPrice * this._bonusMultiplier * Singleton<Combo>.Instance.GetMultiplier());
+		long money = Convert.ToInt64(maxPrice * this._bonusMultiplier * Singleton<Combo>.Instance.GetMultiplier());
 		if (this._isFastPlane)
 		{
-			num = Convert.ToInt64(num * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.SuperPlaneMoney, false, false));
+			money = Convert.ToInt64(money * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.SuperPlaneMoney, false, false));
 		}
-		Player.AddMoney(num, default(float));
-		Singleton<EarningsAnimatorManager>.Instance.PlayCurrencyEarnAnimation(num, PositionsConverter.GetMousePosition(), CurrencyAnimType.Money, CanvasType.BelowUI);
+		Player.AddMoney(money, default(float));
+		Singleton<EarningsAnimatorManager>.Instance.PlayCurrencyEarnAnimation(money, PositionsConverter.GetMousePosition(), CurrencyAnimType.Money, CanvasType.BelowUI);
 		if (!this.isOneOfManyPlanes)
 		{
 			this.PrepareNext();
