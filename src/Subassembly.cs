@@ -328,13 +328,13 @@ public class Subassembly : CarPartGraphics
 			}
 			if (CurrentWaypointIsFinalStand() && skipRestOfStands)
 			{
-				long num = data.GetPrice() * 10;
+				long price = data.GetPrice() * 10;
 				Singleton<PaymentAnimation>.Instance.DoNotShowNextAnimation();
-				num = Singleton<CarSeller>.Instance.GetCarOrSubassemblyPrice(num);
-				Player.AddMoney(num, 0f);
+				price = Singleton<CarSeller>.Instance.GetCarOrSubassemblyPrice(price);
+				Player.AddMoney(price, 0f);
 				data.wasPaid = true;
-				ShowPrice(num);
-				Singleton<EarningsAnimatorManager>.Instance.PlayCurrencyEarnAnimation(num, PositionsConverter.ConvertCurrentWorldPositionToScreenPosition(base.transform.position), CurrencyAnimType.Money, CanvasType.BelowUI);
+				ShowPrice(price);
+				Singleton<EarningsAnimatorManager>.Instance.PlayCurrencyEarnAnimation(price, PositionsConverter.ConvertCurrentWorldPositionToScreenPosition(base.transform.position), CurrencyAnimType.Money, CanvasType.BelowUI);
 			}
 			MoveToNextWaypoint(false);
 		}
