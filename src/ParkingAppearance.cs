@@ -36,10 +36,10 @@ public class ParkingAppearance : MonoBehaviour
         {
             return;
         }
-        int num = GetParkingAppearanceLevel(parking.level + 1);
-        if (appearanceLevel != num)
+        int newAppearanceLevel = GetParkingAppearanceLevel(parking.level + 1);
+        if (appearanceLevel != newAppearanceLevel)
         {
-            appearanceLevel = num;
+            appearanceLevel = newAppearanceLevel;
             if (graphicsContainer.transform.childCount == 1)
             {
                 Destroy(graphicsContainer.transform.GetChild(0).gameObject);
@@ -134,10 +134,10 @@ public class ParkingAppearance : MonoBehaviour
     /// <summary>Wyglądające na rzeczywiste odliczanie pozostałego czasu budowy/rozbudowy parkingu</summary>
     public void UpdateUpgradingTimeLeft()
     {
-        float num = parking.upgradingTimeInSeconds - parking.upgradingTimePassed;
+        float timeLeft = parking.upgradingTimeInSeconds - parking.upgradingTimePassed;
         if (leftTimeLabel != null)
         {
-            leftTimeLabel.text = DisplayedLeftTime.WithoutSquareBrackets(num);
+            leftTimeLabel.text = DisplayedLeftTime.WithoutSquareBrackets(timeLeft);
         }
     }
     /// <summary>Wygenerowanie timera</summary>
