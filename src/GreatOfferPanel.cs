@@ -14,8 +14,8 @@ public class GreatOfferPanel : MonoBehaviour
         {
             GreatOfferPanelUI component = t.GetComponent<GreatOfferPanelUI>();
             component.oldPrice.text = DisplayedAmount.Get(GetPrice(component.priceCrystals.text) + GetPrice(component.priceBoxes.text));
-            int num = 9 - ((Singleton<RawMaterials>.Instance.GetState() == default(RawMaterialBoxes)) ? 0 : 1);
-            component.amountOfBoxes.text = num.ToString();
+            int amountOfBoxes = 9 - ((Singleton<RawMaterials>.Instance.GetState() == default(RawMaterialBoxes)) ? 0 : 1);
+            component.amountOfBoxes.text = amountOfBoxes.ToString();
             component.buy.onPurchaseComplete.AddListener(delegate(Product product)
             {
                 Singleton<GreatOffer>.Instance.Buy(product);
