@@ -20,7 +20,7 @@ public class RainOfMoneyAnimation : Singleton<RainOfMoneyAnimation>
     GameObject moneyPrefab;
     bool isRaining;
     float endX;
-    private static bool flag = false;
+    private static bool instanceKept = false;
 
     IEnumerator Move(RectTransform moneyFromPool, float speed)
     {
@@ -76,12 +76,12 @@ public class RainOfMoneyAnimation : Singleton<RainOfMoneyAnimation>
     }
     private void Start()
     {
-        if (!flag)
+        if (!instanceKept)
         {
             DontDestroyOnLoad(transform.parent.gameObject);
             startX += aspectOffset * (1f - Singleton<TransformWorldPositionToRectTransformPosition>.Instance.aspectDiffrence);
             endX = -startX + stepX;
-            flag = true;
+            instanceKept = true;
         }
         else
         {
