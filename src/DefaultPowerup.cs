@@ -44,12 +44,12 @@ public class DefaultPowerup : Powerup
 	protected override void LoadAnimation()
 	{
 		UnloadAnimation();
-		bgl = Object.Instantiate(Resources.Load("Animations/" + powerupName), base.transform) as GameObject;
+		loadedAnimation = Object.Instantiate(Resources.Load("Animations/" + powerupName), base.transform) as GameObject;
 	}
 
 	protected override void UnloadAnimation()
 	{
-		Object.Destroy(bgl);
+		Object.Destroy(loadedAnimation);
 	}
 
 	protected override void OnAboutToHide()

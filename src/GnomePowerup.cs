@@ -19,9 +19,9 @@ public class GnomePowerup : DefaultPowerup
 	{
 		get
 		{
-			if (this.currency == null && this.bgl != null)
+			if (this.currency == null && this.loadedAnimation != null)
 			{
-				this.currency = this.bgl.transform.GetChild(0).gameObject;
+				this.currency = this.loadedAnimation.transform.GetChild(0).gameObject;
 			}
 			return this.currency;
 		}
@@ -38,7 +38,7 @@ public class GnomePowerup : DefaultPowerup
 
 	private IEnumerator ActivateBonus()
 	{
-		Animator partSys = this.bgl.GetComponent<Animator>();
+		Animator partSys = this.loadedAnimation.GetComponent<Animator>();
 		Singleton<EarningsAnimatorManager>.Instance.PlayCurrencyEarnAnimation(this._bonusCrystals, PositionsConverter.GetMousePosition(), CurrencyAnimType.Crystals, CanvasType.BelowUI);
 		partSys.SetBool("showCrystal", true);
 		for (int i = 0; i < this._bonusCrystals - 1; i++)

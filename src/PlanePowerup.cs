@@ -22,13 +22,13 @@ public class PlanePowerup : DefaultPowerup
 	}
 	private void ResetFlip()
 	{
-		SpriteRenderer component = this.bgl.GetComponent<SpriteRenderer>();
+		SpriteRenderer component = this.loadedAnimation.GetComponent<SpriteRenderer>();
 		component.flipX = false;
 		component.flipY = false;
 	}
 	private void FlipHorizontally()
 	{
-		SpriteRenderer component = this.bgl.GetComponent<SpriteRenderer>();
+		SpriteRenderer component = this.loadedAnimation.GetComponent<SpriteRenderer>();
 		component.flipX = true;
 		component.flipY = false;
 	}

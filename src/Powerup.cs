@@ -15,7 +15,7 @@ public abstract class Powerup : MonoBehaviour
     [SerializeField]
     protected int frequencyMax;
 
-    protected GameObject bgl;
+    protected GameObject loadedAnimation;
     protected IEnumerator _showRoutine;
     protected IEnumerator _moveRoutine;
     protected List<Transform> bgo;
