@@ -117,8 +117,8 @@ public class DefaultPowerup : Powerup
 
 	protected override void SetRandomPosition()
 	{
-		int index = Random.Range(0, bgo.Count);
-		Transform transform = bgo[index];
+		int index = Random.Range(0, positions.Count);
+		Transform transform = positions[index];
 		if (Singleton<Tutorial>.Instance.assistantIsVisible && this is RoePowerup && index == 0)
 		{
 			SetRandomPosition();

@@ -12,7 +12,7 @@ public class GnomePowerup : DefaultPowerup
 	private void Awake()
 	{
 		this.powerupName = "Gnome";
-		this.bgo = PowerupsController.gnomePositions;
+		this.positions = PowerupsController.gnomePositions;
 	}
 
 	private GameObject _currency

@@ -12,7 +12,7 @@ public class KitePowerup : DefaultPowerup {
 
     private void Awake() {
         powerupName = "Kite";
-        bgo = PowerupsController.kitePositions;
+        positions = PowerupsController.kitePositions;
     }
 
     protected override void OnActivateBonus() {

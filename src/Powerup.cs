@@ -18,7 +18,7 @@ public abstract class Powerup : MonoBehaviour
     protected GameObject loadedAnimation;
     protected IEnumerator _showRoutine;
     protected IEnumerator _moveRoutine;
-    protected List<Transform> bgo;
+    protected List<Transform> positions;
 
     public abstract void Prepare();
     protected abstract void OnActivateBonus();

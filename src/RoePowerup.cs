@@ -35,6 +35,6 @@ public class RoePowerup : DefaultPowerup
 	void Awake()
 	{
 		powerupName = "Roe";
-		bgo = PowerupsController.roePositions;
+		positions = PowerupsController.roePositions;
 	}
 }
