@@ -21,7 +21,7 @@ public class QuickButtons : MonoBehaviour
 	{
 		buttonText.text = materialCount.ToString();
 		button.onClick.RemoveAllListeners();
-		int priceForBuyingMaterials = Singleton<Storehouse>.Instance.GetPriceForBuyingMaterials(stand.number, materialCount, isNotLocalized: false);
+		int priceForBuyingMaterials = Singleton<Storehouse>.Instance.GetPriceForBuyingMaterials(stand.number, materialCount, withoutDiscounts: false);
 		if (usePayButtons)
 		{
 			PayButton payButton = button.gameObject.GetComponent<PayButton>();

@@ -64,11 +64,11 @@ public class Storehouse : Singleton<Storehouse>
     /// </summary>
     /// <param name="index">Material id</param>
     /// <param name="count">Quantity of materials</param>
-    /// <param name="isNotLocalized">If quantity of materials is not localized this method needs to localize materials</param>
+    /// <param name="withoutDiscounts">Whether the price skips the cheaper-materials powerup and quick upgrade</param>
     /// <returns></returns>
-    public int GetPriceForBuyingMaterials(int index, int count, bool isNotLocalized = false)
+    public int GetPriceForBuyingMaterials(int index, int count, bool withoutDiscounts = false)
     {
-        return rawMaterials[index - 1].GetPrice(isNotLocalized) * count;
+        return rawMaterials[index - 1].GetPrice(withoutDiscounts) * count;
     }
 
     /// <summary>
