@@ -10,7 +10,7 @@ public class PaymentAnimation : Singleton<PaymentAnimation>
     {
         skipNext = true;
     }
-    public void Show(long amount, string Icon, bool isPositive, float offset = 0)
+    public void Show(long amount, string Icon, bool isPayment, float offset = 0)
     {
         if (skipNext)
         {
@@ -22,7 +22,7 @@ public class PaymentAnimation : Singleton<PaymentAnimation>
         pos.y += offset;
         animation.transform.position = pos;
 
-        Color color = isPositive ? negativeColor : positiveColor;
+        Color color = isPayment ? negativeColor : positiveColor;
 
         var displayedAmount = DisplayedAmount.GetDisplayedAmount(amount) + Icon;
 
