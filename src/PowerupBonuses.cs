@@ -18,7 +18,7 @@ public class PowerupBonuses : Singleton<PowerupBonuses>
     private float kiteBonusTimeLeft, roeBonusTimeLeft;
     private DateTime savingTime, lastKiteBonusActivationTime, lastRoeBonusActivationTime;
     private string lastKitePowerupId, lastRoePowerupId;
-    private float totaloBonusTime;
+    private float secondsOffline;
     private PowerupInfoPanel info;
     private bool loaded = false;
 
@@ -122,7 +122,7 @@ public class PowerupBonuses : Singleton<PowerupBonuses>
 
     public void AddOfflineTime(int secondsPassed)
     {
-        this.totaloBonusTime = secondsPassed;
+        this.secondsOffline = secondsPassed;
     }
 
     IEnumerator KiteBonusCoroutine()
@@ -130,11 +130,11 @@ public class PowerupBonuses : Singleton<PowerupBonuses>
         kiteBonusIsActive = true;
         kitePanel.SetActive(true);
 
-        float startTime = Time.time + kiteBonusTimeLeft + totaloBonusTime;
+        float startTime = Time.time + kiteBonusTimeLeft + secondsOffline;
 
         while (kiteBonusTimeLeft > 0)
         {
-            kiteBonusTimeLeft = startTime - Time.time - totaloBonusTime;
+            kiteBonusTimeLeft = startTime - Time.time - secondsOffline;
             UpdateBonusesPanelKite();
 
             AttemptToSavePowerupsState();
@@ -151,11 +151,11 @@ public class PowerupBonuses : Singleton<PowerupBonuses>
         roeBonusIsActive = true;
         roePanel.SetActive(true);
 
-        float startTime = Time.time + roeBonusTimeLeft + totaloBonusTime;
+        float startTime = Time.time + roeBonusTimeLeft + secondsOffline;
 
         while (roeBonusTimeLeft > 0)
         {
-            roeBonusTimeLeft = startTime - Time.time - totaloBonusTime;
+            roeBonusTimeLeft = startTime - Time.time - secondsOffline;
             UpdateBonusesPanelRoe();
 
             AttemptToSavePowerupsState();
