@@ -22,7 +22,7 @@ public class Sounds : Singleton<Sounds>
     int musicPosition;
 
     static bool isMusicPlayed;
-    bool isMusicPaused;
+    bool isMusicLoaded;
 
     const string poolProblem = "Use makePool() before load()";
     const float volumeForAndroidAudio = 0.25f;
@@ -34,7 +34,7 @@ public class Sounds : Singleton<Sounds>
         if (Application.platform == RuntimePlatform.Android)
         {
             musicPosition = ANAMusic.load(folder + music, false, true, OnMusicLoaded, false);
-            isMusicPaused = true;
+            isMusicLoaded = true;
 
             AndroidNativeAudio.makePool(Enum.GetValues(typeof(SoundName)).Length);
 
@@ -178,7 +178,7 @@ public class Sounds : Singleton<Sounds>
             }
 
             isMusicPlayed = true;
-            isMusicPaused = true;
+            isMusicLoaded = true;
         }
     }
 
@@ -212,7 +212,7 @@ public class Sounds : Singleton<Sounds>
 
     private void ReleaseMusicAndSounds()
     {
-        if (isMusicPaused)
+        if (isMusicLoaded)
             ANAMusic.release(musicPosition);
 
         AndroidNativeAudio.releasePool();
