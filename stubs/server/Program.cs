@@ -383,7 +383,7 @@ v1.MapPost("/debug/error_reports", async (HttpContext c) =>
     }
 });
 
-// ---- the clock the game reads on every start (ApiManager.9: ApiHost + ApiModel, ApiHost being the same setting),
+// ---- the clock the game reads on every start (ApiManager.ServerTimeAndMail: ApiHost + ApiModel, ApiHost being the same setting),
 // in the shape it parses: datetime "yyyy-MM-dd HH:mm:ss UTC", a Unix timestamp and the zone offset in hours.
 app.MapGet("/gameapi/v1/models/server.php", () =>
 {
