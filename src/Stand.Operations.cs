@@ -6,7 +6,7 @@ public partial class Stand : MonoBehaviour
 {
     [HideInInspector]public int maxLevel=24;//Upgrade bars has to be updated after changed!!!!!!!!!!!!!
     [HideInInspector]public float addedDurability=1.3f;
-	private float BB=3.0f;
+	private float timeOfFinishingSingleWork=3.0f;
     [HideInInspector] public float upgradingTimePassed { get { return data.upgradingTimePassed; } }
     public bool IsFirstStand() {
         return number == 1;

@@ -19,13 +19,13 @@ public partial class Stand : MonoBehaviour
     {
         while (productionTaps < productionTapsNeeded && worker != null && !worker.trains && subassembly != null && state == StandState.Production)
         {
-            float timeLeft = BB;
+            float timeLeft = timeOfFinishingSingleWork;
             float strength = Singleton<Bonuses>.Instance.GetStrongerWorkersMultiplier();
 
             while (timeLeft >= 0f && subassembly != null && productionTaps < productionTapsNeeded && worker != null && !worker.trains)
             {
                 timeLeft -= Time.deltaTime * OfflineIncomeManager.timeScale;
-                additionalProductionTaps = Mathf.Lerp(0f, strength, 1f - timeLeft / BB);
+                additionalProductionTaps = Mathf.Lerp(0f, strength, 1f - timeLeft / timeOfFinishingSingleWork);
                 OnTapUpdate();
                 yield return null;
 

@@ -471,7 +471,7 @@ public partial class Stand : MonoBehaviour
 
 	public void SetTimeOfFinishingSingleWork()
 	{
-		BB = Singleton<HumanResources>.Instance.GetTimeOfFinishingSingleWork(worker) * Singleton<PowerupsController>.Instance.GetFasterCarsProductionFactor();
+		timeOfFinishingSingleWork = Singleton<HumanResources>.Instance.GetTimeOfFinishingSingleWork(worker) * Singleton<PowerupsController>.Instance.GetFasterCarsProductionFactor();
 	}
 
 	void NextSubassembly()

@@ -221,10 +221,10 @@ namespace Security.Tests
 			Assert.Equal(1.5f, powerups.GetMoreExpensiveCarsFactor(), 3);
 			Stand stand = ProductionController.Instance.stands[0];
 			stand.SetTimeOfFinishingSingleWork();
-			float work = Field<float>(stand, "BB");
+			float work = Field<float>(stand, "timeOfFinishingSingleWork");
 			RoePowerup.fasterCarsProductionPowerupIsOn = true;
 			stand.SetTimeOfFinishingSingleWork();
-			Assert.Equal(work * 0.8f, Field<float>(stand, "BB"), 3);
+			Assert.Equal(work * 0.8f, Field<float>(stand, "timeOfFinishingSingleWork"), 3);
 			KitePowerup.cheaperRawMaterialsPowerupIsOn = KitePowerup.higherTapPowerPowerupIsOn = false;
 			Assert.Equal(1f, powerups.GetCheaperRawMaterialsFactor());
 			Assert.Equal(0f, powerups.GetHigherTapPowerFactor());
