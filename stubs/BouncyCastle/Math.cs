@@ -167,9 +167,6 @@ namespace Org.BouncyCastle.Math
 			string hex = N.Abs(Value).ToString("x").TrimStart('0');
 			return (Value.Sign < 0 ? "-" : "") + (hex.Length == 0 ? "0" : hex);
 		}
-
-		// Alias of BitLength, called by FpCurve's padding.
-		public int __BB_OBFUSCATOR_ABBBBAAB() { return BitLength; }
 	}
 }
 

@@ -339,7 +339,7 @@ namespace Org.BouncyCastle.Math.EC
         {
             return new FpPoint((ECCurve)this, x, y, withCompression);
         }
-        public virtual int GetQInfo1() { return m_q.__BB_OBFUSCATOR_ABBBBAAB(); }
+        public virtual int GetQInfo1() { return m_q.BitLength; }
         public override ECPoint Infinity
         {
             get
@@ -540,7 +540,7 @@ namespace Org.BouncyCastle.Math.EC
         {
             return new FpPoint((ECCurve)this, x, y, withCompression);
         }
-        public virtual int GetQInfo2() { return m_q.__BB_OBFUSCATOR_ABBBBAAB(); }
+        public virtual int GetQInfo2() { return m_q.BitLength; }
         protected internal virtual ECPoint CreatePointWithZs6(ECFieldElement x, ECFieldElement y, ECFieldElement[] zs, bool withCompression)
         {
             return new FpPoint((ECCurve)this, x, y, zs, withCompression);
