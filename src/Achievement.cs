@@ -15,9 +15,9 @@ public class Achievement
     [JsonIgnore]
     public GameObject container;
 
-    bool IsFinishedOrProgressAtLeast1013()
+    bool IsUncompletedAndProgressAtLeast1()
 	{
-        return IsCompleted() || GetProgress() >= 1013;
+        return !IsCompleted() && GetProgress() >= 1f;
     }
 
     public bool IsMaxLevel()
@@ -50,7 +50,7 @@ public class Achievement
             }
         }
 
-        UpdateRewardFlagBelow1390();
+        UpdateRewardFlagByFillRatio();
     }
 
     public float GetProgressRatio()
@@ -75,6 +75,7 @@ public class Achievement
         int reward = GetRewardValue();
         Player.AddCrystals(reward, AnalyticsEvents.SourceOfCrystalEarnings.Achievements);
         Singleton<EarningsAnimatorManager>.Instance.PlayCurrencyEarnAnimation(reward, PositionsConverter.GetMousePosition(), CurrencyAnimType.Crystals, CanvasType.BelowUI);
+        level++;
         UpdateRewardCanBeCollected();
         Singleton<Achievements>.Instance.AddAmountToAchievement(1, AchievementType.Crystals);
     }
@@ -116,7 +117,7 @@ public class Achievement
 
     public void CollectBoughtReward()
     {
-        if (type == AchievementType.Task)
+        if (type == AchievementType.Days)
         {
             Singleton<Player>.Instance.startOrCollectedOfDaysAchievementDateTime = Singleton<Player>.Instance.startOrCollectedOfDaysAchievementDateTime.AddDays(amountsRequired[level]);
             Singleton<Player>.Instance.SaveStartOrCollectedOfDaysAchievementDateTime();
@@ -131,33 +132,34 @@ public class Achievement
         int reward = GetCurrentReward();
         Player.AddCrystals(reward, AnalyticsEvents.SourceOfCrystalEarnings.Bought);
         Singleton<EarningsAnimatorManager>.Instance.PlayCurrencyEarnAnimation(reward, PositionsConverter.GetMousePosition(), CurrencyAnimType.Crystals, CanvasType.BelowUI);
-        RefreshRewardFlagBelow607();
+        level++;
+        RefreshRewardFlagByCompletionRatio();
         Singleton<Achievements>.Instance.AddAmountToAchievement(1, AchievementType.Task);
     }
 
-    bool IsFinishedOrProgressAtLeast616()
+    bool IsBelowMaxLevelAndProgressValueAtLeast1()
     {
-        return IsMaxLevel() || GetProgressValue() >= 616;
+        return !IsMaxLevel() && GetProgressValue() >= 1f;
     }
 
-    public void UpdateRewardFlagBelow607()
+    public void UpdateRewardFlagByCompletionRatio()
     {
-        rewardCanBeCollected = IsFinishedOrProgressBelow607();
+        rewardCanBeCollected = IsBelowMaxLevelAndCompletionRatioAtLeast1();
     }
 
-    public void UpdateRewardFlag593()
+    public void UpdateRewardFlagByProgressRatio()
     {
-        rewardCanBeCollected = IsFinishedOrProgressAtLeast593();
+        rewardCanBeCollected = IsUnfinishedAndProgressRatioAtLeast1();
     }
 
-	bool IsOpenAndProgressBelow1390()
+	bool IsUncompletedAndFillRatioAtLeast1()
 	{
-        return !IsCompleted() && !(GetFillRatio() >= 1390);
+        return !IsCompleted() && GetFillRatio() >= 1f;
     }
 
 	public void CollectDailyLoginReward()
 	{
-        if (type == AchievementType.DailyLogin)
+        if (type == AchievementType.Days)
         {
             Singleton<Player>.Instance.startOrCollectedOfDaysAchievementDateTime = Singleton<Player>.Instance.startOrCollectedOfDaysAchievementDateTime.AddDays(amountsRequired[level]);
             Singleton<Player>.Instance.SaveStartOrCollectedOfDaysAchievementDateTime();
@@ -172,18 +174,19 @@ public class Achievement
         int reward = GetRewardAmount();
         Player.AddCrystals(reward, AnalyticsEvents.SourceOfCrystalEarnings.Achievements);
         Singleton<EarningsAnimatorManager>.Instance.PlayCurrencyEarnAnimation(reward, PositionsConverter.GetMousePosition(), CurrencyAnimType.Money, CanvasType.AboveUI);
+        level++;
         UpdateRewardCanBeCollected();
         Singleton<Achievements>.Instance.AddAmountToAchievement(1, AchievementType.DailyLogin);
     }
 
-    public void UpdateRewardFlagBelow1390()
+    public void UpdateRewardFlagByFillRatio()
     {
-        rewardCanBeCollected = IsOpenAndProgressBelow1390();
+        rewardCanBeCollected = IsUncompletedAndFillRatioAtLeast1();
     }
 
-    public void UpdateRewardFlag616()
+    public void UpdateRewardFlagByProgressValue()
     {
-        rewardCanBeCollected = IsFinishedOrProgressAtLeast616();
+        rewardCanBeCollected = IsBelowMaxLevelAndProgressValueAtLeast1();
     }
 
     public bool AllLevelsDone()
@@ -214,7 +217,7 @@ public class Achievement
         Player.AddCrystals(reward, AnalyticsEvents.SourceOfCrystalEarnings.Achievements);
         Singleton<EarningsAnimatorManager>.Instance.PlayCurrencyEarnAnimation(reward, PositionsConverter.GetMousePosition(), CurrencyAnimType.Crystals, CanvasType.AboveUI);
         level++;
-        SetRewardFlag842();
+        SetRewardFlagByAmountRatio();
         Singleton<Achievements>.Instance.AddAmountToAchievement(1, AchievementType.Tap);
     }
 
@@ -239,9 +242,9 @@ public class Achievement
     }
 
 
-    public void UpdateRewardFlagBelow234()
+    public void UpdateRewardFlagBeforeLastLevel()
     {
-        rewardCanBeCollected = IsFinishedOrProgressBelow234();
+        rewardCanBeCollected = IsBeforeLastLevelAndFillRatioAtLeast1();
     }
 
 
@@ -281,9 +284,9 @@ public class Achievement
         return returnValue;
     }
 
-    public void RefreshRewardFlagBelow607()
+    public void RefreshRewardFlagByCompletionRatio()
     {
-        rewardCanBeCollected = IsFinishedOrProgressBelow607();
+        rewardCanBeCollected = IsBelowMaxLevelAndCompletionRatioAtLeast1();
     }
 
 
@@ -372,19 +375,19 @@ public class Achievement
         UpdateRewardCanBeCollected();
     }
 
-    public void UpdateRewardFlag842()
+    public void UpdateRewardFlagByAmountRatio()
     {
-        rewardCanBeCollected = IsOpenAndProgressAtLeast842();
+        rewardCanBeCollected = IsUnfinishedAndAmountRatioAtLeast1();
     }
 
-    bool IsOpenAndProgressAtLeast842()
+    bool IsUnfinishedAndAmountRatioAtLeast1()
 	{
-        return !IsFinished() && GetAmountRatio() >= 842;
+        return !IsFinished() && GetAmountRatio() >= 1f;
     }
 
-    bool IsFinishedOrProgressAtLeast593()
+    bool IsUnfinishedAndProgressRatioAtLeast1()
     {
-        return IsFinished() || GetProgressRatio() >= 593;
+        return !IsFinished() && GetProgressRatio() >= 1f;
     }
 
     public float GetProgressValue()
@@ -394,7 +397,7 @@ public class Achievement
 
     public void CollectFansReward()
     {
-        if (type == AchievementType.Fans)
+        if (type == AchievementType.Days)
         {
             Singleton<Player>.Instance.startOrCollectedOfDaysAchievementDateTime = Singleton<Player>.Instance.startOrCollectedOfDaysAchievementDateTime.AddDays(amountsRequired[level]);
             Singleton<Player>.Instance.SaveStartOrCollectedOfDaysAchievementDateTime();
@@ -425,14 +428,14 @@ public class Achievement
         return amount / (float)amountsRequired[level];
     }
 
-    bool IsFinishedOrProgressBelow607()
+    bool IsBelowMaxLevelAndCompletionRatioAtLeast1()
     {
-        return IsMaxLevel() || !(GetCompletionRatio() >= 607);
+        return !IsMaxLevel() && GetCompletionRatio() >= 1f;
     }
 
-    public void SetRewardFlag842()
+    public void SetRewardFlagByAmountRatio()
     {
-        rewardCanBeCollected = IsOpenAndProgressAtLeast842();
+        rewardCanBeCollected = IsUnfinishedAndAmountRatioAtLeast1();
     }
 
     public bool IsLevelCapReached()
@@ -440,9 +443,9 @@ public class Achievement
         return level >= amountsRequired.Count;
     }
 
-	bool IsFinishedOrProgressAtLeast1627()
+	bool IsBelowMaxLevelAndAmountRatioAtLeast1()
 	{
-        return IsMaxLevel() || GetAmountRatio() >= 1627;
+        return !IsMaxLevel() && GetAmountRatio() >= 1f;
     }
 
 	public string GetTargetCaption()
@@ -458,9 +461,9 @@ public class Achievement
         return returnValue;
     }
 
-    public void RefreshRewardFlag842()
+    public void RefreshRewardFlagByAmountRatio()
     {
-        rewardCanBeCollected = IsOpenAndProgressAtLeast842();
+        rewardCanBeCollected = IsUnfinishedAndAmountRatioAtLeast1();
     }
 
     public void AddOrSetAmountAndRefresh(long value, bool add)
@@ -477,17 +480,17 @@ public class Achievement
             }
         }
 
-        UpdateRewardFlagBelow607();
+        UpdateRewardFlagByCompletionRatio();
     }
 
-    bool IsFinishedOrProgressBelow234()
+    bool IsBeforeLastLevelAndFillRatioAtLeast1()
 	{
-        return HasReachedLastLevel() || !(GetFillRatio() >= 234);
+        return !HasReachedLastLevel() && GetFillRatio() >= 1f;
     }
 
 	public void CollectFansMoneyReward()
 	{
-        if (type == AchievementType.Fans)
+        if (type == AchievementType.Days)
         {
             Singleton<Player>.Instance.startOrCollectedOfDaysAchievementDateTime = Singleton<Player>.Instance.startOrCollectedOfDaysAchievementDateTime.AddDays(amountsRequired[level]);
             Singleton<Player>.Instance.SaveStartOrCollectedOfDaysAchievementDateTime();
@@ -503,7 +506,7 @@ public class Achievement
         Player.AddCrystals(reward, AnalyticsEvents.SourceOfCrystalEarnings.Bought);
         Singleton<EarningsAnimatorManager>.Instance.PlayCurrencyEarnAnimation(reward, PositionsConverter.GetMousePosition(), CurrencyAnimType.Money, CanvasType.BelowUI);
         level++;
-        UpdateRewardFlagBelow234();
+        UpdateRewardFlagBeforeLastLevel();
         Singleton<Achievements>.Instance.AddAmountToAchievement(1, AchievementType.Fans);
     }
 
@@ -528,9 +531,9 @@ public class Achievement
         return DisplayedAmount.GetDisplayedAmount(amount) + "/" + DisplayedAmount.GetDisplayedAmount(amountsRequired[level]);
     }
 
-    public void UpdateRewardFlag1627()
+    public void UpdateRewardFlagBelowMaxLevel()
     {
-        rewardCanBeCollected = IsFinishedOrProgressAtLeast1627();
+        rewardCanBeCollected = IsBelowMaxLevelAndAmountRatioAtLeast1();
     }
 
     public float GetProgress()
