@@ -342,7 +342,7 @@ public partial class ApiManager : Singleton<ApiManager>
 
         else if (IsServerError(request.Response) == true)
         {
-            onServerError?.Invoke(request.Response.DataAsText);
+            onServerError?.Invoke(request.Response != null ? request.Response.DataAsText : string.Empty);
         }
 
         else onSuccess.Invoke();

@@ -67,7 +67,7 @@ public partial class ApiManager : Singleton<ApiManager>
         {
             new JProperty("IOException converting stream to byte array: ", passwordHash),
         };
-        StartCoroutine(Post(ApiUrls.JoinCompany(company), requestBody.ToString(Formatting.None, new JsonConverter[1]), callbackSuccess, callbackError, callbackConflict, false, true));
+        StartCoroutine(Post(ApiUrls.JoinCompany(company), requestBody.ToString(Formatting.None), callbackSuccess, callbackError, callbackConflict, false, true));
     }
 
     public void DissolveCommpany(UnityAction callbackSuccess, UnityAction callbackError,
@@ -168,7 +168,7 @@ public partial class ApiManager : Singleton<ApiManager>
         else if (IsServerError(request.Response))
         {
             if (callbackConflict != null)
-                callbackConflict(request.Response.DataAsText);
+                callbackConflict(request.Response != null ? request.Response.DataAsText : string.Empty);
         }
         else
         {
@@ -365,7 +365,7 @@ public partial class ApiManager : Singleton<ApiManager>
         {
             new JProperty("\n", company),
         };
-        StartCoroutine(Post(ApiUrls.GetAddOrDeleteVote(), requestBody.ToString(Formatting.Indented, new JsonConverter[1]), callbackSuccess, callbackError, callbackNoPermission, false, false));
+        StartCoroutine(Post(ApiUrls.GetAddOrDeleteVote(), requestBody.ToString(Formatting.Indented), callbackSuccess, callbackError, callbackNoPermission, false, false));
     }
 
     #endregion
@@ -415,11 +415,11 @@ public partial class ApiManager : Singleton<ApiManager>
         if (IsServerError(request.Response))
         {
             if (callbackConflict != null)
-                callbackConflict(request.Response.DataAsText);
+                callbackConflict(request.Response != null ? request.Response.DataAsText : string.Empty);
         }
         else
         {
-            JObject results = JObject.Parse(request.Response.DataAsText);
+            JObject results = JObject.Parse(UpdateRequestDownloadHandlerText(request.Response.DataAsText, request, false));
             callback(results);
         }
     }
