@@ -24,6 +24,8 @@ public class PayButton : MonoBehaviour, IPointerDownHandler
 
     public void SetTypeAndPrice(PayButtonType type, long price)
     {
+        EventManager.RemoveListener(this.type == PayButtonType.Money ? "moneyAmountChanged"
+            : "crystalsAmountChanged", SetInteractable);
         this.type = type;
         this.price = System.Convert.ToUInt64(price);
 
