@@ -17,10 +17,10 @@ public class WorkerAnimation : MonoBehaviour
 
     public IEnumerator StartLearningAnimation()
     {
+        ShowWorker();
+
         while (animator == null)
             yield return 0;
-
-        ShowWorker();
 
         animator.SetBool(learnbool, true);
     }
