@@ -50,7 +50,7 @@ public partial class Stand : MonoBehaviour
         if (buildingInProgress && !skipBuildingTimeAdd)
         {
             data.buildingTimePassed += seconds;
-            skipBuildingTimeAdd = false;
         }
+        skipBuildingTimeAdd = false;
     }
 }
