@@ -935,7 +935,7 @@ namespace I2.Loc
         }
         public static List<string[]> ReadCSVVariant2(string Text, char Separator = ',')
         {
-            int start = 1;
+            int start = 0;
             List<string[]> Lines = new List<string[]>();
             while (start < Text.Length)
             {
@@ -1244,7 +1244,7 @@ namespace I2.Loc
         }
         public static List<string[]> ReadCSVVariant3(string Text, char Separator = ',')
         {
-            int start = 1;
+            int start = 0;
             List<string[]> Lines = new List<string[]>();
             while (start < Text.Length)
             {
