@@ -30,7 +30,6 @@ public class Bonuses : Singleton<Bonuses>
     [HideInInspector]
     public int bonusToEarningsMultiplier = 2;
 
-    [HideInInspector]
     public DateTime timeWhenBonusToEarningsWillFinish
     {
         get

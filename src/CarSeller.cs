@@ -26,7 +26,7 @@ public class CarSeller : Singleton<CarSeller>
     /// Is there a car being sold right now?
     /// Если ли машина на продаже сейчас?
     /// </summary>
-    [HideInInspector] public bool isCurrentlySellingCar => data.isCurrentlySellingCar;
+    public bool isCurrentlySellingCar => data.isCurrentlySellingCar;
 
     /// <summary>
     /// Returns the price of a car or subassembly.

@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class DailyLogin : Singleton<DailyLogin>
 {
-	[HideInInspector] public DailyLoginReward[] rewards { get { return data.rewards; } }
+	public DailyLoginReward[] rewards { get { return data.rewards; } }
 	[HideInInspector] public DateTime nearestTimeWhenPlayerCanCollectReward;
 
 	DailyLoginData data;

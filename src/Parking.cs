@@ -58,19 +58,16 @@ public class Parking : Singleton<Parking>
 
     private bool offlineTimeWasAddedToUpgrading;
 
-    [HideInInspector]
     public float upgradingTimePassed
     {
         get { return data.upgradingTimePassed; }
     }
 
-    [HideInInspector]
     public float upgradingTimeInSeconds
     {
         get { return data.upgradingTimeInSeconds; }
     }
 
-    [HideInInspector]
     public bool upgradingInProgress
     {
         get { return data.upgradingInProgress; }
@@ -454,7 +451,6 @@ public class Parking : Singleton<Parking>
 
     #region parking spots and capacity
 
-    [HideInInspector]
     public int parkingSpotsNumber
     {
         get { return data.parkingSpotsNumber; }
@@ -499,7 +495,6 @@ public class Parking : Singleton<Parking>
 
     #region level i ulepszanie
 
-    [HideInInspector]
     public int level
     {
         get { return data.level; }

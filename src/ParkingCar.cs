@@ -32,22 +32,16 @@ public class ParkingCar : CarPartGraphics
     [HideInInspector]
     public bool soldToMerchant;
 
-    [HideInInspector]
     public int typeId => data.typeId;
 
-    [HideInInspector]
     public int id => data.id;
 
-    [HideInInspector]
     public long price => data.price;
 
-    [HideInInspector]
     public float sellingTime => data.sellingTime;
 
-    [HideInInspector]
     public ParkingCarState state => data.state;
 
-    [HideInInspector]
     public bool isMovingAway => data.isMovingAway;
 
     private ParkingCarRotateDirection rotateDirection => data.rotateDirection;

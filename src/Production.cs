@@ -21,7 +21,7 @@ public class Production : Singleton<Production> {
 	public List<float> priceOfDevelopment = new List<float>() { 0.075f, 0.3f, 1.2f, 4.5f, 19.2f, 48.4f, 76.8f, 153.6f, 307.2f, 614, 922, 1382, 2074, 3110, 4666, 6998 };
 	[HideInInspector] public List<int> carsThatDoNotNeedToBeDiscovered = new List<int>() { 0 };
 	private ProductionData productionData = new ProductionData();
-	[HideInInspector] public Dictionary<int, DateTime> endOfDevelopment {
+	public Dictionary<int, DateTime> endOfDevelopment {
 		get { return productionData.endOfDevelopment; }
 	}
 	private List<int> developedCars {

@@ -7,7 +7,7 @@ public partial class Stand : MonoBehaviour
     [HideInInspector]public int maxLevel=24;//Upgrade bars has to be updated after changed!!!!!!!!!!!!!
     [HideInInspector]public float addedDurability=1.3f;
 	private float timeOfFinishingSingleWork=3.0f;
-    [HideInInspector] public float upgradingTimePassed { get { return data.upgradingTimePassed; } }
+    public float upgradingTimePassed { get { return data.upgradingTimePassed; } }
     public bool IsFirstStand() {
         return number == 1;
     }
@@ -127,7 +127,7 @@ public partial class Stand : MonoBehaviour
         StartCoroutine(UpdateState(0.25f));
         StartCoroutine(UpdateState(4f));
     }
-    [HideInInspector] public float finalBuildingTimeInSeconds { get { return data.finalBuildingTimeInSeconds; } }
+    public float finalBuildingTimeInSeconds { get { return data.finalBuildingTimeInSeconds; } }
     public float GetFinalBuildingTime() { return data.finalBuildingTimeInSeconds; }
     public float GetBuildingDuration() { return data.finalBuildingTimeInSeconds; }
     public float GetUpgradingTimePassed() { return data.upgradingTimePassed; }
@@ -180,7 +180,7 @@ public partial class Stand : MonoBehaviour
         }
     }
     public StandState state { get { return data.state; } }
-    [HideInInspector] public int productionTapsNeeded { get { return data.productionTapsNeeded; } }
+    public int productionTapsNeeded { get { return data.productionTapsNeeded; } }
     public void NoWorker() {
         worker = null;
         appearance.workerAnimation.HideWorker();
@@ -211,7 +211,7 @@ public partial class Stand : MonoBehaviour
         Player.SubtractMoney(buildingPrice);
         Singleton<Sounds>.Instance.PlaySound(SoundName.BuildingOrUpgradingFinished);
     }
-    [HideInInspector] public int durablityMin { get { return data.durablityMin; } }
+    public int durablityMin { get { return data.durablityMin; } }
     public float GetProductionTapsWithBonus() { return data.productionTaps + additionalProductionTaps; }
     public void UpgradingCompleted() {
         data.accuracy += accuracyAddedAfterUpgrade;
@@ -258,7 +258,7 @@ public partial class Stand : MonoBehaviour
     public bool IsIdleOrBroken() {
         return state == StandState.None || state == StandState.Broken || state == StandState.Broken;
     }
-    [HideInInspector] public int level { get { return data.level; } }
+    public int level { get { return data.level; } }
     public void AssignWorker(Worker newWorker) {
         worker = newWorker;
         appearance.workerAnimation.ShowWorker();
@@ -267,7 +267,7 @@ public partial class Stand : MonoBehaviour
     }
     public bool HasReachedMaxLevel() { return level >= maxLevel-0; }
     public bool IsAtMaxLevel() { return level >= maxLevel-1; }
-    [HideInInspector] public float upgradingTimeInSeconds { get { return data.upgradingTimeInSeconds; } }
+    public float upgradingTimeInSeconds { get { return data.upgradingTimeInSeconds; } }
     private IEnumerator TryToShowTutorial() {
         yield return new WaitForFixedUpdate();//otherwise the position of buttons is not set yet
         appearance.ShowUpgradingTutorialIfRequired();

@@ -133,7 +133,6 @@ public partial class Stand : MonoBehaviour
 		return finalBuildingTimeInSeconds - buildingTimePassed;
 	}
 
-	[HideInInspector]
 	public bool buildingInProgress
 	{
 		get { return data.buildingInProgress; }
@@ -205,7 +204,6 @@ public partial class Stand : MonoBehaviour
 	}
 
 
-	[HideInInspector]
 	public float buildingTimePassed => data.buildingTimePassed;
 
 	void Tick()
@@ -307,7 +305,6 @@ public partial class Stand : MonoBehaviour
 		Player.SubtractCrystals(payButton.price);
 		AnalyticsEvents.EventsManagerMethods.BuildingOrUpgradingTimeWasSkippedByPayingCrystals();
 	}
-	[HideInInspector]
 	public int accuracy => data.accuracy;
 
 	public void Repair()
@@ -367,7 +364,6 @@ public partial class Stand : MonoBehaviour
 
 	public int RepairClicksRequired() { return clicksToRepair - repairClicks; }
 
-	[HideInInspector]
 	public bool upgradingInProgress
 	{
 		get { return data.upgradingInProgress; }
@@ -405,7 +401,6 @@ public partial class Stand : MonoBehaviour
 		StartCoroutine(appearance.UpdateUpgradingUI());
 	}
 
-	[HideInInspector]
 	public int unitsProduced => data.unitsProduced;
 
 	public void SubassemblyArrived(Subassembly subassemblyWhichArrived, bool shouldAnimate)
@@ -608,7 +603,6 @@ public partial class Stand : MonoBehaviour
 		}
 	}
 
-	[HideInInspector]
 	public float productionTaps => data.productionTaps + additionalProductionTaps;
 
 	public void SetMaterialsRequiredToBuildSubassembly()

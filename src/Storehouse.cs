@@ -118,15 +118,15 @@ public class Storehouse : Singleton<Storehouse>
         return capacityAdds[(level + 1) / 5];
     }
 
-    [HideInInspector] public bool upgradingInProgress => data.upgradingInProgress;
+    public bool upgradingInProgress => data.upgradingInProgress;
 
-    [HideInInspector] public int level => data.level;
+    public int level => data.level;
 
-    [HideInInspector] public int capacity => data.capacity;
+    public int capacity => data.capacity;
 
-    [HideInInspector] public float upgradingTimeInSeconds => data.upgradingTimeInSeconds;
+    public float upgradingTimeInSeconds => data.upgradingTimeInSeconds;
 
-    [HideInInspector] public float upgradingTimePassed => data.upgradingTimePassed;
+    public float upgradingTimePassed => data.upgradingTimePassed;
 
     #endregion
 

@@ -67,7 +67,6 @@ public class Subassembly : CarPartGraphics
 		}
 	}
 
-	[HideInInspector]
 	public SubassemblyState state
 	{
 		get
@@ -98,7 +97,6 @@ public class Subassembly : CarPartGraphics
 		}, 1f, timeUntilAdditionalSpeedGoesDown);
 	}
 
-	[HideInInspector]
 	public int upgradeLevel
 	{
 		get
@@ -209,7 +207,6 @@ public class Subassembly : CarPartGraphics
 		return targetWaypoint == 1;
 	}
 
-	[HideInInspector]
 	public CarInformation carInformation
 	{
 		get

@@ -25,7 +25,6 @@ public class Tasks : Singleton<Tasks>
     public int numberOfTasksToSelectFrom = 3;
     float baseTaskMultiplierMin = 10f;
     float baseTaskMultiplierMax = 37.5f;
-    [HideInInspector]
     public TasksState state
     {
         get
@@ -33,7 +32,6 @@ public class Tasks : Singleton<Tasks>
             return data.state;
         }
     }
-    [HideInInspector]
     public DateTime timeWhenNewTasksWillBeAvailable
     {
         get
@@ -41,7 +39,6 @@ public class Tasks : Singleton<Tasks>
             return data.timeWhenNewTasksWillBeAvailable;
         }
     }
-    [HideInInspector]
     public Task selectedTask
     {
         get
@@ -49,7 +46,6 @@ public class Tasks : Singleton<Tasks>
             return data.selectedTask;
         }
     }
-    [HideInInspector]
     public int numberOfCarsBuilt
     {
         get
@@ -57,7 +53,6 @@ public class Tasks : Singleton<Tasks>
             return data.numberOfCarsBuilt;
         }
     }
-    [HideInInspector]
     public int numberOfWorkersToTrain
     {
         get
@@ -65,7 +60,6 @@ public class Tasks : Singleton<Tasks>
             return data.numberOfWorkersToTrain;
         }
     }
-    [HideInInspector]
     public int numberOfBuildingsToUpgrade
     {
         get
@@ -73,7 +67,6 @@ public class Tasks : Singleton<Tasks>
             return data.numberOfBuildingsToUpgrade;
         }
     }
-    [HideInInspector]
     public int numberOfTaps
     {
         get
@@ -81,7 +74,6 @@ public class Tasks : Singleton<Tasks>
             return data.numberOfTaps;
         }
     }
-    [HideInInspector]
     public List<Task> tasksToSelectFrom
     {
         get

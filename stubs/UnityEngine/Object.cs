@@ -838,7 +838,7 @@ namespace UnityEngine
 	{
 	}
 
-	[AttributeUsage(AttributeTargets.All)]
+	[AttributeUsage(AttributeTargets.Field)]
 	public class HideInInspector : Attribute
 	{
 	}
